@@ -1,0 +1,9 @@
+using AWSCore;
+using Welrinor;
+using WelrinorDebug;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class EditorLoader : MonoBehaviour
+{
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Welrinor;
+using UnityEngine.Events;
+using DG.Tweening;
+
+/// <summary>
+/// Game view IOS recording off in top left.
+/// </summary>
+[RequireComponent(typeof(Image))]
+public class WelrinorIosRecordingImage : WelrinorButtonInteractable
+{
+}

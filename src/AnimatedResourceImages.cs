@@ -1,5 +1,4 @@
 using Welrinor;
-using Welrinor.Rebalance;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
-using AWSCore;
 using Welrinor;
-using WelrinorDebug;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -14,6 +14,8 @@ public class TweenImageAlpha : MonoBehaviour {
 	/// </summary>
 	void OnEnable () {
 		img.color = new Color(0, 0, 0, 255);
+		// The fade of the last enable left the renderer's alpha at 0.
+		img.canvasRenderer.SetAlpha(1);
 		img.CrossFadeAlpha(0, 3, false);
 	}
 

@@ -107,9 +107,8 @@ public class TweenPosition : MonoBehaviour
         endIndex = reverse == false ? 1: points.Count - 2;
         direction = reverse == false ? 1 : -1;
 
-        // Integer division: 5 points and duration 2 gives 2/(5/2)=1s per segment, across 4
-        // segments, so the total is not the duration.
-        singlePointDuration = duration / (points.Count / 2);
+        // The duration is shared by the segments, one fewer than the points.
+        singlePointDuration = duration / (points.Count - 1);
 
         transform.localPosition = points[startIndex];
 

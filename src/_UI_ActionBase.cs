@@ -63,11 +63,10 @@ public class _TweenPosition : MonoBehaviour
         {
             var deltaTime = Mathf.Min(Time.time - startTime, singlePointDuration);
             
-            // Indexed currentWaypoint-1, so a reversed tween reads the curves from the other end
-            // and can go below zero.
-            var deltaX = tweenCurves[currentWaypoint - 1].x.Evaluate(deltaTime / singlePointDuration);
-            var deltaY = tweenCurves[currentWaypoint - 1].y.Evaluate(deltaTime / singlePointDuration);
-            var deltaZ = tweenCurves[currentWaypoint - 1].z.Evaluate(deltaTime / singlePointDuration);
+            // Segment i joins waypoints i and i+1, whichever way the tween runs.
+            var deltaX = tweenCurves[Mathf.Min(currentWaypoint, currentWaypoint - tweenDirection)].x.Evaluate(deltaTime / singlePointDuration);
+            var deltaY = tweenCurves[Mathf.Min(currentWaypoint, currentWaypoint - tweenDirection)].y.Evaluate(deltaTime / singlePointDuration);
+            var deltaZ = tweenCurves[Mathf.Min(currentWaypoint, currentWaypoint - tweenDirection)].z.Evaluate(deltaTime / singlePointDuration);
 
             FinalPosition = GetEvaluatedValue(startPostion, endPosition, deltaX, deltaY, deltaZ);
 

@@ -1,0 +1,27 @@
+// The start: does Unity's part. It sets the app's folders, says what the scenes hold, loads the
+// first scene (whose BaseManager starts the game), plays frames for the seconds given on the
+// command line, quits and prints the log as it goes.
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 5f;
+        Engine.Logged += Console.WriteLine;
+        Engine.Reset(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "WelrinorGame"));
+
+        Engine.RegisterScene("Boot", () => new GameObject("BaseManager").AddComponent<BaseManager>());
+        Engine.RegisterScene("Map", () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
+        Engine.RegisterScene("Game", () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
+
+        SceneManager.LoadScene(0);
+        Engine.Run(seconds);
+        Engine.Quit();
+        Console.WriteLine("Played " + Time.frameCount + " frames; now in scene " + SceneManager.GetActiveScene().name + ".");
+    }
+}

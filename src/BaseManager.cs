@@ -1,0 +1,26 @@
+using Google2u;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Welrinor;
+
+/// <summary>
+/// What the first scene holds: it stays for the whole run, starts the app-wide managers, then
+/// loads the map.
+/// </summary>
+public class BaseManager : WelrinorSingletonSafe<BaseManager>
+{
+    protected override void Awake()
+    {
+        base.Awake();
+        DontDestroyOnLoad(gameObject);
+
+        Debug.Log("Boot: settings started, animals " + (WelrinorSetting.Instance.userSetting.animalOn ? "on" : "off"));
+        Debug.Log("Boot: texts started in " + TextStrings.Instance.LanguageValue + ", " + Localization.Instance.Rows.Count + " rows");
+    }
+
+    private void Start()
+    {
+        Debug.Log("Boot: loading the map");
+        SceneManager.LoadScene(Constants.Levels.MAP);
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Welrinor
+{
+    public static class WelrinorRandom
+    {
+        public static T pickRandom<T>(params T[] items)
+        {
+            return items[Random.Range(0, items.Length)];
+        }
+
+        public static T pickRandom<T>(List<T> items)
+        {
+            return items[Random.Range(0, items.Count)];
+        }
+
+        /// <summary>
+        /// True with the given chance in percent: 25 is true about one time in four.
+        /// </summary>
+        public static bool getRandomWeightageBool(int percent)
+        {
+            return Random.Range(0, 100) < percent;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class WelrinorLog
+{
+    public static void Error(string message, Object context = null)
+    {
+        Debug.LogError(message, context);
+    }
+}

@@ -1,0 +1,80 @@
+// Stand-in for the LeanTween tweening library: values move over the frame loop, then the
+// completion callbacks run.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LTDescr
+{
+    static int nextId;
+
+    public readonly int id = ++nextId;
+    internal GameObject owner;
+    internal float from, to, duration, delay, elapsed;
+    internal bool ignoreTimeScale;
+    internal Action<float> onUpdate;
+    internal Action onComplete;
+
+    public LTDescr setUseEstimatedTime(bool useEstimatedTime) { ignoreTimeScale = useEstimatedTime; return this; }
+    public LTDescr setIgnoreTimeScale(bool useUnScaledTime) { ignoreTimeScale = useUnScaledTime; return this; }
+    public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
+    public LTDescr setDelay(float delay) { this.delay = delay; return this; }
+
+    /// <summary>Moves the tween on by one frame; true once it has finished and called back.</summary>
+    internal bool Step()
+    {
+        if (owner is object && owner == null) return true;
+        elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+        if (elapsed < delay) return false;
+        float t = duration <= 0 ? 1f : Mathf.Clamp01((elapsed - delay) / duration);
+        onUpdate?.Invoke(from + (to - from) * t);
+        if (t < 1f) return false;
+        onComplete?.Invoke();
+        return true;
+    }
+}
+
+public static class LeanTween
+{
+    static readonly List<LTDescr> tweens = new List<LTDescr>();
+    static bool hooked;
+
+    static LTDescr Add(GameObject owner, float duration, Action<float> onUpdate, float from = 0f, float to = 1f)
+    {
+        if (!hooked)
+        {
+            hooked = true;
+            Engine.frameHooks.Add(Update);
+            Engine.resetHooks.Add(() => { tweens.Clear(); hooked = false; });
+        }
+        var tween = new LTDescr { owner = owner, duration = duration, onUpdate = onUpdate, from = from, to = to };
+        tweens.Add(tween);
+        return tween;
+    }
+
+    static void Update()
+    {
+        foreach (LTDescr tween in tweens.ToArray())
+        {
+            if (!tweens.Contains(tween)) continue;
+            bool finished = true;
+            try { finished = tween.Step(); }
+            catch (Exception e) { Debug.LogException(e); }
+            if (finished) tweens.Remove(tween);
+        }
+    }
+
+    public static LTDescr delayedCall(float delayTime, Action callback) => delayedCall(null, delayTime, callback);
+
+    public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback) =>
+        Add(gameObject, delayTime, null).setOnComplete(callback);
+
+    public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time) =>
+        Add(gameObject, time, callOnUpdate, from, to);
+
+    public static void cancel(int uniqueId) => tweens.RemoveAll(t => t.id == uniqueId);
+
+    public static void cancel(GameObject gameObject) => tweens.RemoveAll(t => ReferenceEquals(t.owner, gameObject));
+
+    public static bool isTweening(GameObject gameObject) => tweens.Exists(t => ReferenceEquals(t.owner, gameObject));
+}

@@ -1,0 +1,6 @@
+// Stand-in for Unity Analytics (UnityEngine.Analytics). Nothing in the game calls it; its scripts
+// only import the namespace.
+namespace UnityEngine.Analytics
+{
+    public static class Analytics { }
+}

@@ -1,0 +1,62 @@
+// Stand-in for Unity's rendering, animation and effect components: they keep their state and draw
+// nothing.
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float orthographicSize { get; set; } = 5f;
+        public bool orthographic { get; set; } = true;
+        public float aspect => (float)Screen.width / Screen.height;
+
+        /// <summary>The first enabled camera tagged MainCamera.</summary>
+        public static Camera main =>
+            Engine.AllObjects().Where(go => go.activeInHierarchy && go.tag == "MainCamera")
+                  .Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+
+        /// <summary>An orthographic view: (0,0) is the bottom left and (1,1) the top right.</summary>
+        public Vector3 WorldToViewportPoint(Vector3 position)
+        {
+            Vector3 d = position - transform.position;
+            return new Vector3(0.5f + d.x / (2 * orthographicSize * aspect), 0.5f + d.y / (2 * orthographicSize), d.z);
+        }
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+    }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Animator : Behaviour
+    {
+        public float speed { get; set; } = 1f;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public float startLifetime { get; set; } = 5f;
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>Keeps what it is told to play; no sound comes out.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = clip != null;
+        public void Stop() => isPlaying = false;
+        public void PlayOneShot(AudioClip shot, float volumeScale = 1f) { }
+    }
+}

@@ -1,0 +1,227 @@
+// Stand-in for Unity's runtime services: Time, Debug, Random, Application, Screen, Input,
+// PlayerPrefs (a file under Application.persistentDataPath) and Resources (data files copied beside
+// the program; art is a blank placeholder).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float realtimeSinceStartup { get; private set; }
+        public static float timeSinceLevelLoad { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float timeScale { get; set; } = 1f;
+        public static int frameCount { get; private set; }
+
+        internal static void Reset()
+        {
+            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0;
+            timeScale = 1f;
+            frameCount = 0;
+        }
+
+        internal static void Advance(float dt)
+        {
+            frameCount++;
+            unscaledDeltaTime = dt;
+            deltaTime = dt * timeScale;
+            unscaledTime += dt;
+            realtimeSinceStartup += dt;
+            time += deltaTime;
+            timeSinceLevelLoad += deltaTime;
+        }
+
+        internal static void LevelLoaded() => timeSinceLevelLoad = 0;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Engine.Write("Log: " + message);
+        public static void Log(object message, Object context) => Log(message);
+        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
+        public static void LogWarning(object message) => Engine.Write("Warning: " + message);
+        public static void LogWarning(object message, Object context) => LogWarning(message);
+        public static void LogError(object message) => Engine.Write("Error: " + message);
+        public static void LogError(object message, Object context) => LogError(message);
+        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
+        public static void LogException(Exception exception) => Engine.Write("Exception: " + exception);
+        public static void LogException(Exception exception, Object context) => LogException(exception);
+    }
+
+    public static class Random
+    {
+        static System.Random rng = new System.Random();
+        public static void InitState(int seed) => rng = new System.Random(seed);
+        public static float value => (float)rng.NextDouble();
+        /// <summary>Ints: max is excluded (and min is returned when max &lt;= min).</summary>
+        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+        /// <summary>Floats: max is included.</summary>
+        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static Vector3 insideUnitSphere
+        {
+            get
+            {
+                Vector3 v;
+                do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
+                return v;
+            }
+        }
+        public static Vector2 insideUnitCircle => new Vector2(insideUnitSphere.x, insideUnitSphere.y);
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+
+    public enum SystemLanguage { Arabic = 1, English = 10, Unknown = 42 }
+
+    public static class Application
+    {
+        public static string persistentDataPath { get; internal set; }
+        public static string dataPath => AppContext.BaseDirectory;
+        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        public static bool isPlaying => true;
+        public static bool isEditor => false;
+        public static bool isMobilePlatform => true;
+        public static bool isQuitting { get; internal set; }
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static string version => "1.0.0";
+        public static string identifier => "com.welrinor.game";
+        public static int targetFrameRate { get; set; } = 30;
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+        public static void Quit() => Engine.Quit();
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1080;
+        public static int height { get; set; } = 1920;
+        public static float dpi { get; set; } = 440;
+        public static Rect safeArea => new Rect(0, 0, width, height);
+        public static int sleepTimeout { get; set; }
+    }
+
+    public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, B = 98 }
+
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+
+        /// <summary>Stand-in only: the key counts as pressed in the next frame, as a device would
+        /// report it.</summary>
+        public static void PressKey(KeyCode key) => down.Add(key);
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetKey(KeyCode key) => down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButtonUp(int button) => false;
+        public static Vector3 mousePosition { get; set; }
+        public static int touchCount => 0;
+        internal static void EndFrame() => down.Clear();
+    }
+
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, JsonElement> values;
+
+        static PlayerPrefs() => Engine.resetHooks.Add(() => values = null);
+
+        static string File => Path.Combine(Application.persistentDataPath ?? Path.GetTempPath(), "PlayerPrefs.json");
+
+        static Dictionary<string, JsonElement> Values
+        {
+            get
+            {
+                if (values == null)
+                {
+                    values = System.IO.File.Exists(File)
+                        ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(System.IO.File.ReadAllText(File))
+                        : new Dictionary<string, JsonElement>();
+                }
+                return values;
+            }
+        }
+
+        static void Set(string key, object value) => Values[key] = JsonSerializer.SerializeToElement(value);
+
+        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetFloat(string key, float value) => Set(key, value);
+        public static void SetString(string key, string value) => Set(key, value);
+        public static int GetInt(string key, int defaultValue = 0) =>
+            Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0f) =>
+            Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
+        public static string GetString(string key, string defaultValue = "") =>
+            Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
+        public static bool HasKey(string key) => Values.ContainsKey(key);
+        public static void DeleteKey(string key) => Values.Remove(key);
+        public static void DeleteAll() => Values.Clear();
+
+        public static void Save()
+        {
+            if (values == null) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(File));
+            System.IO.File.WriteAllText(File, JsonSerializer.Serialize(values));
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
+        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
+        public override string ToString() => text;
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; set; } = 1;
+        public int height { get; set; } = 1;
+    }
+
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    /// <summary>A blank placeholder for the art.</summary>
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; set; } = new Texture2D(1, 1);
+        public Rect rect => new Rect(0, 0, texture.width, texture.height);
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
+    }
+
+    public static class Resources
+    {
+        static readonly string[] textExtensions = { ".json", ".txt", ".csv", ".bytes", ".xml" };
+
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path) => Load(path, typeof(Object));
+
+        public static Object Load(string path, Type type)
+        {
+            if (Engine.resources.TryGetValue(path, out Func<Object> make)) return make();
+            if (type == typeof(Sprite)) return new Sprite { name = Path.GetFileName(path) };
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };
+            if (type == typeof(AudioClip)) return new AudioClip { name = Path.GetFileName(path) };
+            if (type != typeof(TextAsset) && type != typeof(Object)) return null;
+            string file = textExtensions.Select(ext => Path.Combine(AppContext.BaseDirectory, "Resources", path + ext)).FirstOrDefault(System.IO.File.Exists);
+            return file == null ? null : new TextAsset(System.IO.File.ReadAllText(file)) { name = Path.GetFileName(path) };
+        }
+    }
+
+    /// <summary>A blank placeholder for a sound.</summary>
+    public class AudioClip : Object
+    {
+        public float length => 1f;
+    }
+}

@@ -1,7 +1,7 @@
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
 using DG.Tweening;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 using Welrinor;
 using Spine.Unity;
 using UnityEngine;

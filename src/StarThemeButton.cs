@@ -1,6 +1,6 @@
 using Welrinor;
 using UnityEngine;
-using Google2u.Localization;
+using rowIds = Google2u.Localization.rowIds;
 using WelrinorFire;
 
 /// <summary>

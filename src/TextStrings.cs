@@ -69,7 +69,7 @@ public class TextStrings : WelrinorSingleton<TextStrings>
     /// <summary>
     /// The language codes that the sheet has columns for.
     /// </summary>
-    public IEnumerable<string> Languages()
+    private IEnumerable<string> Languages()
     {
         return Localization.Instance.GetRow(rowIds.HEADER_CODE).ColumnNames.Where(column => column != "Id");
     }

@@ -42,8 +42,8 @@ public class LanguageTests : EngineTest
         Engine.Pause(true);
 
         Engine.Reset(dataPath);
+        Application.systemLanguage = SystemLanguage.Arabic;
         Assert.Equal("EN", TextStrings.Instance.LanguageCode);
-        Application.systemLanguage = SystemLanguage.English;
     }
 
     [Fact]

@@ -41,6 +41,7 @@ namespace UnityEngine
             Time.Reset();
             Application.persistentDataPath = persistentDataPath;
             Application.isQuitting = false;
+            Application.systemLanguage = SystemLanguage.English;
             foreach (Action hook in resetHooks.ToArray()) hook();
         }
 
@@ -231,7 +232,7 @@ namespace UnityEngine
             {
                 if (i.at > Time.time || !invokes.Contains(i)) continue;
                 if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
-                if (i.owner.isActiveAndEnabled) Call(i.owner, i.method);
+                if (i.owner.gameObject.activeInHierarchy) Call(i.owner, i.method);
             }
         }
 

@@ -8,7 +8,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     {
         public static void SetInt(string key, int value) => PlayerPrefs.SetInt(key, value);
         public static int GetInt(string key, int defaultValue = 0) => PlayerPrefs.GetInt(key, defaultValue);
-        public static void SetLong(string key, long value) => PlayerPrefs.SetString(key, value.ToString());
         public static long GetLong(string key, long defaultValue = 0) =>
             long.TryParse(PlayerPrefs.GetString(key, null), out long v) ? v : defaultValue;
         public static void SetString(string key, string value) => PlayerPrefs.SetString(key, value);

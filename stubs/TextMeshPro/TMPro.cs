@@ -7,11 +7,7 @@ namespace TMPro
     public class TMP_Text : MaskableGraphic
     {
         public virtual string text { get; set; } = "";
-        public float fontSize { get; set; } = 36f;
         public Vector4 margin { get; set; }
-        public bool enableAutoSizing { get; set; }
-        public bool isRightToLeftText { get; set; }
-        public void SetText(string value) => text = value;
     }
 
     public class TextMeshProUGUI : TMP_Text { }

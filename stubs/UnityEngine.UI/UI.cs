@@ -40,7 +40,7 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
     }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+    public enum EventTriggerType { PointerDown, PointerUp, PointerClick }
 
     public class EventTrigger : MonoBehaviour
     {
@@ -63,8 +63,6 @@ namespace UnityEngine.EventSystems
         public virtual void OnPointerDown(PointerEventData data) => Raise(EventTriggerType.PointerDown, data);
         public virtual void OnPointerUp(PointerEventData data) => Raise(EventTriggerType.PointerUp, data);
         public virtual void OnPointerClick(PointerEventData data) => Raise(EventTriggerType.PointerClick, data);
-        public virtual void OnPointerEnter(PointerEventData data) => Raise(EventTriggerType.PointerEnter, data);
-        public virtual void OnPointerExit(PointerEventData data) => Raise(EventTriggerType.PointerExit, data);
     }
 }
 
@@ -74,7 +72,6 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform => (RectTransform)transform;
 
         public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
@@ -110,21 +107,17 @@ namespace UnityEngine.UI
         public Sprite overrideSprite { get => overridden != null ? overridden : sprite; set => overridden = value; }
         public float fillAmount { get; set; } = 1f;
         public Type type { get; set; }
-        public bool preserveAspect { get; set; }
-        public void SetNativeSize() { }
     }
 
     public class Text : MaskableGraphic
     {
         public virtual string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public struct SpriteState
     {
         public Sprite highlightedSprite { get; set; }
         public Sprite pressedSprite { get; set; }
-        public Sprite selectedSprite { get; set; }
         public Sprite disabledSprite { get; set; }
     }
 
@@ -149,12 +142,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public abstract class LayoutGroup : UIBehaviour
     {
-        public RectOffset padding { get; set; } = new RectOffset();
-    }
-
-    public class RectOffset
-    {
-        public int left, right, top, bottom;
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
@@ -168,6 +155,5 @@ namespace UnityEngine.UI
     public class GridLayoutGroup : LayoutGroup
     {
         public Vector2 spacing { get; set; }
-        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
     }
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
         public static readonly List<string> Log = new List<string>();
         public static event Action<string> Logged;
 
-        class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+        class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         /// <summary>Forgets every object, timer, scene, resource, pref and log line; PlayerPrefs then
         /// live under the given folder.</summary>
@@ -217,21 +217,18 @@ namespace UnityEngine
             return scene;
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat) =>
-            invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + delay, repeat = repeat });
+        internal static void AddInvoke(MonoBehaviour owner, string method, float delay) =>
+            invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + delay });
 
         internal static void CancelInvoke(MonoBehaviour owner, string method) =>
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
 
         static void RunInvokes()
         {
             foreach (Invocation i in invokes.ToArray())
             {
                 if (i.at > Time.time || !invokes.Contains(i)) continue;
-                if (i.repeat > 0) i.at += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 if (i.owner.gameObject.activeInHierarchy) Call(i.owner, i.method);
             }
         }
@@ -266,7 +263,7 @@ namespace UnityEngine
             if (source.transform is RectTransform rect)
             {
                 var r = copy.AddComponent<RectTransform>();
-                r.sizeDelta = rect.sizeDelta; r.anchorMin = rect.anchorMin; r.anchorMax = rect.anchorMax; r.pivot = rect.pivot;
+                r.sizeDelta = rect.sizeDelta; r.pivot = rect.pivot;
             }
             copy.transform.localPosition = source.transform.localPosition;
             copy.transform.localRotation = source.transform.localRotation;

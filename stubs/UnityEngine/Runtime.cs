@@ -46,20 +46,17 @@ namespace UnityEngine
     {
         public static void Log(object message) => Engine.Write("Log: " + message);
         public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Engine.Write("Warning: " + message);
         public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Engine.Write("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Engine.Write("Exception: " + exception);
         public static void LogException(Exception exception, Object context) => LogException(exception);
     }
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
-        public static void InitState(int seed) => rng = new System.Random(seed);
+        static readonly System.Random rng = new System.Random();
         public static float value => (float)rng.NextDouble();
         /// <summary>Ints: max is excluded (and min is returned when max &lt;= min).</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
@@ -74,7 +71,6 @@ namespace UnityEngine
                 return v;
             }
         }
-        public static Vector2 insideUnitCircle => new Vector2(insideUnitSphere.x, insideUnitSphere.y);
     }
 
     public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -85,27 +81,19 @@ namespace UnityEngine
     {
         public static string persistentDataPath { get; internal set; }
         public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static bool isPlaying => true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
         public static bool isQuitting { get; internal set; }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version => "1.0.0";
         public static string identifier => "com.welrinor.game";
-        public static int targetFrameRate { get; set; } = 30;
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
-        public static void Quit() => Engine.Quit();
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
-        public static float dpi { get; set; } = 440;
-        public static Rect safeArea => new Rect(0, 0, width, height);
-        public static int sleepTimeout { get; set; }
     }
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, B = 98 }
@@ -118,13 +106,10 @@ namespace UnityEngine
         /// report it.</summary>
         public static void PressKey(KeyCode key) => down.Add(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => false;
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;
         public static Vector3 mousePosition { get; set; }
-        public static int touchCount => 0;
         internal static void EndFrame() => down.Clear();
     }
 
@@ -153,17 +138,13 @@ namespace UnityEngine
         static void Set(string key, object value) => Values[key] = JsonSerializer.SerializeToElement(value);
 
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) =>
             Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
         public static string GetString(string key, string defaultValue = "") =>
             Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
 
         public static void Save()
         {

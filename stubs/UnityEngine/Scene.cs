@@ -13,7 +13,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; }
         public string name { get; }
         public bool IsValid() => name != null;
-        public bool isLoaded => IsValid();
     }
 
     public static class SceneManager
@@ -22,7 +21,6 @@ namespace UnityEngine.SceneManagement
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static Scene GetActiveScene() => active;
-        public static int sceneCountInBuildSettings => Engine.scenes.Count;
 
         public static void LoadScene(int sceneBuildIndex)
         {

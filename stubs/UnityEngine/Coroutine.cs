@@ -41,7 +41,6 @@ namespace UnityEngine
                 case null: return true;
                 case WaitForSeconds _: return Time.time >= resumeAt;
                 case Coroutine c: return c.done;
-                case CustomYieldInstruction y: return !y.keepWaiting;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
             }

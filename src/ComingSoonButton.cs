@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Welrinor;
-using TweenMe;
+using static TweenMe;
 
 public class ComingSoonButton : WelrinorButtonInteractable
 {

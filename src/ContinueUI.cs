@@ -1,6 +1,5 @@
 using Welrinor;
 using TMPro;
-using TweenMe;
 using UnityEngine;
 using UnityEngine.Serialization;
 
@@ -150,7 +149,7 @@ public class ContinueUI : MonoBehaviour
                 {
                     if (CanShowRewardedVideo())
                     {
-                        rewardedAd.GetComponent<TweenMe.TweenMe>().Show();
+                        rewardedAd.GetComponent<TweenMe>().Show();
                     }
                 });
             }
@@ -185,7 +184,7 @@ public class ContinueUI : MonoBehaviour
         }
         else if(rewardedAd.activeSelf)
         {
-            rewardedAd.GetComponent<TweenMe.TweenMe>().CloseDisable();
+            rewardedAd.GetComponent<TweenMe>().CloseDisable();
         }
     }
     
@@ -229,7 +228,7 @@ public class ContinueUI : MonoBehaviour
         }
         else if(rewardedAd.activeSelf)
         {
-            rewardedAd.GetComponent<TweenMe.TweenMe>().CloseDisable();
+            rewardedAd.GetComponent<TweenMe>().CloseDisable();
         }
         
         audioSource.Stop();
@@ -276,7 +275,7 @@ public class ContinueUI : MonoBehaviour
             {
                 if (CanShowRewardedVideo())
                 {
-                    rewardedAd.GetComponent<TweenMe.TweenMe>().Show();
+                    rewardedAd.GetComponent<TweenMe>().Show();
                 }
             });
         }

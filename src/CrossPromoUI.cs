@@ -1,6 +1,5 @@
 using System;
 using Welrinor;
-using TweenMe;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,7 +16,7 @@ public class CrossPromoUI : WelrinorSingletonSafe<CrossPromoUI>
 
     public Image img;
 
-    public TweenMe.TweenMe footer;
+    public TweenMe footer;
 
     private PlaneTweener myTweener;
     private RectTransform myRect;

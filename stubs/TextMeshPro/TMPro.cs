@@ -8,6 +8,13 @@ namespace TMPro
     {
         public virtual string text { get; set; } = "";
         public Vector4 margin { get; set; }
+        public Material fontMaterial { get; set; } = new Material();
+        public void UpdateMeshPadding() { }
+    }
+
+    public static class ShaderUtilities
+    {
+        public static int ID_UnderlayColor = 1;
     }
 
     public class TextMeshProUGUI : TMP_Text { }

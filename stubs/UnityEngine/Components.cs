@@ -39,9 +39,33 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
     }
 
+    /// <summary>Keeps its particles as they were last set; nothing emits or moves them.</summary>
     public class ParticleSystem : Component
     {
+        public struct Particle { public Vector3 position { get; set; } }
+        public struct MainModule { public int maxParticles { get; set; } }
+
+        Particle[] particles = new Particle[0];
+
         public float startLifetime { get; set; } = 5f;
+        public MainModule main { get; set; } = new MainModule { maxParticles = 1000 };
+
+        public int GetParticles(Particle[] buffer)
+        {
+            int count = System.Math.Min(buffer.Length, particles.Length);
+            System.Array.Copy(particles, buffer, count);
+            return count;
+        }
+
+        public void SetParticles(Particle[] buffer, int size) => particles = buffer.Take(size).ToArray();
+    }
+
+    /// <summary>Keeps the colours set on it.</summary>
+    public class Material : Object
+    {
+        readonly System.Collections.Generic.Dictionary<int, Color> colors = new System.Collections.Generic.Dictionary<int, Color>();
+        public void SetColor(int nameID, Color color) => colors[nameID] = color;
+        public Color GetColor(int nameID) => colors.TryGetValue(nameID, out Color color) ? color : Color.clear;
     }
 }
 

@@ -9,6 +9,15 @@ using Welrinor;
 /// </summary>
 public class BaseManager : WelrinorSingletonSafe<BaseManager>
 {
+    /// <summary>The UI's sounds.</summary>
+    [System.Serializable]
+    public class SFXUI
+    {
+        public AudioClip continuePopUp;
+    }
+
+    public SFXUI sfxUI = new SFXUI();
+
     protected override void Awake()
     {
         base.Awake();
@@ -16,6 +25,10 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
 
         Debug.Log("Boot: settings started, animals " + (WelrinorSetting.Instance.userSetting.animalOn ? "on" : "off"));
         Debug.Log("Boot: texts started in " + TextStrings.Instance.LanguageValue + ", " + Localization.Instance.Rows.Count + " rows");
+        ItemManager items = ItemManager.Instance;
+        BillingManager store = WelrinorSingleton<BillingManager>.Instance;
+        Debug.Log("Boot: economy started, " + ItemManager.Gems + " gems, " + ItemManager.Lives + " of " + ItemManager.CapOfLife
+            + " lives, ads " + (WelrinorSingleton<AdvManager>.Instance.CanShowAds() ? "on" : "off"));
     }
 
     private void Start()

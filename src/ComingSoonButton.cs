@@ -26,7 +26,7 @@ public class ComingSoonButton : WelrinorButtonInteractable
             time += newLevelsTime.Subtract(DateTime.UtcNow).ToWelrinorString();
         }
         
-        WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(TextStrings.Get(Google2u.Localization.rowIds.ID_ALL_LEVELS_COMPLETED),  TextStrings.Get(Google2u.Localization.rowIds.ID_THANK_YOU) + "!",
+        WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(TextStrings.Get(Google2u.Localization.rowIds.ID_ALL_LEVELS_COMPLETED) + time,  TextStrings.Get(Google2u.Localization.rowIds.ID_THANK_YOU) + "!",
             null , true, WelrinorSingletonSafe<SpriteLoader>.Instance.others.comingSoon, ShowEffect.Scale0to1, WelrinorPivot.None, string.Empty,true);
     }
 }

@@ -1,7 +1,6 @@
 using Welrinor;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// The offer shown when a level is lost. The player can pay gems for 9 more balls, or watch a
@@ -271,6 +270,7 @@ public class ContinueUI : MonoBehaviour
         else
         {
             // if we are showing then check and show with tween 
+            if (!myTweener.gameObject.activeInHierarchy) return;
             myTweener.Show(() =>
             {
                 if (CanShowRewardedVideo())

@@ -7,4 +7,44 @@ public static class WelrinorExtensions
     {
         return Welrinor.WelrinorStringLib.getNumberString(value, full);
     }
+
+    public static int pickRandom(this int[] items)
+    {
+        return Welrinor.WelrinorRandom.pickRandom(items);
+    }
+
+    /// <summary>
+    /// Embeds a piece of left-to-right text (numbers, tags) in right-to-left text.
+    /// </summary>
+    public static string ValidateRTL(string text)
+    {
+        return "\u202B" + text + "\u202C";
+    }
+
+    /// <summary>
+    /// "2d 05h" for days, else "hh:mm:ss".
+    /// </summary>
+    public static string ToWelrinorString(this System.TimeSpan time)
+    {
+        if (time.Days > 0)
+        {
+            return string.Format("{0}d {1:00}h", time.Days, time.Hours);
+        }
+        return string.Format("{0:00}:{1:00}:{2:00}", time.Hours, time.Minutes, time.Seconds);
+    }
+
+    public static bool IsNone(this Welrinor.WelrinorPivot pivot)
+    {
+        return pivot == Welrinor.WelrinorPivot.None;
+    }
+
+    public static UnityEngine.Vector2 ToVector2(this Welrinor.WelrinorPivot pivot)
+    {
+        return new UnityEngine.Vector2(0.5f, 0.5f);
+    }
+
+    public static string ToLevelString(this int level)
+    {
+        return "Level_" + level;
+    }
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Welrinor;
 using UnityEngine.Events;
-using DG.Tweening;
 
 /// <summary>
 /// Game view IOS recording off in top left.

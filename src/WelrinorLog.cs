@@ -6,4 +6,14 @@ public static class WelrinorLog
     {
         Debug.LogError(message, context);
     }
+
+    public static void Info(string message)
+    {
+        Debug.Log(message);
+    }
+
+    public static void Exception(System.Exception exception)
+    {
+        Debug.LogException(exception);
+    }
 }

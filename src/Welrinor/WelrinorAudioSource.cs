@@ -13,5 +13,19 @@ namespace Welrinor
             get { return GetComponent<AudioSource>().volume; }
             set { GetComponent<AudioSource>().volume = value; }
         }
+
+        public void Play(AudioClip clip, float volume, bool loop)
+        {
+            AudioSource source = GetComponent<AudioSource>();
+            source.clip = clip;
+            source.volume = volume;
+            source.loop = loop;
+            source.Play();
+        }
+
+        public void Stop()
+        {
+            GetComponent<AudioSource>().Stop();
+        }
     }
 }

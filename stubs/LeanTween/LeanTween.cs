@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum LeanTweenType { linear, easeOutExpo }
+
 public class LTDescr
 {
     static int nextId;
@@ -14,11 +16,13 @@ public class LTDescr
     internal bool ignoreTimeScale;
     internal Action<float> onUpdate;
     internal Action onComplete;
+    internal LeanTweenType ease;
 
     public LTDescr setUseEstimatedTime(bool useEstimatedTime) { ignoreTimeScale = useEstimatedTime; return this; }
     public LTDescr setIgnoreTimeScale(bool useUnScaledTime) { ignoreTimeScale = useUnScaledTime; return this; }
     public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
     public LTDescr setDelay(float delay) { this.delay = delay; return this; }
+    public LTDescr setEase(LeanTweenType ease) { this.ease = ease; return this; }
 
     /// <summary>Moves the tween on by one frame; true once it has finished and called back.</summary>
     internal bool Step()
@@ -27,7 +31,8 @@ public class LTDescr
         elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         if (elapsed < delay) return false;
         float t = duration <= 0 ? 1f : Mathf.Clamp01((elapsed - delay) / duration);
-        onUpdate?.Invoke(from + (to - from) * t);
+        float eased = ease == LeanTweenType.easeOutExpo && t < 1f ? 1f - (float)Math.Pow(2, -10 * t) : t;
+        onUpdate?.Invoke(from + (to - from) * eased);
         if (t < 1f) return false;
         onComplete?.Invoke();
         return true;
@@ -71,6 +76,12 @@ public static class LeanTween
 
     public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time) =>
         Add(gameObject, time, callOnUpdate, from, to);
+
+    public static LTDescr move(GameObject gameObject, Vector3 to, float time)
+    {
+        Vector3 from = gameObject.transform.position;
+        return Add(gameObject, time, t => gameObject.transform.position = Vector3.Lerp(from, to, t));
+    }
 
     public static void cancel(int uniqueId) => tweens.RemoveAll(t => t.id == uniqueId);
 

@@ -41,6 +41,7 @@ namespace UnityEngine
             Time.Reset();
             Application.persistentDataPath = persistentDataPath;
             Application.isQuitting = false;
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.systemLanguage = SystemLanguage.English;
             foreach (Action hook in resetHooks.ToArray()) hook();
         }

@@ -88,6 +88,14 @@ namespace UnityEngine
         public static string version => "1.0.0";
         public static string identifier => "com.welrinor.game";
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+    }
+
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class StackTraceUtility
+    {
+        public static string ExtractStackTrace() => Environment.StackTrace;
     }
 
     public static class Screen
@@ -187,6 +195,7 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(Object));
+        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
 
         public static Object Load(string path, Type type)
         {

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The level being played, and the levels' settings.
+/// </summary>
+public static class GlobalData
+{
+    /// <summary>Bonus-mode runs are numbered above the map's levels.</summary>
+    private const int NEVERLAND_LEVEL_FROM = 1000001;
+
+    private static int currentLevel = 1;
+
+    public static Dictionary<int, LevelConfigData> LevelConfigDataMap = new Dictionary<int, LevelConfigData>();
+
+    public static int GetCurrentLevel()
+    {
+        return currentLevel;
+    }
+
+    public static void SetCurrentLevel(int level)
+    {
+        currentLevel = level;
+    }
+
+    public static bool IsNeverlandLevel()
+    {
+        return IsNeverlandLevel(currentLevel);
+    }
+
+    public static bool IsNeverlandLevel(int level)
+    {
+        return level >= NEVERLAND_LEVEL_FROM;
+    }
+
+    public static bool IsRiggedLevel(int level)
+    {
+        foreach (AppConfig.RiggedLevel rigged in AppConfig.RiggedLevelData)
+        {
+            if (rigged.Level == level) return true;
+        }
+        return false;
+    }
+}

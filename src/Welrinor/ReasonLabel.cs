@@ -1,0 +1,11 @@
+namespace Welrinor
+{
+    /// <summary>
+    /// Why gems or items were spent or given, for the logs.
+    /// </summary>
+    public enum ReasonLabel
+    {
+        ContinueBuy,
+        LevelRushGift
+    }
+}

@@ -1,0 +1,4 @@
+namespace Welrinor
+{
+    public enum RewardType { GOLD, LIFE }
+}

@@ -1,0 +1,20 @@
+namespace Welrinor
+{
+    /// <summary>
+    /// Rewards for social actions (follow, like, share).
+    /// </summary>
+    public class WelrinorSocialRewarder
+    {
+        public class Reward
+        {
+            public RewardType type;
+            public int amount;
+
+            public Reward(RewardType type, int amount)
+            {
+                this.type = type;
+                this.amount = amount;
+            }
+        }
+    }
+}

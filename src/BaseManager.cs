@@ -2,6 +2,7 @@ using Google2u;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Welrinor;
+using Welrinor.Notification;
 
 /// <summary>
 /// What the first scene holds: it stays for the whole run, starts the app-wide managers, then
@@ -29,6 +30,12 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
         BillingManager store = WelrinorSingleton<BillingManager>.Instance;
         Debug.Log("Boot: economy started, " + ItemManager.Gems + " gems, " + ItemManager.Lives + " of " + ItemManager.CapOfLife
             + " lives, ads " + (WelrinorSingleton<AdvManager>.Instance.CanShowAds() ? "on" : "off"));
+        LocalNotifications reminders = LocalNotifications.Instance;
+        WelrinorNotificationController notifications = WelrinorNotificationController.Instance;
+        NeverlandManager.Instance.Initialize();
+        CrownRushManager.Instance.Initialize();
+        Debug.Log("Boot: bonus mode started, " + NItemManager.Ticket + " ticket(s), next in " + NeverlandManager.Instance.GetRemainingTimeString()
+            + "; crown rush " + (CrownRushManager.Instance.IsCrownRushLive() ? "live" : "not live"));
     }
 
     private void Start()

@@ -12,6 +12,12 @@ public static class GlobalData
 
     public static Dictionary<int, LevelConfigData> LevelConfigDataMap = new Dictionary<int, LevelConfigData>();
 
+    /// <summary>A bonus-mode run is being played.</summary>
+    public static bool IsNeverlandActive
+    {
+        get { return IsNeverlandLevel(currentLevel); }
+    }
+
     public static int GetCurrentLevel()
     {
         return currentLevel;

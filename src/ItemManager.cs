@@ -8,6 +8,32 @@ using Welrinor;
 public class ItemManager : WelrinorSingleton<ItemManager>
 {
     private const string LIVES_KEY = "ItemManager.Lives";
+    private const string SPINS_KEY = "ItemManager.Spins";
+
+    public static event System.Action SpinsChanged = delegate { };
+
+    /// <summary>The spin-wheel spins the player holds.</summary>
+    public static int Spins
+    {
+        get { return ObscuredPrefs.GetInt(SPINS_KEY, 0); }
+    }
+
+    /// <summary>
+    /// The daily free spin is given only to a player who holds none.
+    /// </summary>
+    public bool CanRewardSpinWheel()
+    {
+        return Spins == 0;
+    }
+
+    public void AddSpin(int count, bool notify)
+    {
+        ObscuredPrefs.SetInt(SPINS_KEY, Spins + count);
+        if (notify)
+        {
+            SpinsChanged();
+        }
+    }
 
     public static int Gems
     {

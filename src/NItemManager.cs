@@ -167,6 +167,7 @@ public class NItemManager : WelrinorSingleton<NItemManager>
     private void SetTicketRefilNotification()
     {
         var remainingTime = NeverlandManager.Instance.GetRemainingTime().TotalSeconds;
+        CancelTicketNotification();
         if (Ticket > 0)
         {
             return;
@@ -176,8 +177,6 @@ public class NItemManager : WelrinorSingleton<NItemManager>
         {
             return;
         }
-
-        CancelTicketNotification();
 
         Debug.Log("Settng notifications");
         if (WelrinorSetting.HasInstance && LocalNotifications.HasInstance && 

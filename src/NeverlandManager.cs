@@ -3,7 +3,6 @@ using Welrinor;
 using WelrinorFire;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.U2D;
 
 /// <summary>
 /// Runs the ticket refill timer, the keys collected in the current run and chest opening for the
@@ -27,6 +26,7 @@ public class NeverlandManager : WelrinorSingleton<NeverlandManager>
     {
         if (!IsAvailable() && WelrinorEventManager.Instance.IsReady(EVENT_KEY, true))
         {
+            ResetEventTime();
             NItemManager.Instance.AddTicket();
         }
     }

@@ -1,6 +1,5 @@
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
-using DG.Tweening;
 using rowIds = Google2u.Localization.rowIds;
 using Welrinor;
 using Spine.Unity;

@@ -14,4 +14,5 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
     }
 
     public Others others = new Others();
+    public Sprite iconStarPopUp;
 }

@@ -47,4 +47,22 @@ public static class WelrinorExtensions
     {
         return "Level_" + level;
     }
+
+    public static string Reverse(this string text)
+    {
+        char[] chars = text.ToCharArray();
+        System.Array.Reverse(chars);
+        return new string(chars);
+    }
+
+    public static void Shuffle<T>(this System.Collections.Generic.List<T> list)
+    {
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = UnityEngine.Random.Range(0, i + 1);
+            T item = list[i];
+            list[i] = list[j];
+            list[j] = item;
+        }
+    }
 }

@@ -12,6 +12,11 @@ public static class WelrinorLog
         Debug.Log(message);
     }
 
+    public static void Warn(string message)
+    {
+        Debug.LogWarning(message);
+    }
+
     public static void Exception(System.Exception exception)
     {
         Debug.LogException(exception);

@@ -11,6 +11,8 @@ namespace Welrinor
 
         /// <summary>One popup per PopupType, in enum order.</summary>
         public PlaneTweener[] popups;
+        /// <summary>The friends' leaderboard.</summary>
+        public PlaneTweener dalmelixLeaderboardPlane;
 
         public void Show(PopupType type, string source = null, WelrinorPivot pivot = WelrinorPivot.None)
         {
@@ -21,6 +23,15 @@ namespace Welrinor
                 popup.GetComponent<RectTransform>().pivot = pivot.ToVector2();
             }
             popup.Show();
+        }
+
+        /// <summary>
+        /// Shows the friends' leaderboard beside another popup.
+        /// </summary>
+        public void ShowFBPopup(string source)
+        {
+            Debug.Log("Leaderboard from " + source);
+            dalmelixLeaderboardPlane.Show();
         }
     }
 }

@@ -6,6 +6,8 @@ namespace Welrinor
     public enum ReasonLabel
     {
         ContinueBuy,
-        LevelRushGift
+        LevelRushGift,
+        NeverlandTicket,
+        ReawardedBoost
     }
 }

@@ -22,7 +22,7 @@ namespace Welrinor
         }
 
         public void SendEventHit(string category, string action, string label = null, long value = -1,
-            Action hitCallback = null, Dictionary<string, string> parameters = null, string screenName = null)
+            Action hitCallback = null, Dictionary<string, string> parameters = null, string screenName = null, bool nonInteraction = false)
         {
             Debug.Log("GA event " + category + "/" + action + "/" + label + " " + value + " on " + (screenName ?? screen));
             if (hitCallback != null) hitCallback();

@@ -8,5 +8,36 @@ namespace Welrinor
         {
             return JsonConvert.DeserializeObject<T>(json);
         }
+
+        /// <summary>
+        /// The fallback when the text is empty or not valid JSON of the type.
+        /// </summary>
+        public static T Deserialize<T>(string json, T fallback)
+        {
+            if (string.IsNullOrEmpty(json))
+            {
+                return fallback;
+            }
+            try
+            {
+                return JsonConvert.DeserializeObject<T>(json);
+            }
+            catch (JsonException)
+            {
+                return fallback;
+            }
+        }
+
+        public static string Serialize(object value, string fallback)
+        {
+            try
+            {
+                return JsonConvert.SerializeObject(value);
+            }
+            catch (JsonException)
+            {
+                return fallback;
+            }
+        }
     }
 }

@@ -1,3 +1,6 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
 namespace Welrinor
 {
     /// <summary>
@@ -5,6 +8,16 @@ namespace Welrinor
     /// </summary>
     public class WelrinorLoading : WelrinorSingletonSafe<WelrinorLoading>
     {
+        /// <summary>
+        /// Shows the loading overlay in the given style and loads the game scene.
+        /// </summary>
+        public void ShowLevelLoadingEffect(int effect)
+        {
+            gameObject.SetActive(true);
+            Debug.Log("Loading the game, effect " + effect);
+            SceneManager.LoadSceneAsync(Constants.Levels.GAME);
+        }
+
         public void Hide()
         {
             gameObject.SetActive(false);

@@ -12,9 +12,17 @@ namespace Welrinor
         public class UserSetting
         {
             public bool animalOn = true;
+            public bool notificationOn = true;
+            public bool bonusLevelNotificationOn = true;
+            public bool spinNotificationOn = true;
         }
 
         public UserSetting userSetting;
+
+        public static bool HasUserSetting
+        {
+            get { return HasInstance && Instance.userSetting != null; }
+        }
 
         protected override void Awake()
         {
@@ -22,6 +30,12 @@ namespace Welrinor
             userSetting = PlayerPrefs.HasKey(USER_SETTING_KEY)
                 ? WelrinorJsonConvert.Deserialize<UserSetting>(PlayerPrefs.GetString(USER_SETTING_KEY))
                 : new UserSetting();
+        }
+
+        protected override void Save()
+        {
+            PlayerPrefs.SetString(USER_SETTING_KEY, WelrinorJsonConvert.Serialize(userSetting, string.Empty));
+            base.Save();
         }
     }
 }

@@ -7,6 +7,11 @@ namespace WelrinorFire
     /// </summary>
     public static class WelrinorFirebaseAnalytics
     {
+        public static void SendButtonHit(string name, string category)
+        {
+            Debug.Log("Firebase button " + category + "/" + name);
+        }
+
         public static void SendLevelStartHit(int level)
         {
             Debug.Log("Firebase level_start " + level);

@@ -72,6 +72,7 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
+        public virtual Material material { get; set; }
         public RectTransform rectTransform => (RectTransform)transform;
 
         public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();

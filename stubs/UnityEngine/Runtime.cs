@@ -104,7 +104,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, B = 98 }
+    public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, B = 98, T = 116 }
 
     public static class Input
     {

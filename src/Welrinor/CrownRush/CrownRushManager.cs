@@ -18,7 +18,7 @@ public class CrownRushManager : WelrinorSingleton<CrownRushManager>
     
     public void Initialize()
     {
-        IsCrownRushAvailable = false;
+        IsCrownRushAvailable = true;
         LoadFromLocal();
         CheckForCrownRush();
         
@@ -42,7 +42,7 @@ public class CrownRushManager : WelrinorSingleton<CrownRushManager>
                 {
                     CrownRushData.ResetCrownRushData(UnbiasedTime.Instance.UtcNow(), TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(30), true);
                 }
-                else if (CrownRushData.GetCurrentEventEndTime() < UnbiasedTime.Instance.Now() && CrownRushData.GetNextEventStartTime() > UnbiasedTime.Instance.Now())
+                else if (CrownRushData.GetCurrentEventEndTime() < UnbiasedTime.Instance.UtcNow() && CrownRushData.GetNextEventStartTime() > UnbiasedTime.Instance.UtcNow())
                 {
                     DateTime eventTime = CrownRushData.GetNextEventStartTime();
                     CrownRushData.ResetCrownRushData(eventTime, TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(30), true);

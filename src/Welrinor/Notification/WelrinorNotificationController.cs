@@ -1,6 +1,4 @@
 using Welrinor;
-using Welrinor.Ads;
-using Notification.Ultils;
 using UnityEngine;
 
 namespace Welrinor.Notification

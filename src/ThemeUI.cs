@@ -1,0 +1,12 @@
+using Welrinor;
+
+/// <summary>
+/// The theme picker.
+/// </summary>
+public class ThemeUI : WelrinorSingletonSafe<ThemeUI>
+{
+    public void Show()
+    {
+        gameObject.SetActive(true);
+    }
+}

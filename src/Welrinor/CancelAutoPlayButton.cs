@@ -1,0 +1,9 @@
+namespace Welrinor
+{
+    /// <summary>
+    /// A map button (stars, themes, spin wheel).
+    /// </summary>
+    public class CancelAutoPlayButton : WelrinorButtonInteractable
+    {
+    }
+}

@@ -31,6 +31,7 @@ public class EconomyTests : EngineTest
     /// <summary>The lost-level offer as the game scene holds it: the panel is its own tweener.</summary>
     static ContinueUI BuildContinue(out GameplayController game, out CountdownTimer timer, out GameObject video, out WelrinorText cost)
     {
+        GlobalData.SetCurrentLevel(1);
         Build<BaseManager>(false);
         Build<WelrinorToast>(("text", Label()));
         timer = Inactive<CountdownTimer>();
@@ -85,8 +86,8 @@ public class EconomyTests : EngineTest
     [Fact]
     public void VideoContinueNeedsAWatchedAdAndTheLevelGate()
     {
-        GlobalData.SetCurrentLevel(20);
         var ui = BuildContinue(out var game, out _, out var video, out _);
+        GlobalData.SetCurrentLevel(20);
         ui.ShowUI(true);
         Run(0.5f);
         Assert.False(video.activeSelf);

@@ -15,9 +15,10 @@ public static class Program
         Engine.Logged += Console.WriteLine;
         Engine.Reset(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "WelrinorGame"));
 
-        Engine.RegisterScene("Boot", () => new GameObject("BaseManager").AddComponent<BaseManager>());
-        Engine.RegisterScene("Map", () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
-        Engine.RegisterScene("Game", () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
+        Func<GameObject> camera = () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+        Engine.RegisterScene("Boot", () => { camera(); new GameObject("BaseManager").AddComponent<BaseManager>(); });
+        Engine.RegisterScene("Map", () => camera());
+        Engine.RegisterScene("Game", () => camera());
 
         SceneManager.LoadScene(0);
         Engine.Run(seconds);

@@ -16,6 +16,9 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
 
         Debug.Log("Boot: settings started, animals " + (WelrinorSetting.Instance.userSetting.animalOn ? "on" : "off"));
         Debug.Log("Boot: texts started in " + TextStrings.Instance.LanguageValue + ", " + Localization.Instance.Rows.Count + " rows");
+        Debug.Log("Boot: unlocks started, level " + UnlockManager.Instance.MaxLevelUnlocked + ", dragon " + BubbleThemeManager.Instance.dragTheme);
+        // Kept with this object, the colour-blind filter is applied again on each scene load.
+        gameObject.AddComponent<ColorBlindController>();
     }
 
     private void Start()

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class TabVisibilityItem : MonoBehaviour
 {
-    public TabManager.TabType me;
+    public ThemeUI.TabType me;
 
     /// <summary>
     /// Tweens the item in when its tab is chosen; otherwise tweens it out, then deactivates it.
     /// </summary>
-    public void TabValueChanged(TabManager.TabType selectedType)
+    public void TabValueChanged(ThemeUI.TabType selectedType)
     {
         var tweenMe = GetComponent<TweenMe>();
         if (tweenMe != null)
@@ -36,7 +36,7 @@ public class TabVisibilityItem : MonoBehaviour
         }
     }
 
-    bool IsItMe(TabManager.TabType selectedType)
+    bool IsItMe(ThemeUI.TabType selectedType)
     {
         return selectedType == me;
     }

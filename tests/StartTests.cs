@@ -10,8 +10,8 @@ public class StartTests : EngineTest
     [Fact]
     public void BootStartsTheManagersThenLoadsTheMap()
     {
-        Engine.RegisterScene("Boot", () => new GameObject("BaseManager").AddComponent<BaseManager>());
-        Engine.RegisterScene("Map", null);
+        Engine.RegisterScene("Boot", () => { new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" }; new GameObject("BaseManager").AddComponent<BaseManager>(); });
+        Engine.RegisterScene("Map", () => new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" });
         SceneManager.LoadScene(0);
         Run(0.1f);
 

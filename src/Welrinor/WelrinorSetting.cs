@@ -1,9 +1,11 @@
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace Welrinor
 {
     /// <summary>
-    /// The player's settings, read from the prefs when the manager starts.
+    /// The player's settings, read from the prefs when the manager starts and written back when
+    /// the app pauses or quits.
     /// </summary>
     public class WelrinorSetting : WelrinorSingleton<WelrinorSetting>
     {
@@ -12,6 +14,7 @@ namespace Welrinor
         public class UserSetting
         {
             public bool animalOn = true;
+            public ColorBlindMode colorBlindMode = ColorBlindMode.Normal;
         }
 
         public UserSetting userSetting;
@@ -22,6 +25,12 @@ namespace Welrinor
             userSetting = PlayerPrefs.HasKey(USER_SETTING_KEY)
                 ? WelrinorJsonConvert.Deserialize<UserSetting>(PlayerPrefs.GetString(USER_SETTING_KEY))
                 : new UserSetting();
+        }
+
+        protected override void Save()
+        {
+            PlayerPrefs.SetString(USER_SETTING_KEY, JsonConvert.SerializeObject(userSetting));
+            base.Save();
         }
     }
 }

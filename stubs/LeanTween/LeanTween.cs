@@ -72,6 +72,9 @@ public static class LeanTween
     public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time) =>
         Add(gameObject, time, callOnUpdate, from, to);
 
+    public static LTDescr value(GameObject gameObject, Action<Vector2> callOnUpdate, Vector2 from, Vector2 to, float time) =>
+        Add(gameObject, time, t => callOnUpdate(Vector2.Lerp(from, to, t)));
+
     public static void cancel(int uniqueId) => tweens.RemoveAll(t => t.id == uniqueId);
 
     public static void cancel(GameObject gameObject) => tweens.RemoveAll(t => ReferenceEquals(t.owner, gameObject));

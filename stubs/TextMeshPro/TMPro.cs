@@ -9,6 +9,7 @@ namespace TMPro
         public virtual string text { get; set; } = "";
         public Vector4 margin { get; set; }
         public Material fontMaterial { get; set; } = new Material();
+        public Material fontSharedMaterial { get; set; }
         public void UpdateMeshPadding() { }
     }
 

@@ -37,6 +37,9 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed { get; set; } = 1f;
+        /// <summary>Stand-in only: the state last asked for with Play.</summary>
+        public string playing { get; private set; }
+        public void Play(string stateName) => playing = stateName;
     }
 
     /// <summary>Keeps its particles as they were last set; nothing emits or moves them.</summary>

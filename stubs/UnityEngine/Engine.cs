@@ -58,7 +58,7 @@ namespace UnityEngine
         }
 
         /// <summary>One frame: Start, Update, Invoke timers, coroutines, tweens, LateUpdate, end of
-        /// frame, then the destruction that was asked for.</summary>
+        /// frame, OnGUI, then the destruction that was asked for.</summary>
         public static void Step(float deltaTime = 1f / 30f)
         {
             Time.Advance(deltaTime);
@@ -72,7 +72,10 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.isActiveAndEnabled && mb.started) Call(mb, "LateUpdate");
             StepCoroutines(true);
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (mb.isActiveAndEnabled && mb.started) Call(mb, "OnGUI");
             Input.EndFrame();
+            GUI.EndFrame();
             foreach (var p in pendingDestroy.ToArray())
                 if (p.at <= Time.time) { pendingDestroy.Remove(p); DestroyNow(p.obj); }
         }

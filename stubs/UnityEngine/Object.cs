@@ -105,6 +105,11 @@ namespace UnityEngine
             }
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            // As Unity's serializer does, a serialized array field starts empty, never null.
+            for (Type t = type; c is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Engine.AnyInstance | BindingFlags.DeclaredOnly))
+                    if (f.FieldType.IsArray && f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                        f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
             components.Add(c);
             if (c is MonoBehaviour mb) Engine.Added(mb);
             return c;

@@ -113,6 +113,19 @@ namespace UnityEngine
         internal static void EndFrame() => down.Clear();
     }
 
+    /// <summary>Immediate-mode GUI: nothing is drawn; a button reports the tap that the device
+    /// gave it.</summary>
+    public static class GUI
+    {
+        static readonly HashSet<string> tapped = new HashSet<string>();
+
+        /// <summary>Stand-in only: the button with this text counts as tapped in the next OnGUI
+        /// pass.</summary>
+        public static void Tap(string text) => tapped.Add(text);
+        public static bool Button(Rect position, string text) => tapped.Remove(text);
+        internal static void EndFrame() => tapped.Clear();
+    }
+
     public static class PlayerPrefs
     {
         static Dictionary<string, JsonElement> values;

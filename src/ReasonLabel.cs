@@ -1,0 +1,7 @@
+/// <summary>
+/// Why an item was given or spent, as the economy reports it.
+/// </summary>
+public enum ReasonLabel
+{
+    LevelRushGift,
+}

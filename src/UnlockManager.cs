@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using CodeStage.AntiCheat.ObscuredTypes;
+using Welrinor;
+
+/// <summary>
+/// What the player has unlocked: each theme, animal and boost opens at its level of the maps
+/// below, once the highest unlocked level reaches it. A theme without an entry stays locked.
+/// </summary>
+public class UnlockManager : WelrinorSingleton<UnlockManager>
+{
+    public Dictionary<CharacterTheme, int> characterThemeUnlockMap = new Dictionary<CharacterTheme, int>
+    {
+        { CharacterTheme.Random, 1 }, { CharacterTheme.PlrCharacter_1, 1 }, { CharacterTheme.PlrCharacter_2, 10 },
+        { CharacterTheme.PlrCharacter_3, 25 }, { CharacterTheme.PlrCharacter_4, 50 }, { CharacterTheme.PlrCharacter_5, 75 },
+        { CharacterTheme.PlrCharacter_6, 100 }, { CharacterTheme.PlrCharacter_7, 150 },
+    };
+
+    public Dictionary<RescueBirdTheme, int> babyBirdThemeUnlockMap = new Dictionary<RescueBirdTheme, int>
+    {
+        { RescueBirdTheme.FlyAway_Bird_Pink, 1 }, { RescueBirdTheme.FlyAway_Bird_Blue, 5 }, { RescueBirdTheme.FlyAway_Bird_Green, 15 },
+        { RescueBirdTheme.Attacking_Bird_First, 20 }, { RescueBirdTheme.FlyAway_Bird_Yellow, 30 }, { RescueBirdTheme.Attacking_Bird_Second, 40 },
+        { RescueBirdTheme.FlyAway_Bird_Purple, 45 }, { RescueBirdTheme.FlyAway_Bird_Red, 60 },
+    };
+
+    public Dictionary<EnemyTheme, int> dragonThemeUnlockMap = new Dictionary<EnemyTheme, int>
+    {
+        { EnemyTheme.Random, 1 }, { EnemyTheme.Minion_First, 1 }, { EnemyTheme.Minion_Second, 20 },
+        { EnemyTheme.Minion_Third, 40 }, { EnemyTheme.MiniBoss, 60 }, { EnemyTheme.Boss, 80 },
+    };
+
+    public Dictionary<Animals, int> animalUnlockMap = new Dictionary<Animals, int>
+    {
+        { Animals.Bg_Creature_1, 10 }, { Animals.Bg_Creature_2, 30 }, { Animals.Bg_Creature_3, 50 }, { Animals.Bg_Creature_4, 70 },
+    };
+
+    public Dictionary<BoostType, int> boostUnlockMap = new Dictionary<BoostType, int>
+    {
+        { BoostType.Bomb, 6 }, { BoostType.Magic, 8 }, { BoostType.PeekUp, 10 }, { BoostType.Fireball, 12 },
+        { BoostType.Snake, 14 }, { BoostType.Splash, 16 }, { BoostType.Arrow, 18 }, { BoostType.ThreeBubbles, 20 },
+        { BoostType.DoubleScore, 22 }, { BoostType.PlusBalls, 24 },
+    };
+
+    /// <summary>
+    /// The highest level the player may play, as the level progress keeps it.
+    /// </summary>
+    public int MaxLevelUnlocked
+    {
+        get { return ObscuredPrefs.GetInt("MaxUnlockedLevel", 1); }
+    }
+
+    public bool IsUnlocked(CharacterTheme theme) { return IsUnlocked(characterThemeUnlockMap, theme); }
+
+    public bool IsUnlocked(RescueBirdTheme theme) { return IsUnlocked(babyBirdThemeUnlockMap, theme); }
+
+    public bool IsUnlocked(EnemyTheme theme) { return IsUnlocked(dragonThemeUnlockMap, theme); }
+
+    public bool IsUnlocked(Animals animal) { return IsUnlocked(animalUnlockMap, animal); }
+
+    public bool IsUnlocked(BoostType boost) { return IsUnlocked(boostUnlockMap, boost); }
+
+    bool IsUnlocked<T>(Dictionary<T, int> map, T key)
+    {
+        int level;
+        return map.TryGetValue(key, out level) && MaxLevelUnlocked >= level;
+    }
+
+    /// <summary>
+    /// The boost that opens at this level, or Invalid. With unlockOneTimeOnly, a level already
+    /// passed unlocks nothing again.
+    /// </summary>
+    public BoostType ToUnlockBoost(int level, bool unlockOneTimeOnly)
+    {
+        if (unlockOneTimeOnly && level < MaxLevelUnlocked)
+            return BoostType.Invalid;
+        foreach (var pair in boostUnlockMap)
+            if (pair.Value == level)
+                return pair.Key;
+        return BoostType.Invalid;
+    }
+}

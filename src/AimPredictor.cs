@@ -77,11 +77,8 @@ public class AimPredictor : WelrinorSingletonScene<AimPredictor>
         float y = GetYHit(x, startPos, direction) + ERROR;
 
         startPos = new Vector3(x, y, startPos.z);
-        // The bounce direction is always the arrow's direction with x mirrored, whatever the
-        // current direction is.
-        direction = new Vector3(Arrow.transform.right.x * -1,
-                                Arrow.transform.right.y,
-                                Arrow.transform.right.z);
+        // The bounce mirrors the current direction's x.
+        direction = new Vector3(direction.x * -1, direction.y, direction.z);
 
         aimTargetHelper.position = startPos;
       }
@@ -137,9 +134,7 @@ public class AimPredictor : WelrinorSingletonScene<AimPredictor>
         float y = GetYHit(x, startPos, direction) + ERROR;
 
         startPos = new Vector3(x, y, startPos.z);
-        direction = new Vector3(Arrow.transform.right.x * -1,
-                                Arrow.transform.right.y,
-                                Arrow.transform.right.z);
+        direction = new Vector3(direction.x * -1, direction.y, direction.z);
       }
       else if (hit == 4)
       {

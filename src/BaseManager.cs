@@ -9,6 +9,31 @@ using Welrinor;
 /// </summary>
 public class BaseManager : WelrinorSingletonSafe<BaseManager>
 {
+    [System.Serializable]
+    public class SFXRescueBirds
+    {
+        public AudioClip release, landed, attack, speech;
+        public AudioClip[] flying = new AudioClip[0];
+    }
+
+    [System.Serializable]
+    public class SFXEnemy
+    {
+        public AudioClip entry, die, hit, gContinue, win, happy;
+    }
+
+    [System.Serializable]
+    public class SFXOther
+    {
+        public AudioClip paintSplash;
+    }
+
+    public SFXRescueBirds sfxRescueBirds = new SFXRescueBirds();
+    public SFXEnemy sfxBoss = new SFXEnemy();
+    public SFXEnemy sfxMiniBoss = new SFXEnemy();
+    public SFXEnemy sfxMinions = new SFXEnemy();
+    public SFXOther sfxOther = new SFXOther();
+
     protected override void Awake()
     {
         base.Awake();

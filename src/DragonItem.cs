@@ -1,6 +1,4 @@
 using System.Collections;
-using AWSCore;
-using DG.Tweening;
 using Welrinor;
 using Spine;
 using Spine.Unity;

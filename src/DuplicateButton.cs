@@ -1,7 +1,6 @@
 using Welrinor;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// After its own click, forwards the click to dupButton, optionally after a delay.

@@ -16,6 +16,22 @@ public static class GlobalData
     }
 
     /// <summary>
+    /// Every tenth level is fought against a dragon; 0 stands for the current level.
+    /// </summary>
+    public static bool IsDragonLevel(int level)
+    {
+        return (level == 0 ? currentLevel : level) % 10 == 0;
+    }
+
+    /// <summary>
+    /// Every fiftieth level brings a mini boss before the boss; 0 stands for the current level.
+    /// </summary>
+    public static bool IsDragonDoubleBossLevel(int level)
+    {
+        return (level == 0 ? currentLevel : level) % 50 == 0;
+    }
+
+    /// <summary>
     /// The bonus mode plays the config levels set aside for it.
     /// </summary>
     public static bool IsNeverlandLevel()

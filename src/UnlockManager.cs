@@ -41,6 +41,16 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
     };
 
     /// <summary>
+    /// The special bubbles, each brought in at its level.
+    /// </summary>
+    public NewBall[] newBalls =
+    {
+        new NewBall(3, BubbleType.BLACK_STONE), new NewBall(7, BubbleType.THUNDERBALL), new NewBall(9, BubbleType.FROST_BUBBLE),
+        new NewBall(11, BubbleType.STAR_BUBBLE), new NewBall(13, BubbleType.SKELETON_BUBBLE), new NewBall(15, BubbleType.STONE_BUBBLE),
+        new NewBall(17, BubbleType.MUSHROOM), new NewBall(19, BubbleType.SMILEY_BUBBLE),
+    };
+
+    /// <summary>
     /// The highest level the player may play, as the level progress keeps it.
     /// </summary>
     public int MaxLevelUnlocked

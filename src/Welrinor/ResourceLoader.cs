@@ -10,6 +10,14 @@ namespace Welrinor
     {
         private readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
 
+        /// <summary>
+        /// The prefab or asset at the path.
+        /// </summary>
+        public Object GetObj(string path)
+        {
+            return Resources.Load(path);
+        }
+
         public Sprite GetSprite(string path, bool cache)
         {
             Sprite sprite;

@@ -13,5 +13,33 @@ namespace Welrinor
             get { return GetComponent<AudioSource>().volume; }
             set { GetComponent<AudioSource>().volume = value; }
         }
+
+        /// <summary>
+        /// Makes sure the AudioSource is there, for a player added at run time.
+        /// </summary>
+        public void Check()
+        {
+            if (GetComponent<AudioSource>() == null)
+                gameObject.AddComponent<AudioSource>();
+        }
+
+        public void Play(AudioClip clip, float volume, bool loop = false)
+        {
+            var source = GetComponent<AudioSource>();
+            source.clip = clip;
+            source.volume = volume;
+            source.loop = loop;
+            source.Play();
+        }
+
+        public void PlayOneShot(AudioClip clip, float volume)
+        {
+            GetComponent<AudioSource>().PlayOneShot(clip, volume);
+        }
+
+        public void Stop()
+        {
+            GetComponent<AudioSource>().Stop();
+        }
     }
 }

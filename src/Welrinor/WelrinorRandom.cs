@@ -18,7 +18,7 @@ namespace Welrinor
         /// <summary>
         /// True with the given chance in percent: 25 is true about one time in four.
         /// </summary>
-        public static bool getRandomWeightageBool(int percent)
+        public static bool getRandomWeightageBool(float percent)
         {
             return Random.Range(0, 100) < percent;
         }

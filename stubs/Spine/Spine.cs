@@ -1,5 +1,5 @@
 // Stand-in for the Spine animation runtime (spine-csharp and spine-unity): nothing is drawn. An
-// AnimationState keeps its tracks; each animation plays for Animation.Duration seconds of its
+// AnimationState keeps its tracks; each animation plays for Animation.Duration (one) seconds of its
 // time scale, raises Complete at each end, loops or hands on to the entry queued after it.
 using System;
 using System.Collections.Generic;
@@ -10,8 +10,17 @@ namespace Spine
 {
     public class Animation
     {
-        public const float Duration = 1f;
+        internal const float Length = 1f;
         public string name;
+        public float Duration => Length;
+    }
+
+    /// <summary>The animations that the skeleton's art holds, by name.</summary>
+    public class SkeletonData
+    {
+        internal string[] animationNames;
+        public Animation FindAnimation(string animationName) =>
+            Array.IndexOf(animationNames, animationName) >= 0 ? new Animation { name = animationName } : null;
     }
 
     public class TrackEntry
@@ -23,6 +32,7 @@ namespace Spine
 
     public class Skeleton
     {
+        public SkeletonData Data { get; internal set; }
         public void SetToSetupPose() { }
     }
 
@@ -64,12 +74,12 @@ namespace Spine
                 TrackEntry current = track[0];
                 float before = current.time;
                 current.time += deltaTime * TimeScale;
-                if (Math.Floor(current.time / Animation.Duration) > Math.Floor(before / Animation.Duration) && (current.loop || before < Animation.Duration))
+                if (Math.Floor(current.time / Animation.Length) > Math.Floor(before / Animation.Length) && (current.loop || before < Animation.Length))
                     Complete?.Invoke(current);
                 if (track.Count > 1 && track[0] == current)
                 {
                     TrackEntry next = track[1];
-                    if (current.time >= (next.delay > 0 ? next.delay : Animation.Duration + next.delay)) track.RemoveAt(0);
+                    if (current.time >= (next.delay > 0 ? next.delay : Animation.Length + next.delay)) track.RemoveAt(0);
                 }
             }
         }
@@ -81,12 +91,17 @@ namespace Spine.Unity
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SpineAnimation : Attribute { }
 
-    /// <summary>Skeleton data: a blank placeholder for the art.</summary>
-    public class SkeletonDataAsset : UnityEngine.Object { }
+    /// <summary>Skeleton data: a blank placeholder for the art, holding only its animations' names.</summary>
+    public class SkeletonDataAsset : UnityEngine.Object
+    {
+        public string[] animationNames = new string[0];
+        public SkeletonData GetSkeletonData(bool quiet) => new SkeletonData { animationNames = animationNames };
+    }
 
     /// <summary>A skeleton in the game world.</summary>
     public class SkeletonAnimation : MonoBehaviour
     {
+        public SkeletonDataAsset skeletonDataAsset;
         public AnimationState state;
         public AnimationState AnimationState => state;
         public Skeleton Skeleton { get; private set; }
@@ -96,7 +111,7 @@ namespace Spine.Unity
         {
             if (state != null && !overwrite) return;
             state = new AnimationState();
-            Skeleton = new Skeleton();
+            Skeleton = new Skeleton { Data = skeletonDataAsset?.GetSkeletonData(false) };
         }
 
         void Awake() => Initialize(false);

@@ -14,6 +14,10 @@ namespace UnityEngine
             Engine.AllObjects().Where(go => go.activeInHierarchy && go.tag == "MainCamera")
                   .Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
+        /// <summary>An orthographic view: pixel (0,0) is the bottom left of the screen.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position) =>
+            transform.position + new Vector3((position.x / Screen.width - 0.5f) * 2 * orthographicSize * aspect, (position.y / Screen.height - 0.5f) * 2 * orthographicSize, position.z);
+
         /// <summary>An orthographic view: (0,0) is the bottom left and (1,1) the top right.</summary>
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
@@ -40,6 +44,12 @@ namespace UnityEngine
         /// <summary>Stand-in only: the state last asked for with Play.</summary>
         public string playing { get; private set; }
         public void Play(string stateName) => playing = stateName;
+
+        readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
+        public void SetBool(string name, bool value) => parameters[name] = value;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
+        public void SetInteger(string name, int value) => parameters[name] = value;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
     }
 
     /// <summary>Keeps its particles as they were last set; nothing emits or moves them.</summary>
@@ -66,6 +76,7 @@ namespace UnityEngine
     /// <summary>Keeps the colours set on it.</summary>
     public class Material : Object
     {
+        public Texture mainTexture { get; set; }
         readonly System.Collections.Generic.Dictionary<int, Color> colors = new System.Collections.Generic.Dictionary<int, Color>();
         public void SetColor(int nameID, Color color) => colors[nameID] = color;
         public Color GetColor(int nameID) => colors.TryGetValue(nameID, out Color color) ? color : Color.clear;
@@ -74,6 +85,25 @@ namespace UnityEngine
 
 namespace UnityEngine
 {
+    /// <summary>A circle for the 2D physics queries.</summary>
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset { get; set; }
+        public float radius { get; set; } = 0.5f;
+
+        public bool OverlapPoint(Vector2 point) =>
+            Vector2.Distance(point, (Vector2)(transform.position + (Vector3)offset)) <= radius * transform.lossyScale.x;
+    }
+
+    public class CircleCollider2D : Collider2D { }
+
+    public static class Physics2D
+    {
+        /// <summary>The first active collider that holds the point, or null.</summary>
+        public static Collider2D OverlapPoint(Vector2 point) =>
+            Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => c.enabled && c.OverlapPoint(point));
+    }
+
     /// <summary>Keeps what it is told to play; no sound comes out.</summary>
     public class AudioSource : Behaviour
     {

@@ -36,6 +36,14 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
+
+        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
+        {
+            if (!instantiateInWorldSpace) return Instantiate(original, parent);
+            T copy = Instantiate(original);
+            (copy as GameObject ?? (copy as Component).gameObject).transform.SetParent(parent, true);
+            return copy;
+        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);

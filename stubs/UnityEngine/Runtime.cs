@@ -105,12 +105,18 @@ namespace UnityEngine
         /// <summary>Stand-in only: the key counts as pressed in the next frame, as a device would
         /// report it.</summary>
         public static void PressKey(KeyCode key) => down.Add(key);
+
+        /// <summary>Stand-in only: a tap at this screen point ends (the button comes up) in the next
+        /// frame, as a device would report it.</summary>
+        public static void Tap(Vector3 screenPosition) { mousePosition = screenPosition; released = true; }
+
+        static bool released;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButtonUp(int button) => button == 0 && released;
         public static Vector3 mousePosition { get; set; }
-        internal static void EndFrame() => down.Clear();
+        internal static void EndFrame() { down.Clear(); released = false; }
     }
 
     /// <summary>Immediate-mode GUI: nothing is drawn; a button reports the tap that the device
@@ -200,6 +206,10 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(Object));
+
+        /// <summary>What the host registered under the folder, in path order.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object =>
+            Engine.resources.Where(r => r.Key.StartsWith(path)).OrderBy(r => r.Key).Select(r => r.Value()).OfType<T>().ToArray();
 
         public static Object Load(string path, Type type)
         {

@@ -26,11 +26,24 @@ namespace UnityEngine
             set => localPosition = parentTransform == null ? value : Divide(value - parentTransform.position, parentTransform.lossyScale);
         }
 
-        Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(localScale, parentTransform.lossyScale);
+        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(localScale, parentTransform.lossyScale);
 
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+
+        /// <summary>The x and y axes turned by the z angle (the game is flat).</summary>
+        public Vector3 right
+        {
+            get { double a = eulerAngles.z * System.Math.PI / 180; return new Vector3((float)System.Math.Cos(a), (float)System.Math.Sin(a), 0); }
+            set => eulerAngles = new Vector3(eulerAngles.x, eulerAngles.y, (float)(System.Math.Atan2(value.y, value.x) * 180 / System.Math.PI));
+        }
+
+        public Vector3 up
+        {
+            get { Vector3 r = right; return new Vector3(-r.y, r.x, 0); }
+            set => right = new Vector3(value.y, -value.x, 0);
+        }
 
         static Vector3 Divide(Vector3 a, Vector3 b) =>
             new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
@@ -87,6 +100,17 @@ namespace UnityEngine
         public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+
+        /// <summary>Bottom-left, top-left, top-right, bottom-right, in world space (no rotation).</summary>
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            Rect r = rect;
+            Vector3 p = position, s = lossyScale;
+            fourCornersArray[0] = p + new Vector3(r.x * s.x, r.y * s.y, 0);
+            fourCornersArray[1] = p + new Vector3(r.x * s.x, (r.y + r.height) * s.y, 0);
+            fourCornersArray[2] = p + new Vector3((r.x + r.width) * s.x, (r.y + r.height) * s.y, 0);
+            fourCornersArray[3] = p + new Vector3((r.x + r.width) * s.x, r.y * s.y, 0);
+        }
         public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
     }
 }

@@ -118,6 +118,8 @@ public class GameplayTests : EngineTest
         Assert.False(shield.gameObject.activeSelf);
         Assert.Equal(Vector3.one * 2, shield.transform.localScale);
         Assert.Equal(0f, part.color.a);
+        shield.Show();
+        Assert.Equal(Color.white, part.color);
     }
 
     static BaseManager Sounds()

@@ -239,6 +239,30 @@ public class ThemeTests : EngineTest
         }
     }
 
+    [Fact]
+    public void SpriteLoaderGivesEachWorldsButtonSkinAndNoIconOutOfRange()
+    {
+        var sets = new[] { new SpriteLoader.LevelButtonThemeSet(), new SpriteLoader.LevelButtonThemeSet() };
+        Build<ViewManager>(("mapButtonThemeSet", sets));
+        Sprite spark = new Sprite();
+        var loader = Build<SpriteLoader>(("dragonIcons", new[] { spark }));
+        Assert.Same(sets[0], loader.GetLevel(20));
+        Assert.Same(sets[1], loader.GetLevel(21));
+        Assert.Same(sets[0], loader.GetLevel(41));
+        Assert.Same(spark, loader.GetDragonIcon(EnemyTheme.Minion_First));
+        Assert.Null(loader.GetDragonIcon(EnemyTheme.Random));
+        Assert.Null(loader.GetDragonIcon(EnemyTheme.Minion_Second));
+        Assert.Null(loader.GetAnimalIcon(Animals.None));
+
+        var panel = Build<PlaneTweener>(false);
+        var themes = Build<BubbleThemeUI>(("myTweener", panel));
+        themes.Show();
+        Assert.True(panel.gameObject.activeSelf);
+        themes.Close();
+        Run(0.4f);
+        Assert.False(panel.gameObject.activeSelf);
+    }
+
     GameObject ColorBlindContent()
     {
         var content = Build<ColorBlindUIContent>(false, ("showPos", Vector2.zero), ("hidePosLeft", new Vector2(-500, 0)),

@@ -18,6 +18,30 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
     }
 
     public SFXUI sfxUI = new SFXUI();
+    [System.Serializable]
+    public class SFXRescueBirds
+    {
+        public AudioClip release, landed, attack, speech;
+        public AudioClip[] flying = new AudioClip[0];
+    }
+
+    [System.Serializable]
+    public class SFXEnemy
+    {
+        public AudioClip entry, die, hit, gContinue, win, happy;
+    }
+
+    [System.Serializable]
+    public class SFXOther
+    {
+        public AudioClip paintSplash;
+    }
+
+    public SFXRescueBirds sfxRescueBirds = new SFXRescueBirds();
+    public SFXEnemy sfxBoss = new SFXEnemy();
+    public SFXEnemy sfxMiniBoss = new SFXEnemy();
+    public SFXEnemy sfxMinions = new SFXEnemy();
+    public SFXOther sfxOther = new SFXOther();
 
     protected override void Awake()
     {
@@ -36,6 +60,9 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
         CrownRushManager.Instance.Initialize();
         Debug.Log("Boot: bonus mode started, " + NItemManager.Ticket + " ticket(s), next in " + NeverlandManager.Instance.GetRemainingTimeString()
             + "; crown rush " + (CrownRushManager.Instance.IsCrownRushLive() ? "live" : "not live"));
+        Debug.Log("Boot: unlocks started, level " + UnlockManager.Instance.MaxLevelUnlocked + ", dragon " + BubbleThemeManager.Instance.dragTheme);
+        // Kept with this object, the colour-blind filter is applied again on each scene load.
+        gameObject.AddComponent<ColorBlindController>();
     }
 
     private void Start()

@@ -254,6 +254,7 @@ public class BonusModeTests : EngineTest
             ("buttonTexts", new WelrinorText[0]));
         dialog.gameObject.AddComponent<TweenMe>();
         var themes = Build<ThemeUI>(false);
+        themes.myTweener = themes.gameObject.AddComponent<PlaneTweener>();
         GlobalData.LevelConfigDataMap[1] = new LevelConfigData { StarOneScore = 10, StarTwoScore = 20, StarThreeScore = 30 };
         LevelPlayerPrefs.SetScore(1, 25);
         LevelPlayerPrefs.SetMaxUnlockedLevel(21);

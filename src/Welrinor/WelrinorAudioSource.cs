@@ -14,13 +14,27 @@ namespace Welrinor
             set { GetComponent<AudioSource>().volume = value; }
         }
 
-        public void Play(AudioClip clip, float volume, bool loop)
+        /// <summary>
+        /// Makes sure the AudioSource is there, for a player added at run time.
+        /// </summary>
+        public void Check()
         {
-            AudioSource source = GetComponent<AudioSource>();
+            if (GetComponent<AudioSource>() == null)
+                gameObject.AddComponent<AudioSource>();
+        }
+
+        public void Play(AudioClip clip, float volume, bool loop = false)
+        {
+            var source = GetComponent<AudioSource>();
             source.clip = clip;
             source.volume = volume;
             source.loop = loop;
             source.Play();
+        }
+
+        public void PlayOneShot(AudioClip clip, float volume)
+        {
+            GetComponent<AudioSource>().PlayOneShot(clip, volume);
         }
 
         public void Stop()

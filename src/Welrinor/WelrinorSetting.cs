@@ -3,7 +3,8 @@ using UnityEngine;
 namespace Welrinor
 {
     /// <summary>
-    /// The player's settings, read from the prefs when the manager starts.
+    /// The player's settings, read from the prefs when the manager starts and written back when
+    /// the app pauses or quits.
     /// </summary>
     public class WelrinorSetting : WelrinorSingleton<WelrinorSetting>
     {
@@ -15,6 +16,7 @@ namespace Welrinor
             public bool notificationOn = true;
             public bool bonusLevelNotificationOn = true;
             public bool spinNotificationOn = true;
+            public ColorBlindMode colorBlindMode = ColorBlindMode.Normal;
         }
 
         public UserSetting userSetting;

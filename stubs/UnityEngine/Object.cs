@@ -36,6 +36,14 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Clone(original, parent);
+
+        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
+        {
+            if (!instantiateInWorldSpace) return Instantiate(original, parent);
+            T copy = Instantiate(original);
+            (copy as GameObject ?? (copy as Component).gameObject).transform.SetParent(parent, true);
+            return copy;
+        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
@@ -105,6 +113,11 @@ namespace UnityEngine
             }
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            // As Unity's serializer does, a serialized array field starts empty, never null.
+            for (Type t = type; c is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Engine.AnyInstance | BindingFlags.DeclaredOnly))
+                    if (f.FieldType.IsArray && f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                        f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
             components.Add(c);
             if (c is MonoBehaviour mb) Engine.Added(mb);
             return c;

@@ -113,12 +113,31 @@ namespace UnityEngine
         /// <summary>Stand-in only: the key counts as pressed in the next frame, as a device would
         /// report it.</summary>
         public static void PressKey(KeyCode key) => down.Add(key);
+
+        /// <summary>Stand-in only: a tap at this screen point ends (the button comes up) in the next
+        /// frame, as a device would report it.</summary>
+        public static void Tap(Vector3 screenPosition) { mousePosition = screenPosition; released = true; }
+
+        static bool released;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
+        public static bool GetMouseButtonUp(int button) => button == 0 && released;
         public static Vector3 mousePosition { get; set; }
-        internal static void EndFrame() => down.Clear();
+        internal static void EndFrame() { down.Clear(); released = false; }
+    }
+
+    /// <summary>Immediate-mode GUI: nothing is drawn; a button reports the tap that the device
+    /// gave it.</summary>
+    public static class GUI
+    {
+        static readonly HashSet<string> tapped = new HashSet<string>();
+
+        /// <summary>Stand-in only: the button with this text counts as tapped in the next OnGUI
+        /// pass.</summary>
+        public static void Tap(string text) => tapped.Add(text);
+        public static bool Button(Rect position, string text) => tapped.Remove(text);
+        internal static void EndFrame() => tapped.Clear();
     }
 
     public static class PlayerPrefs
@@ -196,6 +215,10 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path) => Load(path, typeof(Object));
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
+
+        /// <summary>What the host registered under the folder, in path order.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object =>
+            Engine.resources.Where(r => r.Key.StartsWith(path)).OrderBy(r => r.Key).Select(r => r.Value()).OfType<T>().ToArray();
 
         public static Object Load(string path, Type type)
         {

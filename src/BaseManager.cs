@@ -2,6 +2,7 @@ using Google2u;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Welrinor;
+using WelrinorFire;
 
 /// <summary>
 /// What the first scene holds: it stays for the whole run, starts the app-wide managers, then
@@ -16,6 +17,14 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
 
         Debug.Log("Boot: settings started, animals " + (WelrinorSetting.Instance.userSetting.animalOn ? "on" : "off"));
         Debug.Log("Boot: texts started in " + TextStrings.Instance.LanguageValue + ", " + Localization.Instance.Rows.Count + " rows");
+
+        // Firebase answers on worker threads; the dispatcher, made here on the main thread, runs
+        // what they hand back.
+        Debug.Log("Boot: " + WelrinorMainThreadDispatcher.Instance.name + " started, Firebase starting");
+        WelrinorFireInitializer.Instance.Initialize();
+        LevelUpMonitor.Instance.Initialize();
+        WelrinorDifficultyProfiling.Instance.Initialize();
+        AppInfoReader.Instance.Initialize();
     }
 
     private void Start()

@@ -234,12 +234,12 @@ public class LevelUpMonitor : WelrinorSingleton<LevelUpMonitor>
     {
         if (ObscuredPrefs.HasKey(PP_KEY))
         {
-            levelToPlayCountMap = WelrinorJsonConvert.DeserializeObject<Dictionary<int, int>>(ObscuredPrefs.GetString(PP_KEY),null);
+            levelToPlayCountMap = WelrinorJsonConvert.Deserialize<Dictionary<int, int>>(ObscuredPrefs.GetString(PP_KEY),null);
         }
     }
 
     private void SaveMap()
     {
-        ObscuredPrefs.SetString(PP_KEY, WelrinorJsonConvert.SerializeObject(this.levelToPlayCountMap,string.Empty));
+        ObscuredPrefs.SetString(PP_KEY, WelrinorJsonConvert.Serialize(this.levelToPlayCountMap,string.Empty));
     }
 }

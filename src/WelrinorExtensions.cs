@@ -7,4 +7,13 @@ public static class WelrinorExtensions
     {
         return Welrinor.WelrinorStringLib.getNumberString(value, full);
     }
+
+    /// <summary>
+    /// The level as analytics labels it, padded so that labels sort in level order: 12 gives
+    /// "Level_0012".
+    /// </summary>
+    public static string ToLevelString(this int level)
+    {
+        return "Level_" + level.ToString("D4");
+    }
 }

@@ -93,10 +93,12 @@ namespace Welrinor
         {
             // Example: avgBalls 40 and ballsUsed 44 give (44-40)/40*100 = 10.
             float percentageRatio = ((float)ballsUsed - avgBalls) / avgBalls * 100f;
-            int retSkill = int.MaxValue;
+            // The tightest band that holds the ratio: the strongest skill whose threshold is not
+            // below it; more than 10% over is VERY_WEAK.
+            int retSkill = (int)PlaySkill.VERY_WEAK;
             foreach (var skillToBallsPercentageRatio in SkillToBallPercentage)
             {
-                if (percentageRatio <= skillToBallsPercentageRatio.Value && retSkill > skillToBallsPercentageRatio.Key)
+                if (percentageRatio <= skillToBallsPercentageRatio.Value && retSkill < skillToBallsPercentageRatio.Key)
                     retSkill = skillToBallsPercentageRatio.Key;
             }
             return retSkill;

@@ -1,3 +1,4 @@
+using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json;
 
 namespace Welrinor
@@ -7,6 +8,42 @@ namespace Welrinor
         public static T Deserialize<T>(string json)
         {
             return JsonConvert.DeserializeObject<T>(json);
+        }
+
+        /// <summary>
+        /// The fallback is returned for text that is empty or not JSON of the type.
+        /// </summary>
+        public static T Deserialize<T>(string json, T fallback)
+        {
+            try
+            {
+                T value = JsonConvert.DeserializeObject<T>(json);
+                return value == null ? fallback : value;
+            }
+            catch (JsonException)
+            {
+                return fallback;
+            }
+        }
+
+        public static string Serialize(object value, string fallback = null)
+        {
+            try
+            {
+                return JsonConvert.SerializeObject(value);
+            }
+            catch (JsonException)
+            {
+                return fallback;
+            }
+        }
+
+        /// <summary>
+        /// Reads the JSON stored under the key, or gives the default when there is none.
+        /// </summary>
+        public static T DeserializeObscuredPrefs<T>(string key, T defaultValue)
+        {
+            return ObscuredPrefs.HasKey(key) ? Deserialize(ObscuredPrefs.GetString(key), defaultValue) : defaultValue;
         }
     }
 }

@@ -47,7 +47,9 @@ namespace WelrinorFire
             WelrinorEventManager.Instance.ResetRegisterEventHours(EVENT_FETCH_CONFIG_KEY,EVENT_FETCH_CONFIG_FAIL_HOURS);
             // A zero cache expiry asks for fresh values every time; the event timer limits how
             // often that happens.
-            FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero).ContinueWith(fetchTask =>
+            // The task ends on a worker thread; its outcome is handled on the main thread, where the
+            // prefs and listeners may be used.
+            FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero).ContinueWith(fetchTask => WelrinorMainThreadDispatcher.Instance.Enqueue(() =>
             {
                 if (fetchTask.IsCanceled)
                 {
@@ -96,7 +98,7 @@ namespace WelrinorFire
 
                 // Runs after every fetch outcome, logging the values now in effect.
                 WelrinorLog.Warn(" @@@@ WelrinorFireConfig  = " + WelrinorFireConfig.ToConfigString());
-            });
+            }));
         }
     }
 }

@@ -4,3 +4,9 @@ namespace UnityEngine.Analytics
 {
     public static class Analytics { }
 }
+
+// Unity's assertions (UnityEngine.Assertions): namespace only, imported but not called.
+namespace UnityEngine.Assertions
+{
+    public static class Assert { }
+}

@@ -36,7 +36,14 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        readonly System.Collections.Generic.Dictionary<string, int> parameters = new System.Collections.Generic.Dictionary<string, int>();
+
         public float speed { get; set; } = 1f;
+
+        public void SetInteger(string name, int value) => parameters[name] = value;
+
+        /// <summary>A trigger is kept set; nothing plays the transition that would reset it.</summary>
+        public void SetTrigger(string name) => parameters[name] = 1;
     }
 
     /// <summary>Keeps its particles as they were last set; nothing emits or moves them.</summary>

@@ -94,9 +94,10 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed).ToArray();
         internal static void Register(GameObject go) => objects.Add(go);
 
+        /// <summary>Debug may be called from worker threads, as Unity allows.</summary>
         internal static void Write(string line)
         {
-            Log.Add(line);
+            lock (Log) Log.Add(line);
             Logged?.Invoke(line);
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's runtime services: Time, Debug, Random, Application, Screen, Input,
 // PlayerPrefs (a file under Application.persistentDataPath) and Resources (data files copied beside
-// the program; art is a blank placeholder).
+// the program; art is a blank placeholder); the device's SystemInfo and Java bridge (calls are
+// recorded on Android, nothing elsewhere), and WWW (fetches a URL or file in the background).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -88,6 +89,97 @@ namespace UnityEngine
         public static string version => "1.0.0";
         public static string identifier => "com.welrinor.game";
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+
+        public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
+
+        /// <summary>The stand-in device gives no advertising id: the request is not supported.</summary>
+        public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback) => false;
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier => "stand-in-device";
+        public static string deviceModel => "Stand-in";
+    }
+
+    /// <summary>A Java object on the device: on Android each call is recorded and answers the type's
+    /// default; elsewhere calls do nothing.</summary>
+    public class AndroidJavaObject : IDisposable
+    {
+        /// <summary>Stand-in only: every Java call made, oldest first, as "Class.method(args)".</summary>
+        public static readonly List<string> Calls = new List<string>();
+
+        static AndroidJavaObject() => Engine.resetHooks.Add(Calls.Clear);
+
+        readonly string className;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            this.className = className;
+        }
+
+        public void Call(string method, params object[] args) => Record(method, args);
+
+        public T Call<T>(string method, params object[] args)
+        {
+            Record(method, args);
+            return Answer<T>(method);
+        }
+
+        public void CallStatic(string method, params object[] args) => Record(method, args);
+
+        public T CallStatic<T>(string method, params object[] args)
+        {
+            Record(method, args);
+            return Answer<T>(method);
+        }
+
+        /// <summary>A method that gives a Java object answers a stand-in object; others the type's
+        /// default.</summary>
+        T Answer<T>(string method) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + method + "()") : default;
+
+        /// <summary>A Java object field answers a stand-in object.</summary>
+        public T GetStatic<T>(string field) where T : AndroidJavaObject => (T)new AndroidJavaObject(className + "." + field);
+
+        public void Dispose() { }
+
+        public override string ToString() => className;
+
+        void Record(string method, object[] args)
+        {
+            if (Application.platform == RuntimePlatform.Android)
+                Calls.Add(className + "." + method + "(" + string.Join(", ", args.Select(a => a ?? "null")) + ")");
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+
+    /// <summary>Fetches a URL (http, https or file) in the background; a coroutine that yields it
+    /// waits until it is done.</summary>
+    public class WWW : CustomYieldInstruction
+    {
+        readonly System.Threading.Tasks.Task<string> task;
+
+        public WWW(string url)
+        {
+            task = Fetch(url);
+        }
+
+        static async System.Threading.Tasks.Task<string> Fetch(string url)
+        {
+            var uri = new Uri(url);
+            if (uri.IsFile) return await System.IO.File.ReadAllTextAsync(uri.LocalPath);
+            using (var http = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) })
+                return await http.GetStringAsync(uri);
+        }
+
+        public bool isDone => task.IsCompleted;
+        public override bool keepWaiting => !isDone;
+        public string error => task.IsFaulted ? task.Exception.GetBaseException().Message : null;
+        public string text => task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? task.Result : string.Empty;
     }
 
     public static class Screen

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Assertions;
+using Welrinor.LocalNotification;
 using Debug = UnityEngine.Debug;
 
 namespace Welrinor.Notification

@@ -1,0 +1,7 @@
+public enum BoostType
+{
+    Magic,
+    Bomb,
+    Fireball,
+    Snake
+}

@@ -1,0 +1,11 @@
+namespace Welrinor
+{
+    public enum DifficultyCategory
+    {
+        VeryEasy,
+        Easy,
+        Medium,
+        Hard,
+        VeryHard
+    }
+}

@@ -20,7 +20,12 @@ public static class Program
         Engine.RegisterScene("Game", () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
 
         SceneManager.LoadScene(0);
-        Engine.Run(seconds);
+        // Frames keep the pace of real time, as on a device, so that work on other threads keeps up.
+        for (float t = 0; t < seconds - 1e-4f; t += 1f / 30f)
+        {
+            Engine.Step(1f / 30f);
+            System.Threading.Thread.Sleep(33);
+        }
         Engine.Quit();
         Console.WriteLine("Played " + Time.frameCount + " frames; now in scene " + SceneManager.GetActiveScene().name + ".");
     }

@@ -1,16 +1,61 @@
 // Stand-in for the Firebase SDK (App, Analytics, the static Remote Config API, Dynamic Links,
-// Messaging): a service that can't be had here. Its tasks finish on a worker thread, as the SDK's
-// do. The dependency check answers what the device has (Available); analytics calls are logged and
+// Messaging): a service that can't be had here. Its tasks end at the next frame, and what waits on
+// them then runs on a worker thread, as with the SDK. The dependency check answers what the device has (Available); analytics calls are logged and
 // kept; remote config answers the defaults it was given, and a fetch brings the server's values
 // (none unless a test sets them); a dynamic link or push message arrives only when one is opened.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 
 namespace Firebase
 {
+    /// <summary>The SDK's tasks: each ends at the next frame of the engine run that asked for it. One
+    /// asked for by work left over from before an engine reset never ends.</summary>
+    internal static class FirebaseTasks
+    {
+        static readonly List<Action> pending = new List<Action>();
+        static readonly AsyncLocal<int> askedIn = new AsyncLocal<int>();
+        static Thread mainThread;
+        static int run;
+
+        static FirebaseTasks()
+        {
+            Engine.resetHooks.Add(Started);
+            Started();
+        }
+
+        static void Started()
+        {
+            lock (pending) { pending.Clear(); run++; }
+            mainThread = Thread.CurrentThread;
+            Engine.frameHooks.Add(EndPending);
+        }
+
+        static void EndPending()
+        {
+            Action[] ending;
+            lock (pending) { ending = pending.ToArray(); pending.Clear(); }
+            foreach (Action end in ending) end();
+        }
+
+        internal static Task<T> Next<T>(Func<T> work)
+        {
+            if (Thread.CurrentThread == mainThread) askedIn.Value = run;
+            var task = new TaskCompletionSource<T>();
+            lock (pending)
+                if (askedIn.Value == run)
+                    pending.Add(() =>
+                    {
+                        try { task.SetResult(work()); }
+                        catch (Exception e) { task.SetException(e); }
+                    });
+            return task.Task;
+        }
+    }
+
     public enum DependencyStatus { Available, UnavailableOther }
 
     public sealed class FirebaseApp
@@ -26,9 +71,9 @@ namespace Firebase
 
         public static FirebaseApp DefaultInstance => instance ?? (instance = new FirebaseApp { Name = "__FIRAPP_DEFAULT" });
 
-        public static Task<DependencyStatus> CheckAndFixDependenciesAsync() => Task.Run(() => DeviceStatus);
+        public static Task<DependencyStatus> CheckAndFixDependenciesAsync() => FirebaseTasks.Next(() => DeviceStatus);
 
-        public static Task<DependencyStatus> CheckDependenciesAsync() => Task.Run(() => DeviceStatus);
+        public static Task<DependencyStatus> CheckDependenciesAsync() => FirebaseTasks.Next(() => DeviceStatus);
     }
 }
 
@@ -120,7 +165,7 @@ namespace Firebase.RemoteConfig
             foreach (var pair in values) defaults[pair.Key] = pair.Value;
         }
 
-        public static Task FetchAsync(TimeSpan cacheExpiration) => Task.Run(() =>
+        public static Task FetchAsync(TimeSpan cacheExpiration) => FirebaseTasks.Next(() =>
         {
             if (FetchFails)
             {
@@ -129,6 +174,7 @@ namespace Firebase.RemoteConfig
             }
             lock (ServerValues) fetched = new Dictionary<string, object>(ServerValues);
             Info = new ConfigInfo { LastFetchStatus = LastFetchStatus.Success, FetchTime = DateTime.UtcNow };
+            return true;
         });
 
         public static bool ActivateFetched()

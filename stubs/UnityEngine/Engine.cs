@@ -42,6 +42,7 @@ namespace UnityEngine
             Application.persistentDataPath = persistentDataPath;
             Application.isQuitting = false;
             Application.systemLanguage = SystemLanguage.English;
+            Application.platform = RuntimePlatform.Android;
             foreach (Action hook in resetHooks.ToArray()) hook();
         }
 

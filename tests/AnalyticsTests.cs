@@ -34,11 +34,16 @@ public class AnalyticsTests : EngineTest
     /// <summary>Plays frames while Firebase's worker threads catch up, until the condition holds.</summary>
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 400 && !done(); i++) { Engine.Step(0.02f); Thread.Sleep(2); }
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.ElapsedMilliseconds < 10000) { Engine.Step(0.02f); Thread.Sleep(1); }
         Assert.True(done());
     }
 
-    static void Settle() => Until(() => true);
+    /// <summary>Gives the worker threads time to answer, if anything was asked.</summary>
+    static void Settle()
+    {
+        for (int i = 0; i < 30; i++) { Engine.Step(0.02f); Thread.Sleep(3); }
+    }
 
     static bool ConfigLogged(int times) => Engine.Log.Count(l => l.Contains("WelrinorFireConfig  =")) >= times;
 

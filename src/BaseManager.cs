@@ -20,11 +20,14 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
 
         // Firebase answers on worker threads; the dispatcher, made here on the main thread, runs
         // what they hand back.
+        Debug.Log("Boot: local analytics started, " + LocalAnalytics.Instance.GetDollarsInAppPurchase() + " dollars spent");
         Debug.Log("Boot: " + WelrinorMainThreadDispatcher.Instance.name + " started, Firebase starting");
         WelrinorFireInitializer.Instance.Initialize();
         LevelUpMonitor.Instance.Initialize();
         WelrinorDifficultyProfiling.Instance.Initialize();
-        AppInfoReader.Instance.Initialize();
+        // The store check asks the App Store and answers with an iOS dialog.
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            AppInfoReader.Instance.Initialize();
     }
 
     private void Start()

@@ -288,7 +288,7 @@ public class AnalyticsTests : EngineTest
     }
 
     [Fact]
-    public void StoreCheckOffersTheUpdateToAnOlderBuildOnceADay()
+    public void StoreCheckOffersTheUpdateToAnOlderBuildOnceADayOrNewSession()
     {
         string lookup = Path.Combine(dataPath, "lookup.json");
         Directory.CreateDirectory(dataPath);
@@ -296,8 +296,9 @@ public class AnalyticsTests : EngineTest
             "{\"resultCount\":1,\"results\":[{\"bundleId\":\"com.welrinor.game\",\"version\":\"" + version + "\",\"releaseNotes\":\"New birds\"}]}");
         UniRate.LookupUrl = new Uri(lookup).AbsoluteUri;
         Publish("1.2.0");
+        Application.platform = RuntimePlatform.IPhonePlayer;
 
-        AppInfoReader.Instance.Initialize();
+        Boot();
         Until(() => IOSDialog.Open != null);
         Assert.Equal(AppInfoReader.IosVersion.OLD, AppInfoReader.Instance.GetIosVersionType());
         Assert.Equal(TextStrings.Get(Localization.rowIds.ID_UPDATE_AVAILABLE_TITLE), IOSDialog.Open.Title);
@@ -311,7 +312,12 @@ public class AnalyticsTests : EngineTest
         Assert.Equal(AppInfoReader.IosVersion.OLD, AppInfoReader.Instance.GetIosVersionType());
 
         PlayerPrefs.SetString("WelrinorEventManager.AppInfoReader.ReadInfo", DateTime.UtcNow.AddMinutes(-1).Ticks.ToString());
-        AppInfoReader.Instance.Initialize();
+        Resume();
+        Settle();
+        Assert.Equal(AppInfoReader.IosVersion.OLD, AppInfoReader.Instance.GetIosVersionType());
+        Engine.Pause(true);
+        Engine.Run(301f, 1f);
+        Engine.Pause(false);
         Until(() => AppInfoReader.Instance.GetIosVersionType() == AppInfoReader.IosVersion.LATEST);
         Assert.Null(IOSDialog.Open);
     }

@@ -1,8 +1,9 @@
 // Stand-in for the Firebase SDK (App, Analytics, the static Remote Config API, Dynamic Links,
 // Messaging): a service that can't be had here. Its tasks end at the next frame, and what waits on
-// them then runs on a worker thread, as with the SDK. The dependency check answers what the device has (Available); analytics calls are logged and
-// kept; remote config answers the defaults it was given, and a fetch brings the server's values
-// (none unless a test sets them); a dynamic link or push message arrives only when one is opened.
+// them then runs on a worker thread, as with the SDK. The dependency check answers what the device
+// has (Available); analytics calls are logged and kept; remote config answers the defaults it was
+// given, and a fetch brings the server's values (none unless a test sets them); a dynamic link or
+// push message arrives only when one is opened.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +32,7 @@ namespace Firebase
         {
             lock (pending) { pending.Clear(); run++; }
             mainThread = Thread.CurrentThread;
+            askedIn.Value = run;
             Engine.frameHooks.Add(EndPending);
         }
 

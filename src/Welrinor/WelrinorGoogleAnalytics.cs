@@ -9,7 +9,7 @@ namespace Welrinor
     /// </summary>
     public class WelrinorGoogleAnalytics : WelrinorSingleton<WelrinorGoogleAnalytics>
     {
-        private string screenName;
+        private string currentScreen;
 
         public static Client Client
         {
@@ -18,14 +18,14 @@ namespace Welrinor
 
         public void SetScreen(string screen)
         {
-            screenName = screen;
+            currentScreen = screen;
             Client.SendScreenHit(screen);
         }
 
         public void SendEventHit(string category, string action, string label, int value = -1, Action hitCallback = null,
-            Dictionary<string, string> parameters = null, string screen = null, bool nonInteraction = false)
+            Dictionary<string, string> parameters = null, string screenName = null, bool nonInteraction = false)
         {
-            Client.SendEventHit(category, action, label, value, hitCallback, parameters, screen ?? screenName, nonInteraction);
+            Client.SendEventHit(category, action, label, value, hitCallback, parameters, screenName ?? currentScreen, nonInteraction);
         }
     }
 }

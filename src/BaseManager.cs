@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Welrinor;
 using Welrinor.Notification;
+using WelrinorFire;
 
 /// <summary>
 /// What the first scene holds: it stays for the whole run, starts the app-wide managers, then
@@ -63,6 +64,17 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
         Debug.Log("Boot: unlocks started, level " + UnlockManager.Instance.MaxLevelUnlocked + ", dragon " + BubbleThemeManager.Instance.dragTheme);
         // Kept with this object, the colour-blind filter is applied again on each scene load.
         gameObject.AddComponent<ColorBlindController>();
+
+        // Firebase answers on worker threads; the dispatcher, made here on the main thread, runs
+        // what they hand back.
+        Debug.Log("Boot: local analytics started, " + LocalAnalytics.Instance.GetDollarsInAppPurchase() + " dollars spent");
+        Debug.Log("Boot: " + WelrinorMainThreadDispatcher.Instance.name + " started, Firebase starting");
+        WelrinorFireInitializer.Instance.Initialize();
+        LevelUpMonitor.Instance.Initialize();
+        WelrinorDifficultyProfiling.Instance.Initialize();
+        // The store check asks the App Store and answers with an iOS dialog.
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            AppInfoReader.Instance.Initialize();
     }
 
     private void Start()

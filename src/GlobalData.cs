@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using WelrinorFire;
 
 /// <summary>
 /// The level being played, and the levels' settings.
@@ -56,10 +57,7 @@ public static class GlobalData
 
     public static bool IsRiggedLevel(int level)
     {
-        foreach (AppConfig.RiggedLevel rigged in AppConfig.RiggedLevelData)
-        {
-            if (rigged.Level == level) return true;
-        }
-        return false;
+        return WelrinorFireConfig.ENABLE_RIGGING &&
+               ((level == 22 && WelrinorFireConfig.ENABLE_RIGGED_22) || (level == 99 && WelrinorFireConfig.ENABLE_RIGGED_99));
     }
 }

@@ -43,11 +43,6 @@ public static class WelrinorExtensions
         return new UnityEngine.Vector2(0.5f, 0.5f);
     }
 
-    public static string ToLevelString(this int level)
-    {
-        return "Level_" + level;
-    }
-
     public static string Reverse(this string text)
     {
         char[] chars = text.ToCharArray();
@@ -64,5 +59,14 @@ public static class WelrinorExtensions
             list[i] = list[j];
             list[j] = item;
         }
+    }
+
+    /// <summary>
+    /// The level as analytics labels it, padded so that labels sort in level order: 12 gives
+    /// "Level_0012".
+    /// </summary>
+    public static string ToLevelString(this int level)
+    {
+        return "Level_" + level.ToString("D4");
     }
 }

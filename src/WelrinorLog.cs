@@ -2,19 +2,19 @@ using UnityEngine;
 
 public static class WelrinorLog
 {
-    public static void Error(string message, Object context = null)
+    public static void Info(string message, Object context = null)
     {
-        Debug.LogError(message, context);
-    }
-
-    public static void Info(string message)
-    {
-        Debug.Log(message);
+        Debug.Log(message, context);
     }
 
     public static void Warn(string message)
     {
         Debug.LogWarning(message);
+    }
+
+    public static void Error(string message, Object context = null)
+    {
+        Debug.LogError(message, context);
     }
 
     public static void Exception(System.Exception exception)

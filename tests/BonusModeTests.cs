@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Welrinor;
 using Welrinor.Notification;
+using Notification.Ultils;
 using Xunit;
 
 public class BonusModeTests : EngineTest

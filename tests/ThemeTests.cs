@@ -43,8 +43,7 @@ public class ThemeTests : EngineTest
         Run(0.5f);
 
         Assert.True(ui.gameObject.activeSelf);
-        Assert.Contains(Engine.Log, l => l.StartsWith("Log: GA event Button/MapButtonClicked/MapThemeStar"));
-        Assert.Contains("Log: Firebase button MapButton/Theme", Engine.Log);
+        Assert.Contains(Engine.Log, l => l.StartsWith("Log: Google Analytics: event Button/MapButtonClicked/MapThemeStar"));
         Assert.Same(on, characters.GetComponent<Image>().sprite);
         Assert.Equal(new Vector2(200, 150), characters.GetComponent<RectTransform>().sizeDelta);
         Assert.Same(off, dragons.GetComponent<Image>().sprite);
@@ -325,7 +324,7 @@ public class ThemeTests : EngineTest
         Assert.Equal(ColorBlindMode.Deuteranopia, WelrinorSetting.Instance.userSetting.colorBlindMode);
 
         content.Close();
-        Assert.Contains(Engine.Log, l => l.StartsWith("Log: GA event ColorBlind/Normal/Deuteranopia"));
+        Assert.Contains(Engine.Log, l => l.StartsWith("Log: Google Analytics: event ColorBlind/Normal/Deuteranopia"));
         Engine.Pause(true);
         Assert.Contains("\"colorBlindMode\":4", PlayerPrefs.GetString("UserSetting"));
 

@@ -15,7 +15,7 @@ namespace Welrinor
         /// <summary>
         /// An event never registered is ready only when readyIfNew is set.
         /// </summary>
-        public bool IsReady(string key, bool readyIfNew)
+        public bool IsReady(string key, bool readyIfNew = true)
         {
             if (!ObscuredPrefs.HasKey(KEY + key))
             {

@@ -1,31 +1,31 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
+using SA.Analytics.Google;
 
 namespace Welrinor
 {
     /// <summary>
-    /// Google Analytics hits: screens and events, written to the log.
+    /// Google Analytics: events go out tagged with the screen last set, unless a screen is given.
     /// </summary>
     public class WelrinorGoogleAnalytics : WelrinorSingleton<WelrinorGoogleAnalytics>
     {
-        private string screen;
+        private string currentScreen;
 
-        public static WelrinorGoogleAnalytics Client
+        public static Client Client
         {
-            get { return Instance; }
+            get { return Manager.Client; }
         }
 
-        public void SetScreen(string screenName)
+        public void SetScreen(string screen)
         {
-            screen = screenName;
+            currentScreen = screen;
+            Client.SendScreenHit(screen);
         }
 
-        public void SendEventHit(string category, string action, string label = null, long value = -1,
-            Action hitCallback = null, Dictionary<string, string> parameters = null, string screenName = null, bool nonInteraction = false)
+        public void SendEventHit(string category, string action, string label, int value = -1, Action hitCallback = null,
+            Dictionary<string, string> parameters = null, string screenName = null, bool nonInteraction = false)
         {
-            Debug.Log("GA event " + category + "/" + action + "/" + label + " " + value + " on " + (screenName ?? screen));
-            if (hitCallback != null) hitCallback();
+            Client.SendEventHit(category, action, label, value, hitCallback, parameters, screenName ?? currentScreen, nonInteraction);
         }
     }
 }

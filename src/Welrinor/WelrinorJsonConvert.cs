@@ -1,3 +1,4 @@
+using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json;
 
 namespace Welrinor
@@ -28,7 +29,7 @@ namespace Welrinor
             }
         }
 
-        public static string Serialize(object value, string fallback)
+        public static string Serialize(object value, string fallback = null)
         {
             try
             {
@@ -38,6 +39,14 @@ namespace Welrinor
             {
                 return fallback;
             }
+        }
+
+        /// <summary>
+        /// Reads the JSON stored under the key, or gives the default when there is none.
+        /// </summary>
+        public static T DeserializeObscuredPrefs<T>(string key, T defaultValue)
+        {
+            return ObscuredPrefs.HasKey(key) ? Deserialize(ObscuredPrefs.GetString(key), defaultValue) : defaultValue;
         }
     }
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Welrinor
 {
     /// <summary>
@@ -15,7 +17,7 @@ namespace Welrinor
         /// <summary>An Amazon device running the build.</summary>
         public static bool IsAmazonRuntime()
         {
-            return AMAZON_BUILD;
+            return Application.platform == RuntimePlatform.Android && SystemInfo.deviceModel.StartsWith("Amazon");
         }
     }
 }

@@ -50,6 +50,9 @@ namespace UnityEngine
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
+
+        /// <summary>A trigger is kept set; nothing plays the transition that would reset it.</summary>
+        public void SetTrigger(string name) => parameters[name] = 1;
     }
 
     /// <summary>Keeps its particles as they were last set; nothing emits or moves them.</summary>

@@ -43,6 +43,7 @@ namespace UnityEngine
             Application.isQuitting = false;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Application.systemLanguage = SystemLanguage.English;
+            Application.platform = RuntimePlatform.Android;
             foreach (Action hook in resetHooks.ToArray()) hook();
         }
 
@@ -98,9 +99,10 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed).ToArray();
         internal static void Register(GameObject go) => objects.Add(go);
 
+        /// <summary>Debug may be called from worker threads, as Unity allows.</summary>
         internal static void Write(string line)
         {
-            Log.Add(line);
+            lock (Log) Log.Add(line);
             Logged?.Invoke(line);
         }
 

@@ -1,3 +1,5 @@
+using Notification.Ultils;
+
 namespace Welrinor.Notification
 {
     /// <summary>

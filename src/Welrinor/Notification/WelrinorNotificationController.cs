@@ -1,4 +1,6 @@
 using Welrinor;
+using Welrinor.Ads;
+using Notification.Ultils;
 using UnityEngine;
 
 namespace Welrinor.Notification

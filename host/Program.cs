@@ -15,7 +15,12 @@ public static class Program
         Engine.Logged += Console.WriteLine;
         Engine.Reset(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "WelrinorGame"));
 
-        Engine.RegisterScene("Boot", () => new GameObject("BaseManager").AddComponent<BaseManager>());
+        Engine.RegisterScene("Boot", () =>
+        {
+            Transform boot = new GameObject("BaseManager").AddComponent<BaseManager>().transform;
+            new GameObject("GameSceneLoader", typeof(GameSceneLoader)).transform.SetParent(boot);
+            new GameObject("BgMusicManager", typeof(BgMusicManager)).transform.SetParent(boot);
+        });
         Engine.RegisterScene("Map", () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
         Engine.RegisterScene("Game", () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" });
 

@@ -4,11 +4,6 @@ using System.Linq;
 using Welrinor;
 using Google2u;
 using UnityEngine;
-using Google2u.ConfigData;
-using Welrinor.Rebalance;
-using Google2u.LocalizationInfo;
-using Google2u.InapppurchaseInfo;
-using Google2u.BaseBalanceLevelData;
 using WelrinorFire;
 
 /// <summary>

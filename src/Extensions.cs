@@ -1,17 +1,13 @@
 using System;
 using UnityEngine;
 using Welrinor;
-using Welrinor.Analytics;
 using Facebook.Unity;
 using Google2u;
 using rowIds = Google2u.Localization.rowIds;
-using Google2u.InapppurchaseInfo;
-using Google2u.ConfigData;
 using UnityEngine.Analytics;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using GameAnalyticsSDK;
-using Welrinor.Rebalance;
 using UnityEngine.UI;
 using TMPro;
 

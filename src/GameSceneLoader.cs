@@ -4,8 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Shows birds and animals only in the scene at build index 4, and records per level whether a bird
-/// was hit.
+/// Shows birds and animals only in the game scene, and records per level whether a bird was hit.
 /// </summary>
 public class GameSceneLoader : WelrinorSingletonSafe<GameSceneLoader>
 {
@@ -42,12 +41,16 @@ public class GameSceneLoader : WelrinorSingletonSafe<GameSceneLoader>
     private const string PP_BIRD_HIT_KEY = "LevelBirdHitKey";
     void Start()
     {
-        // On first run, an empty map is saved so the key exists afterwards.
+        // On first run, an empty map is saved so the key exists afterwards; later runs read it.
         if(!CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.HasKey(PP_BIRD_HIT_KEY))
         {
             birdHit = new Dictionary<int, bool>();
             SaveBirdHit();
-        }        
+        }
+        else
+        {
+            ReadBirdHit();
+        }
     }
 
     private void OnDestroy()
@@ -127,7 +130,7 @@ public class GameSceneLoader : WelrinorSingletonSafe<GameSceneLoader>
         }
 
         Scene activeScene = SceneManager.GetActiveScene();
-        if (activeScene.buildIndex == 4)
+        if (activeScene.buildIndex == Constants.Levels.GAME)
         {
             transform.position = Vector2.zero;
             SetActive(true);
@@ -165,9 +168,6 @@ public class GameSceneLoader : WelrinorSingletonSafe<GameSceneLoader>
         return false;
     }
 
-    /// <summary>
-    /// Nothing calls this here, so birdHit starts empty at launch even when saved data exists.
-    /// </summary>
     private void ReadBirdHit()
     {
         if (CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.HasKey(PP_BIRD_HIT_KEY))

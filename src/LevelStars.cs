@@ -48,11 +48,11 @@ public class LevelStars : MonoBehaviour
         int StartingPoint=0;
         int NewStars=finalLevelstars-oldlevelstars;
 
-        // Old values other than 1 or 2, including 3, start the new stars at slot 0.
+        // The stars held before fill the first slots; other values start the new stars at slot 0.
         if (oldlevelstars==1)
             StartingPoint=1;
-        else if (oldlevelstars==2)
-            StartingPoint=2;
+        else if (oldlevelstars==2 || oldlevelstars==3)
+            StartingPoint=oldlevelstars;
         else
             StartingPoint=0;
         Debug.Log("new stars ********* is "+NewStars);

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using Welrinor;
 using UnityEngine;
 

@@ -6,4 +6,9 @@ public static class WelrinorLog
     {
         Debug.LogError(message, context);
     }
+
+    public static void Exception(System.Exception exception)
+    {
+        Debug.LogException(exception);
+    }
 }

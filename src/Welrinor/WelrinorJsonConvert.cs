@@ -8,5 +8,15 @@ namespace Welrinor
         {
             return JsonConvert.DeserializeObject<T>(json);
         }
+
+        public static T DeserializeObject<T>(string json)
+        {
+            return Deserialize<T>(json);
+        }
+
+        public static string SerializeObject(object value)
+        {
+            return JsonConvert.SerializeObject(value);
+        }
     }
 }

@@ -15,6 +15,11 @@ namespace Welrinor
             return items[Random.Range(0, items.Count)];
         }
 
+        public static bool getRandomBool()
+        {
+            return Random.Range(0, 2) == 0;
+        }
+
         /// <summary>
         /// True with the given chance in percent: 25 is true about one time in four.
         /// </summary>

@@ -16,6 +16,11 @@ namespace Welrinor
 
         public UserSetting userSetting;
 
+        public static bool HasUserSetting
+        {
+            get { return HasInstance && Instance.userSetting != null; }
+        }
+
         protected override void Awake()
         {
             base.Awake();

@@ -15,5 +15,13 @@ namespace Welrinor
         {
             return Mathf.InverseLerp(LOW_RESOLUTION, HIGH_RESOLUTION, Mathf.Max(Screen.width, Screen.height));
         }
+
+        /// <summary>
+        /// The value for this screen between the low (a) and the high (b) resolution one.
+        /// </summary>
+        public static float LerpResolution(float a, float b)
+        {
+            return Mathf.Lerp(a, b, GetMyLerpResolution());
+        }
     }
 }

@@ -13,12 +13,16 @@ public class LTDescr
     internal float from, to, duration, delay, elapsed;
     internal bool ignoreTimeScale;
     internal Action<float> onUpdate;
-    internal Action onComplete;
+    internal Action onComplete, onStart;
+    internal LeanTweenType ease;
 
     public LTDescr setUseEstimatedTime(bool useEstimatedTime) { ignoreTimeScale = useEstimatedTime; return this; }
     public LTDescr setIgnoreTimeScale(bool useUnScaledTime) { ignoreTimeScale = useUnScaledTime; return this; }
     public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
     public LTDescr setDelay(float delay) { this.delay = delay; return this; }
+    public LTDescr setOnStart(Action onStart) { this.onStart = onStart; return this; }
+    /// <summary>Kept only: values move linearly.</summary>
+    public LTDescr setEase(LeanTweenType easeType) { ease = easeType; return this; }
 
     /// <summary>Moves the tween on by one frame; true once it has finished and called back.</summary>
     internal bool Step()
@@ -26,6 +30,7 @@ public class LTDescr
         if (owner is object && owner == null) return true;
         elapsed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         if (elapsed < delay) return false;
+        if (onStart != null) { Action start = onStart; onStart = null; start(); }
         float t = duration <= 0 ? 1f : Mathf.Clamp01((elapsed - delay) / duration);
         onUpdate?.Invoke(from + (to - from) * t);
         if (t < 1f) return false;
@@ -33,6 +38,8 @@ public class LTDescr
         return true;
     }
 }
+
+public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeOutQuart, easeOutExpo, easeInBack, easeOutBack, animationCurve }
 
 public static class LeanTween
 {
@@ -71,6 +78,12 @@ public static class LeanTween
 
     public static LTDescr value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time) =>
         Add(gameObject, time, callOnUpdate, from, to);
+
+    public static LTDescr move(GameObject gameObject, Vector3 to, float time)
+    {
+        Vector3? from = null;
+        return Add(gameObject, time, t => gameObject.transform.position = Vector3.Lerp(from ??= gameObject.transform.position, to, t));
+    }
 
     public static void cancel(int uniqueId) => tweens.RemoveAll(t => t.id == uniqueId);
 

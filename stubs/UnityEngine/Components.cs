@@ -34,9 +34,15 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
+    /// <summary>Keeps its parameters; it is initialized once rebound.</summary>
     public class Animator : Behaviour
     {
+        readonly System.Collections.Generic.Dictionary<string, bool> bools = new System.Collections.Generic.Dictionary<string, bool>();
         public float speed { get; set; } = 1f;
+        public bool isInitialized { get; private set; }
+        public void Rebind() => isInitialized = true;
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
     }
 
     /// <summary>Keeps its particles as they were last set; nothing emits or moves them.</summary>
@@ -48,6 +54,12 @@ namespace UnityEngine
         Particle[] particles = new Particle[0];
 
         public float startLifetime { get; set; } = 5f;
+        public float startRotation { get; set; }
+        public int particleCount => particles.Length;
+
+        /// <summary>Adds particles where the system stands.</summary>
+        public void Emit(int count) =>
+            particles = particles.Concat(Enumerable.Repeat(new Particle { position = transform.position }, count)).ToArray();
         public MainModule main { get; set; } = new MainModule { maxParticles = 1000 };
 
         public int GetParticles(Particle[] buffer)

@@ -41,6 +41,7 @@ namespace UnityEngine
             Time.Reset();
             Application.persistentDataPath = persistentDataPath;
             Application.isQuitting = false;
+            Application.isPlaying = true;
             Application.systemLanguage = SystemLanguage.English;
             foreach (Action hook in resetHooks.ToArray()) hook();
         }

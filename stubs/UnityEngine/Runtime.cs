@@ -81,13 +81,18 @@ namespace UnityEngine
     {
         public static string persistentDataPath { get; internal set; }
         public static string dataPath => AppContext.BaseDirectory;
-        public static bool isPlaying => true;
+        public static bool isPlaying { get; set; } = true;
         public static bool isQuitting { get; internal set; }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version => "1.0.0";
         public static string identifier => "com.welrinor.game";
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceModel { get; set; } = "Android Device";
     }
 
     public static class Screen

@@ -1,0 +1,20 @@
+public enum BoostType
+{
+    Invalid,
+    Arrow,
+    Magic,
+    Bomb,
+    PeekUp,
+    ThreeBubbles,
+    DoubleScore,
+    PlusBalls,
+    ThunderBubble,
+    Snake,
+    Fireball,
+    Splash,
+    Freeze,
+    SuperBomb,
+    Parachute,
+    Sheild,
+    DoubleCollectiable
+}

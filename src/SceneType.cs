@@ -1,0 +1,9 @@
+using Welrinor;
+
+/// <summary>
+/// The scenes by build index.
+/// </summary>
+public enum SceneType
+{
+    Menu = Constants.Levels.MAP
+}

@@ -1,0 +1,9 @@
+using Welrinor;
+
+/// <summary>
+/// The scenes by build index, as the bonus mode names them.
+/// </summary>
+public enum Scenes
+{
+    Map = Constants.Levels.MAP
+}

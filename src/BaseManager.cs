@@ -16,6 +16,10 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
 
         Debug.Log("Boot: settings started, animals " + (WelrinorSetting.Instance.userSetting.animalOn ? "on" : "off"));
         Debug.Log("Boot: texts started in " + TextStrings.Instance.LanguageValue + ", " + Localization.Instance.Rows.Count + " rows");
+
+        Debug.Log("Boot: backend user " + WelrinorSingleton<Welrinor.Dalmelix.Dalmelix>.Instance.UserId);
+        Welrinor.Dalmelix.API.DalmelixTourneyManager.Instance.Initialize();
+        Debug.Log("Boot: tourney started, " + (Welrinor.Dalmelix.API.DalmelixTourneyManager.Instance.IsTourneyEnable ? "enabled" : "disabled"));
     }
 
     private void Start()

@@ -7,7 +7,7 @@ public static class WelrinorLog
         Debug.LogError(message, context);
     }
 
-    public static void Exception(System.Exception exception)
+    public static void Exception(System.Exception exception, Object context = null)
     {
         Debug.LogException(exception);
     }

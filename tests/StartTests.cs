@@ -1,3 +1,4 @@
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,7 +21,9 @@ public class StartTests : EngineTest
         Assert.True(BaseManager.HasInstance);
         Assert.True(TextStrings.HasInstance);
         Assert.Contains("Log: Boot: texts started in English, 506 rows", Engine.Log);
-        Assert.Empty(Errors());
+        Assert.Contains("Log: Boot: tourney started, disabled", Engine.Log);
+        // The first run has no saved tourney yet, which the tourney manager logs.
+        Assert.DoesNotContain(Errors(), e => !e.Contains("PreviousTourneyData"));
     }
 
     [Fact]

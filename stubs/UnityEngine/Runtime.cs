@@ -188,6 +188,21 @@ namespace UnityEngine
 
     public static class Resources
     {
+        static Object LoadAsset(string file, Type type)
+        {
+            System.Text.Json.JsonElement json = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file)).RootElement;
+            string typeName = json.GetProperty("type").GetString();
+            Type assetType = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+            var asset = (ScriptableObject)Activator.CreateInstance(assetType);
+            asset.name = Path.GetFileNameWithoutExtension(file);
+            foreach (var property in json.EnumerateObject())
+            {
+                var field = assetType.GetField(property.Name, Engine.AnyInstance);
+                if (field != null) field.SetValue(asset, System.Text.Json.JsonSerializer.Deserialize(property.Value.GetRawText(), field.FieldType));
+            }
+            return type.IsInstanceOfType(asset) ? asset : null;
+        }
+
         static readonly string[] textExtensions = { ".json", ".txt", ".csv", ".bytes", ".xml" };
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -199,10 +214,19 @@ namespace UnityEngine
             if (type == typeof(Sprite)) return new Sprite { name = Path.GetFileName(path) };
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };
             if (type == typeof(AudioClip)) return new AudioClip { name = Path.GetFileName(path) };
+            string asset = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".asset");
+            if (System.IO.File.Exists(asset)) return LoadAsset(asset, type);
             if (type != typeof(TextAsset) && type != typeof(Object)) return null;
             string file = textExtensions.Select(ext => Path.Combine(AppContext.BaseDirectory, "Resources", path + ext)).FirstOrDefault(System.IO.File.Exists);
             return file == null ? null : new TextAsset(System.IO.File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
+    }
+
+    /// <summary>A settings asset: a ScriptableObject whose fields are read from an ".asset" file in
+    /// Resources, written as JSON with a "type" key naming the class.</summary>
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => Activator.CreateInstance<T>();
     }
 
     /// <summary>A blank placeholder for a sound.</summary>

@@ -31,6 +31,12 @@
             public string apiKey = string.Empty;
 
             /// <summary>
+            /// Where the backend's functions are called: the function's name is added to it.
+            /// </summary>
+            [SerializeField]
+            public string endpoint = string.Empty;
+
+            /// <summary>
             /// Lazily loads the asset from Resources. If none is found, an in-memory instance with
             /// empty gameId and apiKey is created and never saved as an asset, so values set on it
             /// last only while the app runs.

@@ -1,5 +1,4 @@
 using Welrinor;
-using Welrinor.Ads;
 using Notification.Ultils;
 using UnityEngine;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Welrinor.WelrinorFire;
+using WelrinorFire;
 using Welrinor.Dalmelix.API;
 using Welrinor.Dalmelix.API.Clients;
 using Newtonsoft.Json;
@@ -91,6 +91,7 @@ namespace Welrinor.Dalmelix.API
             LocalTourneyData.StarsBeforeLeagueID=PreviousLocalTourneyData.StarsBeforeLeagueID;
             LocalTourneyData.LastSeason = PreviousLocalTourneyData.LastSeason;
             LocalTourneyData.PlayerName = PreviousLocalTourneyData.PlayerName;
+            LocalTourneyData.PlayerProfileId = PreviousLocalTourneyData.PlayerProfileId;
             LocalTourneyData.IsProfileIdUpdated= PreviousLocalTourneyData.IsProfileIdUpdated;
         }
         
@@ -98,11 +99,11 @@ namespace Welrinor.Dalmelix.API
         {
             try
             {
-                if(IsRewardAvailable() == false && PreviousLocalTourneyData != null  && PreviousLocalTourneyData.PreviousTourney != null && PreviousLocalTourneyData.PreviousTourney.EndDate < UnbiasedTime.Instance.UtcNow())
+                if(IsRewardAvailable() == false && PreviousLocalTourneyData != null  && PreviousLocalTourneyData.OnGoingTourney != null && PreviousLocalTourneyData.OnGoingTourney.EndDate < UnbiasedTime.Instance.UtcNow())
                 {
                     LocalTourneyData.PreviousTourney=PreviousLocalTourneyData.OnGoingTourney;
                     TourneyRequest request= new TourneyRequest("WelrinorTest");
-                    request.AddGetLeagueLeaderboard(new LeagueLeaderboard(LocalTourneyData.PreviousTourney.TourneyId,LocalTourneyData.PreviousTourney.TourneyId))
+                    request.AddGetLeagueLeaderboard(new LeagueLeaderboard(LocalTourneyData.PreviousTourney.TourneyId,PreviousLocalTourneyData.OnGoingTourneyLeagueId))
                             .AddPremiumLeaderboard(new Leaderboard(LocalTourneyData.PreviousTourney.TourneyId))
                             .AddToruneyLeaderboard(new Leaderboard(LocalTourneyData.PreviousTourney.TourneyId));
                     SendRequest(request);
@@ -246,9 +247,9 @@ namespace Welrinor.Dalmelix.API
         {
             if(!IsRefreshing)
             {
+                IsRefreshing=true;
                 Save();
                 Initialize();
-                IsRefreshing=true;
             }
         }
 
@@ -335,9 +336,9 @@ namespace Welrinor.Dalmelix.API
                         }
                         if(PreviousLocalTourneyData!=null)
                         {
-                            if(PreviousLocalTourneyData.CurrenLeagueRank<LocalTourneyData.CurrenLeagueRank && PreviousLocalTourneyData.CurrenLeagueRank != 0)
+                            if(PreviousLocalTourneyData.BestLeagueRank<LocalTourneyData.CurrenLeagueRank && PreviousLocalTourneyData.BestLeagueRank != 0)
                             {
-                                LocalTourneyData.BestLeagueRank=PreviousLocalTourneyData.CurrenLeagueRank; 
+                                LocalTourneyData.BestLeagueRank=PreviousLocalTourneyData.BestLeagueRank; 
                             }
                             else
                             {
@@ -367,8 +368,6 @@ namespace Welrinor.Dalmelix.API
                     {
                         LocalTourneyData.LastSeason.UpdateCountryLeaderboard(tourneyResponse.lbCountry);
                     }
-                    LocalTourneyData.UpdateCountryLeaderboard(tourneyResponse.lbCountry);
-                    CountryTourneyLeaderboardRefresh(LocalTourneyData.CountryLeaderboard);
                 }
                 if (tourneyResponse.lbPremium!=null && tourneyResponse.lbPremium.Count>0)
                 {
@@ -680,8 +679,9 @@ namespace Welrinor.Dalmelix.API
         {
             try
             {
-                if (LocalTourneyData != null && LocalTourneyData.StarsBeforeLeagueID!=null)
+                if (LocalTourneyData != null)
                 {
+                    LocalTourneyData.StarsBeforeLeagueID = LocalTourneyData.StarsBeforeLeagueID ?? new Dictionary<string, int>();
                     foreach(KeyValuePair<string,int> star in scrFormat.Stars)
                     {
                         if(LocalTourneyData.StarsBeforeLeagueID.ContainsKey(star.Key))

@@ -1,0 +1,10 @@
+namespace Welrinor.Dalmelix.API
+{
+    public enum TourneyType
+    {
+        LEAGUE,
+        COUNTRY,
+        GLOBAL,
+        PREMIUM
+    }
+}

@@ -9,6 +9,25 @@ using Welrinor;
 /// </summary>
 public class BaseManager : WelrinorSingletonSafe<BaseManager>
 {
+    /// <summary>
+    /// The menus' sounds.
+    /// </summary>
+    [System.Serializable]
+    public class SFXUI
+    {
+    }
+
+    /// <summary>
+    /// The sounds of the game's moves.
+    /// </summary>
+    [System.Serializable]
+    public class SFXIngameEffect
+    {
+        public AudioClip swap;
+    }
+
+    public SFXIngameEffect ingameEffect = new SFXIngameEffect();
+
     protected override void Awake()
     {
         base.Awake();

@@ -18,6 +18,11 @@ public class LevelSelectController : MonoBehaviour
     /// </summary>
     public static int QueuedLevel;
 
+    /// <summary>
+    /// The level that the player came back to the map from, 0 when none.
+    /// </summary>
+    public static int LastVisit;
+
     [SerializeField]
     private Transform mapCamera;
     [SerializeField]

@@ -145,11 +145,10 @@ public class MoveMeToTourney : MonoBehaviour
         }
         for (int i=0;i<trophies.Count;i++)
         {
-            Show(trophies[i],Destination.position);
-            // Show reads AudioSource before this line reassigns it, so each trophy plays the
-            // source taken from the trophy before it.
+            // Show plays the AudioSource, so each trophy's own source is taken first.
             CanvasGroup = trophies[i].GetComponent<CanvasGroup>();
             AudioSource = trophies[i].GetComponent<AudioSource>();
+            Show(trophies[i],Destination.position);
             // Staggered launch: three trophies leave at 0, 0.2 and 0.4 s.
             yield return new WaitForSeconds(.2f);
         }

@@ -298,6 +298,8 @@ public class TourneyPopup : EverActivePopup
         {
             // The player id is shown when there is no player data or no name.
             itemView.SetAttributes(data.PlayerData !=null && data.PlayerData.Name != null ? data.PlayerData.Name : data.PlayerId, data.Score);
+            // Medal rows show no number, but the player's row is still found by its rank.
+            itemView.RankVal = rank + 1;
 
             if (rank == 0)
             {

@@ -65,14 +65,13 @@ public class TourneyTimer: WelrinorUpdater
                 if (DalmelixTourneyManager.Instance.LocalTourneyData.OnGoingTourney != null)
                 {
                     TimeSpan timeRemaining = WelrinorEventManager.Instance.GetTimeRemaining("DalmelixTourneyManager.TIMER_EVENT_TOURNEY");
-                    // At 1 second or less a refresh starts and the start time resets, so while the
-                    // time stays that low this repeats every update.
+                    // At 1 second or less a refresh starts once; the loading wait above then runs.
                     if (timeRemaining.TotalSeconds > 1)
                     {
                         NormalTimerTimerText.Set(timeRemaining.ToWelrinorString());
                         PremiumTimerText.Set(timeRemaining.ToWelrinorString());
                     }
-                    else
+                    else if (LoadingStartingTime == null)
                     {
                         LoadingPanel.SetActive(true);
                         LoadingStartingTime = UnbiasedTime.Instance.UtcNow();

@@ -20,4 +20,18 @@ public class WelrinorEventManager : WelrinorSingleton<WelrinorEventManager>
         DateTime at = end < latest ? end : latest;
         PlayerPrefs.SetString(KEY_PREFIX + key, at.ToString("o", CultureInfo.InvariantCulture));
     }
+
+    /// <summary>
+    /// The time left until the event ends; zero once it has ended or when it was never set.
+    /// </summary>
+    public TimeSpan GetTimeRemaining(string key)
+    {
+        string end = PlayerPrefs.GetString(KEY_PREFIX + key, null);
+        if (string.IsNullOrEmpty(end))
+        {
+            return TimeSpan.Zero;
+        }
+        TimeSpan left = DateTime.Parse(end, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind) - UnbiasedTime.Instance.UtcNow();
+        return left > TimeSpan.Zero ? left : TimeSpan.Zero;
+    }
 }

@@ -25,6 +25,14 @@ public static class WelrinorExtensions
     }
 
     /// <summary>
+    /// A time left as the clock shows it: "2d 05h" from a day on, else "04:07:09".
+    /// </summary>
+    public static string ToWelrinorString(this System.TimeSpan time)
+    {
+        return time.Days > 0 ? time.Days + "d " + time.Hours.ToString("00") + "h" : ((int)time.TotalHours).ToString("00") + ":" + time.Minutes.ToString("00") + ":" + time.Seconds.ToString("00");
+    }
+
+    /// <summary>
     /// The items for the log, e.g. "[1, 2]" or, for a dictionary, "[[1, 5], [2, 7]]".
     /// </summary>
     public static string ToWelrinorString<T>(this IEnumerable<T> items)

@@ -16,6 +16,11 @@ namespace Welrinor
             return Mathf.InverseLerp(LOW_RESOLUTION, HIGH_RESOLUTION, Mathf.Max(Screen.width, Screen.height));
         }
 
+        public static Sprite SpriteFromTexture2d(Texture2D texture)
+        {
+            return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+        }
+
         /// <summary>
         /// The value for this screen between the low (a) and the high (b) resolution one.
         /// </summary>

@@ -10,6 +10,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static int GetInt(string key, int defaultValue = 0) => PlayerPrefs.GetInt(key, defaultValue);
         public static long GetLong(string key, long defaultValue = 0) =>
             long.TryParse(PlayerPrefs.GetString(key, null), out long v) ? v : defaultValue;
+        public static void SetLong(string key, long value) => PlayerPrefs.SetString(key, value.ToString());
         public static void SetString(string key, string value) => PlayerPrefs.SetString(key, value);
         public static string GetString(string key, string defaultValue = "") => PlayerPrefs.GetString(key, defaultValue);
         public static void SetBool(string key, bool value) => PlayerPrefs.SetInt(key, value ? 1 : 0);

@@ -39,6 +39,23 @@ public class LTDescr
     }
 }
 
+/// <summary>Cubic Bezier curves given as start, control, control, end (four points a curve).</summary>
+public class LTBezierPath
+{
+    readonly Vector3[] pts;
+
+    public LTBezierPath(Vector3[] pts) { this.pts = pts; }
+
+    public Vector3 point(float ratio)
+    {
+        int curves = pts.Length / 4;
+        int i = Mathf.Min((int)(ratio * curves), curves - 1);
+        float t = ratio * curves - i, u = 1 - t;
+        Vector3 a = pts[4 * i], b = pts[4 * i + 1], c = pts[4 * i + 2], d = pts[4 * i + 3];
+        return a * (u * u * u) + b * (3 * u * u * t) + c * (3 * u * t * t) + d * (t * t * t);
+    }
+}
+
 public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeOutQuart, easeOutExpo, easeInBack, easeOutBack, animationCurve }
 
 public static class LeanTween
@@ -83,6 +100,15 @@ public static class LeanTween
     {
         Vector3? from = null;
         return Add(gameObject, time, t => gameObject.transform.position = Vector3.Lerp(from ??= gameObject.transform.position, to, t));
+    }
+
+    public static LTDescr move(GameObject gameObject, LTBezierPath to, float time) =>
+        Add(gameObject, time, t => gameObject.transform.position = to.point(t));
+
+    public static LTDescr scale(RectTransform rectTransform, Vector3 to, float time)
+    {
+        Vector3? from = null;
+        return Add(rectTransform.gameObject, time, t => rectTransform.localScale = Vector3.Lerp(from ??= rectTransform.localScale, to, t));
     }
 
     public static void cancel(int uniqueId) => tweens.RemoveAll(t => t.id == uniqueId);

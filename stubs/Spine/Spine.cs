@@ -108,6 +108,7 @@ namespace Spine.Unity
     {
         public AnimationState AnimationState { get; private set; }
         public Skeleton Skeleton { get; private set; }
+        public SkeletonDataAsset skeletonDataAsset { get; set; }
 
         public void Initialize(bool overwrite)
         {

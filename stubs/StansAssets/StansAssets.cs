@@ -1,6 +1,6 @@
 // Stand-in for Stan's Assets plug-ins (SA.Common.Pattern, iOS Native's local notifications,
-// Ultimate Mobile's game services): device services that can't be had. Calls are logged; no
-// achievement has progress.
+// Ultimate Mobile's game services): device and sign-in services that can't be had. Calls are logged;
+// the player is signed out unless a test's own call connects.
 using UnityEngine;
 
 namespace SA.Common.Pattern
@@ -18,6 +18,17 @@ namespace SA.Common.Pattern
             }
         }
     }
+}
+
+/// <summary>Ultimate Mobile's game services: signed out until a test's own call connects; an
+/// unlocked achievement has progress 100.</summary>
+public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceManager>
+{
+    readonly System.Collections.Generic.HashSet<string> unlocked = new System.Collections.Generic.HashSet<string>();
+    public bool IsConnected { get; private set; }
+    public void Connect() => IsConnected = true;
+    public float GetAchievementProgress(string id) => unlocked.Contains(id) ? 100f : 0f;
+    public void UnlockAchievement(string id) { unlocked.Add(id); Debug.Log("Achievement unlocked: " + id); }
 }
 
 public class ISN_LocalNotificationsController : SA.Common.Pattern.Singleton<ISN_LocalNotificationsController>

@@ -31,7 +31,10 @@ namespace UnityEngine
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
+    public class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() => isActiveAndEnabled;
+    }
 
     public class BaseEventData { }
 
@@ -137,6 +140,21 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+    }
+
+    /// <summary>Keeps its text; typing is setting text.</summary>
+    public class InputField : Selectable
+    {
+        public string text { get; set; } = "";
+    }
+
+    /// <summary>Keeps its scroll positions (0..1) and its content.</summary>
+    public class ScrollRect : UIBehaviour
+    {
+        public RectTransform content { get; set; }
+        public RectTransform viewport { get; set; }
+        public float horizontalNormalizedPosition { get; set; }
+        public float verticalNormalizedPosition { get; set; }
     }
 
     [RequireComponent(typeof(RectTransform))]

@@ -42,6 +42,8 @@ namespace UnityEngine
             Application.persistentDataPath = persistentDataPath;
             Application.isQuitting = false;
             Application.isPlaying = true;
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Input.touches = new Touch[0];
             Application.systemLanguage = SystemLanguage.English;
             foreach (Action hook in resetHooks.ToArray()) hook();
         }
@@ -293,7 +295,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != null; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(AnyInstance | BindingFlags.DeclaredOnly))
                 {
-                    if (f.DeclaringType.Namespace == "UnityEngine" && f.Name != "isEnabled") continue;
+                    if (f.DeclaringType.Namespace == "UnityEngine" && f.Name != "isEnabled" && !f.Name.EndsWith("k__BackingField")) continue;
                     object v = f.GetValue(from);
                     if (v != null && map.TryGetValue(v, out object mapped)) v = mapped;
                     else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))

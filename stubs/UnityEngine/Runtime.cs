@@ -77,8 +77,12 @@ namespace UnityEngine
 
     public enum SystemLanguage { Arabic = 1, English = 10, Unknown = 42 }
 
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Application
     {
+        /// <summary>The device's network; a test may take it away.</summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string persistentDataPath { get; internal set; }
         public static string dataPath => AppContext.BaseDirectory;
         public static bool isPlaying { get; set; } = true;
@@ -103,6 +107,14 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, B = 98 }
 
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public TouchPhase phase { get; set; }
+        public Vector2 position { get; set; }
+    }
+
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
@@ -115,6 +127,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;
         public static Vector3 mousePosition { get; set; }
+        /// <summary>The fingers on the screen, as the device reports them.</summary>
+        public static Touch[] touches { get; set; } = new Touch[0];
         internal static void EndFrame() => down.Clear();
     }
 

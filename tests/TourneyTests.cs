@@ -44,14 +44,19 @@ public class TourneyTests : EngineTest
             {
                 HttpListenerContext context;
                 try { context = await listener.GetContextAsync(); } catch { return; }
-                string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                lock (Bodies) Bodies.Add(context.Request.Url.AbsolutePath + " " + body);
-                var (status, text) = Answer(body);
-                context.Response.StatusCode = status;
-                byte[] bytes = Encoding.UTF8.GetBytes(text);
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
+                _ = Task.Run(() => Handle(context));
             }
+        }
+
+        void Handle(HttpListenerContext context)
+        {
+            string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+            lock (Bodies) Bodies.Add(context.Request.Url.AbsolutePath + " " + body);
+            var (status, text) = Answer(body);
+            context.Response.StatusCode = status;
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
         }
 
         public string Last { get { lock (Bodies) return Bodies.LastOrDefault(); } }
@@ -228,10 +233,13 @@ public class TourneyTests : EngineTest
         File.WriteAllText(Application.persistentDataPath + "/PreviousTourneyData", WelrinorJsonConvert.Serialize(last, string.Empty));
 
         using var server = new Server();
+        using var infoSent = new ManualResetEventSlim();
         server.Answer = body =>
         {
-            if (body.Contains("OpGetTourneyInfo")) return (200, Info("T1"));
+            if (body.Contains("OpGetTourneyInfo")) { infoSent.Set(); return (200, Info("T1")); }
             if (!body.Contains("\"T0\"")) return (200, "{}");
+            // The last season's boards are answered after this season's info.
+            infoSent.Wait(5000);
             Thread.Sleep(200);
             return (200, "{\"lbLeague\":" + Board("T0", "a", "b", "c", "d", me) + ",\"lbTourney\":" + Board("T0", "a", me)
                          + ",\"lbPremium\":" + Board("T0", "a", "b") + "}");
@@ -495,12 +503,15 @@ public class TourneyTests : EngineTest
         Run(0.02f);
         Assert.False(clamp.ClampedButton.activeSelf);
 
-        var photo = Screen<MyPhotoImage>(p => p.gameObject.AddComponent<Image>(), ("borderFB", -4f));
+        var border = Child<RectTransform>(clamp, "border").gameObject.AddComponent<SetBorder>();
+        var photo = Screen<MyPhotoImage>(p => p.gameObject.AddComponent<Image>(), ("borderFB", -4f), ("borderCtrl", border));
         Assert.Null(photo.GetComponent<Image>().overrideSprite);
+        Assert.Equal(new Vector2(-10, -10), border.GetComponent<RectTransform>().sizeDelta);
         DalmelixLBCanvas.Instance.MyPhoto = new Texture2D(64, 64);
         photo.gameObject.SetActive(false);
         photo.gameObject.SetActive(true);
         Assert.Equal(64, photo.GetComponent<Image>().overrideSprite.texture.width);
+        Assert.Equal(new Vector2(-4, -4), border.GetComponent<RectTransform>().sizeDelta);
 
         SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.Connect();
         manager.LocalTourneyData.BestLeagueRank = 2;

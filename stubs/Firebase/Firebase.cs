@@ -10,10 +10,9 @@ namespace Firebase.RemoteConfig
 {
     public struct ConfigValue
     {
-        internal string value;
-        public string StringValue => value ?? string.Empty;
-        public long LongValue => long.TryParse(value, out long v) ? v : 0L;
-        public bool BooleanValue => value == "true" || value == "1";
+        public string StringValue => string.Empty;
+        public long LongValue => 0L;
+        public bool BooleanValue => false;
     }
 
     public static class FirebaseRemoteConfig

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The level being played, and each level's config read from Resources/MapData/GameLevelsConfig
-/// (one row a level: id, the one, two and three star scores, and 1 for a double-boss level).
+/// (one row a level: id, the one, two and three star scores, and its number of dragon bosses).
 /// </summary>
 public static class GlobalData
 {
@@ -18,7 +18,7 @@ public static class GlobalData
         public int StarOneScore;
         public int StarTwoScore;
         public int StarThreeScore;
-        public bool DoubleBoss;
+        public int Dragons;
     }
 
     private static int currentLevel = 1;
@@ -47,7 +47,7 @@ public static class GlobalData
                         StarOneScore = int.Parse(cells[1]),
                         StarTwoScore = int.Parse(cells[2]),
                         StarThreeScore = int.Parse(cells[3]),
-                        DoubleBoss = cells[4] == "1"
+                        Dragons = int.Parse(cells[4])
                     };
                     levelConfigDataMap[data.Level] = data;
                 }
@@ -76,9 +76,22 @@ public static class GlobalData
         return level >= NEVERLAND_LEVEL_START;
     }
 
+    /// <summary>
+    /// A level with a dragon boss; 0 stands for the current level.
+    /// </summary>
+    public static bool IsDragonLevel(int level)
+    {
+        return Dragons(level) > 0;
+    }
+
     public static bool IsDragonDoubleBossLevel(int level)
     {
+        return Dragons(level) == 2;
+    }
+
+    private static int Dragons(int level)
+    {
         LevelConfigData data;
-        return LevelConfigDataMap.TryGetValue(level, out data) && data.DoubleBoss;
+        return LevelConfigDataMap.TryGetValue(level == 0 ? currentLevel : level, out data) ? data.Dragons : 0;
     }
 }

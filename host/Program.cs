@@ -16,7 +16,13 @@ public static class Program
         Engine.Reset(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "WelrinorGame"));
 
         Func<GameObject> camera = () => new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-        Engine.RegisterScene("Boot", () => { camera(); new GameObject("BaseManager").AddComponent<BaseManager>(); });
+        Engine.RegisterScene("Boot", () =>
+        {
+            camera();
+            Transform boot = new GameObject("BaseManager").AddComponent<BaseManager>().transform;
+            new GameObject("GameSceneLoader", typeof(GameSceneLoader)).transform.SetParent(boot);
+            new GameObject("BgMusicManager", typeof(BgMusicManager)).transform.SetParent(boot);
+        });
         Engine.RegisterScene("Map", () => camera());
         Engine.RegisterScene("Game", () => camera());
 

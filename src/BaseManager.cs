@@ -43,6 +43,16 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
     public SFXEnemy sfxMiniBoss = new SFXEnemy();
     public SFXEnemy sfxMinions = new SFXEnemy();
     public SFXOther sfxOther = new SFXOther();
+    /// <summary>
+    /// The sounds of the game's moves.
+    /// </summary>
+    [System.Serializable]
+    public class SFXIngameEffect
+    {
+        public AudioClip swap;
+    }
+
+    public SFXIngameEffect ingameEffect = new SFXIngameEffect();
 
     protected override void Awake()
     {
@@ -75,6 +85,10 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
         // The store check asks the App Store and answers with an iOS dialog.
         if (Application.platform == RuntimePlatform.IPhonePlayer)
             AppInfoReader.Instance.Initialize();
+
+        Debug.Log("Boot: backend user " + WelrinorSingleton<Welrinor.Dalmelix.Dalmelix>.Instance.UserId);
+        Welrinor.Dalmelix.API.DalmelixTourneyManager.Instance.Initialize();
+        Debug.Log("Boot: tourney started, " + (Welrinor.Dalmelix.API.DalmelixTourneyManager.Instance.IsTourneyEnable ? "enabled" : "disabled"));
     }
 
     private void Start()

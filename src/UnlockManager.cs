@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Welrinor;
 
 /// <summary>
@@ -7,6 +8,8 @@ using Welrinor;
 /// </summary>
 public class UnlockManager : WelrinorSingleton<UnlockManager>
 {
+    const int LEVELS_PER_REGION = 20;
+
     /// <summary>The level from which a lost level may be continued by a video.</summary>
     public const int CONTINUE_REWARDED_VIDEO = 10;
     /// <summary>The level after which a free boost by video is offered before a run.</summary>
@@ -84,11 +87,32 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
     /// </summary>
     public BoostType ToUnlockBoost(int level, bool unlockOneTimeOnly)
     {
+        return ToUnlock(boostUnlockMap, level, unlockOneTimeOnly, BoostType.Invalid);
+    }
+
+    /// <summary>
+    /// The animal that opens at this level, or None, as ToUnlockBoost.
+    /// </summary>
+    public Animals ToUnlockAnimal(int level, bool unlockOneTimeOnly)
+    {
+        return ToUnlock(animalUnlockMap, level, unlockOneTimeOnly, Animals.None);
+    }
+
+    /// <summary>
+    /// The level's region, counted from 0 for levels 1 to 20; below 0 for a level below 1.
+    /// </summary>
+    public int GetMyRegion(int level)
+    {
+        return Mathf.FloorToInt((level - 1) / (float)LEVELS_PER_REGION);
+    }
+
+    T ToUnlock<T>(Dictionary<T, int> map, int level, bool unlockOneTimeOnly, T none)
+    {
         if (unlockOneTimeOnly && level < MaxLevelUnlocked)
-            return BoostType.Invalid;
-        foreach (var pair in boostUnlockMap)
+            return none;
+        foreach (var pair in map)
             if (pair.Value == level)
                 return pair.Key;
-        return BoostType.Invalid;
+        return none;
     }
 }

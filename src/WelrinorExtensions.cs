@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Extension forms of the Welrinor helpers, for scripts that have no "using Welrinor".
 /// </summary>
@@ -68,5 +70,13 @@ public static class WelrinorExtensions
     public static string ToLevelString(this int level)
     {
         return "Level_" + level.ToString("D4");
+    }
+
+    /// <summary>
+    /// The items for the log, e.g. "[1, 2]" or, for a dictionary, "[[1, 5], [2, 7]]".
+    /// </summary>
+    public static string ToWelrinorString<T>(this IEnumerable<T> items)
+    {
+        return "[" + string.Join(", ", items) + "]";
     }
 }

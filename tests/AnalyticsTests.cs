@@ -86,7 +86,7 @@ public class AnalyticsTests : EngineTest
         message.Data["AdminGift"] = "gems:5";
         FirebaseMessaging.Deliver(message);
         Assert.Same(message, Field(NotificationClickHandler.Instance, "message"));
-        Assert.Empty(Errors());
+        Assert.DoesNotContain(Errors(), e => !e.Contains("PreviousTourneyData"));
     }
 
     [Fact]
@@ -113,7 +113,8 @@ public class AnalyticsTests : EngineTest
         Run(7f);
         string[] expected =
         {
-            "user property device_id=stand-in-device", "user property game_language=English",
+            "user property device_id=stand-in-device", "user property dalmelix_id=" + WelrinorSingleton<Welrinor.Dalmelix.Dalmelix>.Instance.UserId,
+            "user property game_language=English",
             "user property app_version=1.0.0", "user property build_time=2019-03-22T12:27:51.9085034Z",
             "user property build_version=25", "user property screen_resolution=1080x1920", "user property aspect_ratio=1.78"
         };

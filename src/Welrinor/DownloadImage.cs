@@ -11,6 +11,12 @@ namespace Welrinor
     /// </summary>
     public class DownloadImage : WelrinorSingleton<DownloadImage>
     {
+        /// <summary>A texture that came down whole: Unity gives an 8x8 one when a download fails.</summary>
+        public bool IsValidTex2D(Texture2D texture)
+        {
+            return texture != null && !(texture.width == 8 && texture.height == 8);
+        }
+
         public void DownloadValid(string url, Action<Texture2D> onDownloaded, bool logErrors)
         {
             StartCoroutine(Download(url, onDownloaded, logErrors));

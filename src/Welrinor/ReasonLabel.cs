@@ -8,6 +8,7 @@ namespace Welrinor
         ContinueBuy,
         LevelRushGift,
         NeverlandTicket,
+        Premiumtourney,
         ReawardedBoost
     }
 }

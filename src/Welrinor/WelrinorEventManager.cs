@@ -43,6 +43,15 @@ namespace Welrinor
             ObscuredPrefs.SetString(KEY + key, end.Ticks.ToString(CultureInfo.InvariantCulture));
         }
 
+        /// <summary>
+        /// The event is ready again at the given end, but no later than the given seconds from now.
+        /// </summary>
+        public void ResetEventTo(string key, int seconds, DateTime end)
+        {
+            DateTime latest = UnbiasedTime.Instance.UtcNow().AddSeconds(seconds);
+            ObscuredPrefs.SetString(KEY + key, (end < latest ? end : latest).Ticks.ToString(CultureInfo.InvariantCulture));
+        }
+
         public void ResetRegisterEventHours(string key, float hours)
         {
             ResetRegisterEvent(key, hours * 3600f);

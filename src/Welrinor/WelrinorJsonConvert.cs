@@ -29,6 +29,24 @@ namespace Welrinor
             }
         }
 
+        public static T DeserializeObject<T>(string json)
+        {
+            return Deserialize<T>(json);
+        }
+
+        public static string SerializeObject(object value)
+        {
+            return JsonConvert.SerializeObject(value);
+        }
+
+        /// <summary>
+        /// The object saved as JSON under the key, or the default when none is saved.
+        /// </summary>
+        public static T DeserializeObscuredPrefs<T>(string key)
+        {
+            return DeserializeObscuredPrefs(key, default(T));
+        }
+
         public static string Serialize(object value, string fallback = null)
         {
             try

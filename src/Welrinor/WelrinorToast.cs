@@ -9,6 +9,11 @@ namespace Welrinor
     {
         public WelrinorText text;
 
+        public void ShowWelrinor(string message)
+        {
+            Show(message, 2);
+        }
+
         public void Show(string message, int seconds)
         {
             text.Set(message);

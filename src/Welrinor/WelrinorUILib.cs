@@ -56,5 +56,13 @@ namespace Welrinor
         {
             return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
         }
+
+        /// <summary>
+        /// The value for this screen between the low (a) and the high (b) resolution one.
+        /// </summary>
+        public static float LerpResolution(float a, float b)
+        {
+            return Mathf.Lerp(a, b, GetMyLerpResolution());
+        }
     }
 }

@@ -4,19 +4,22 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuart, easeInBack, easeOutBack, easeOutExpo, animationCurve }
+public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeOutQuart, easeOutExpo, easeInBack, easeOutBack, animationCurve }
 
-/// <summary>A cubic Bézier path given as LeanTween takes it: start, end control, start control, end.</summary>
+/// <summary>Cubic Bézier curves given as LeanTween takes them, four points a curve: start, end
+/// control, start control, end.</summary>
 public class LTBezierPath
 {
     readonly Vector3[] pts;
 
     public LTBezierPath(Vector3[] pts) { this.pts = pts; }
 
-    public Vector3 point(float t)
+    public Vector3 point(float ratio)
     {
-        Vector3 a = pts[0], b = pts[2], c = pts[1], d = pts[3];
-        float u = 1 - t;
+        int curves = pts.Length / 4;
+        int i = Mathf.Min((int)(ratio * curves), curves - 1);
+        float t = ratio * curves - i, u = 1 - t;
+        Vector3 a = pts[4 * i], b = pts[4 * i + 2], c = pts[4 * i + 1], d = pts[4 * i + 3];
         return a * (u * u * u) + b * (3 * u * u * t) + c * (3 * u * t * t) + d * (t * t * t);
     }
 }
@@ -125,6 +128,9 @@ public static class LeanTween
 
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time) =>
         From(gameObject, time, () => gameObject.transform.localScale, (a, t) => gameObject.transform.localScale = a + (to - a) * t);
+
+    public static LTDescr scale(RectTransform rectTransform, Vector3 to, float time) =>
+        scale(rectTransform.gameObject, to, time);
 
     public static LTDescr rotateY(GameObject gameObject, float to, float time) =>
         From(gameObject, time, () => gameObject.transform.localEulerAngles,

@@ -38,12 +38,15 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
+    /// <summary>Keeps its parameters; it is initialized once rebound.</summary>
     public class Animator : Behaviour
     {
         public float speed { get; set; } = 1f;
         /// <summary>Stand-in only: the state last asked for with Play.</summary>
         public string playing { get; private set; }
         public void Play(string stateName) => playing = stateName;
+        public bool isInitialized { get; private set; }
+        public void Rebind() => isInitialized = true;
 
         readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
         public void SetBool(string name, bool value) => parameters[name] = value;
@@ -64,6 +67,12 @@ namespace UnityEngine
         Particle[] particles = new Particle[0];
 
         public float startLifetime { get; set; } = 5f;
+        public float startRotation { get; set; }
+        public int particleCount => particles.Length;
+
+        /// <summary>Adds particles where the system stands.</summary>
+        public void Emit(int count) =>
+            particles = particles.Concat(Enumerable.Repeat(new Particle { position = transform.position }, count)).ToArray();
         public MainModule main { get; set; } = new MainModule { maxParticles = 1000 };
 
         public int GetParticles(Particle[] buffer)

@@ -78,26 +78,27 @@ namespace UnityEngine
 
     public enum SystemLanguage { Arabic = 1, English = 10, Unknown = 42 }
 
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Application
     {
+        /// <summary>The device's network; a test may take it away.</summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static string persistentDataPath { get; internal set; }
         public static string dataPath => AppContext.BaseDirectory;
-        public static bool isPlaying => true;
+        public static bool isPlaying { get; set; } = true;
         public static bool isQuitting { get; internal set; }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version => "1.0.0";
         public static string identifier => "com.welrinor.game";
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
         public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
 
         /// <summary>The stand-in device gives no advertising id: the request is not supported.</summary>
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback) => false;
     }
-
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class StackTraceUtility
     {
@@ -107,7 +108,7 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier => "stand-in-device";
-        public static string deviceModel => "Stand-in";
+        public static string deviceModel { get; set; } = "Android Device";
     }
 
     /// <summary>A Java object on the device: on Android each call is recorded and answers the type's
@@ -198,6 +199,14 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, B = 98, T = 116 }
 
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public TouchPhase phase { get; set; }
+        public Vector2 position { get; set; }
+    }
+
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
@@ -216,6 +225,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonUp(int button) => button == 0 && released;
         public static Vector3 mousePosition { get; set; }
+        /// <summary>The fingers on the screen, as the device reports them.</summary>
+        public static Touch[] touches { get; set; } = new Touch[0];
         internal static void EndFrame() { down.Clear(); released = false; }
     }
 
@@ -302,6 +313,21 @@ namespace UnityEngine
 
     public static class Resources
     {
+        static Object LoadAsset(string file, Type type)
+        {
+            System.Text.Json.JsonElement json = System.Text.Json.JsonDocument.Parse(System.IO.File.ReadAllText(file)).RootElement;
+            string typeName = json.GetProperty("type").GetString();
+            Type assetType = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+            var asset = (ScriptableObject)Activator.CreateInstance(assetType);
+            asset.name = Path.GetFileNameWithoutExtension(file);
+            foreach (var property in json.EnumerateObject())
+            {
+                var field = assetType.GetField(property.Name, Engine.AnyInstance);
+                if (field != null) field.SetValue(asset, System.Text.Json.JsonSerializer.Deserialize(property.Value.GetRawText(), field.FieldType));
+            }
+            return type.IsInstanceOfType(asset) ? asset : null;
+        }
+
         static readonly string[] textExtensions = { ".json", ".txt", ".csv", ".bytes", ".xml" };
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
@@ -318,10 +344,19 @@ namespace UnityEngine
             if (type == typeof(Sprite)) return new Sprite { name = Path.GetFileName(path) };
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };
             if (type == typeof(AudioClip)) return new AudioClip { name = Path.GetFileName(path) };
+            string asset = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".asset");
+            if (System.IO.File.Exists(asset)) return LoadAsset(asset, type);
             if (type != typeof(TextAsset) && type != typeof(Object)) return null;
             string file = textExtensions.Select(ext => Path.Combine(AppContext.BaseDirectory, "Resources", path + ext)).FirstOrDefault(System.IO.File.Exists);
             return file == null ? null : new TextAsset(System.IO.File.ReadAllText(file)) { name = Path.GetFileName(path) };
         }
+    }
+
+    /// <summary>A settings asset: a ScriptableObject whose fields are read from an ".asset" file in
+    /// Resources, written as JSON with a "type" key naming the class.</summary>
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => Activator.CreateInstance<T>();
     }
 
     /// <summary>A blank placeholder for a sound.</summary>

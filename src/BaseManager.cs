@@ -75,9 +75,9 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
         // Kept with this object, the colour-blind filter is applied again on each scene load.
         gameObject.AddComponent<ColorBlindController>();
 
+        Debug.Log("Boot: local analytics started, " + LocalAnalytics.Instance.GetDollarsInAppPurchase() + " dollars spent");
         // Firebase answers on worker threads; the dispatcher, made here on the main thread, runs
         // what they hand back.
-        Debug.Log("Boot: local analytics started, " + LocalAnalytics.Instance.GetDollarsInAppPurchase() + " dollars spent");
         Debug.Log("Boot: " + WelrinorMainThreadDispatcher.Instance.name + " started, Firebase starting");
         WelrinorFireInitializer.Instance.Initialize();
         LevelUpMonitor.Instance.Initialize();

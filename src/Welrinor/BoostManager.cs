@@ -11,9 +11,6 @@ namespace Welrinor
     {
         private const string KEY = "BoostManager.";
 
-        private static readonly BoostType[] NeverlandBoosts =
-            { BoostType.Freeze, BoostType.Parachute, BoostType.SuperBomb, BoostType.Sheild, BoostType.DoubleCollectiable };
-
         public static event Action BoostChanged = delegate { };
 
         /// <summary>The pre-level boosts chosen for the next run.</summary>
@@ -32,7 +29,7 @@ namespace Welrinor
 
         public bool HaveNeverlandBoosts()
         {
-            return Array.Exists(NeverlandBoosts, boost => GetCount(boost) > 0);
+            return Array.Exists((BoostType[])Enum.GetValues(typeof(BoostType)), boost => boost.IsNeverlandBoost() && GetCount(boost) > 0);
         }
 
         public bool IsAnyPreLevelBoostActivated()
@@ -46,7 +43,7 @@ namespace Welrinor
         public void CheckForValidBoost(bool isNeverland)
         {
             int removed = activatedBoosts.RemoveAll(boost =>
-                GetCount(boost) <= 0 || Array.IndexOf(NeverlandBoosts, boost) >= 0 != isNeverland);
+                GetCount(boost) <= 0 || boost.IsNeverlandBoost() != isNeverland);
             if (removed > 0)
             {
                 BoostChanged();

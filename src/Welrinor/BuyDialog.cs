@@ -12,7 +12,7 @@ namespace Welrinor
         /// </summary>
         public bool ShowEnableInternet()
         {
-            if (Application.internetReachability != NetworkReachability.NotReachable)
+            if (WelrinorSingleton<WelrinorReachability>.Instance.IsReachable)
             {
                 return false;
             }

@@ -28,7 +28,7 @@ namespace Welrinor
             {
                 yield return request.SendWebRequest();
                 Texture2D texture = request.error == null ? DownloadHandlerTexture.GetContent(request) : null;
-                if (texture == null || texture.width <= 8)
+                if (!IsValidTex2D(texture))
                 {
                     if (logErrors) WelrinorLog.Error("Image download failed: " + url + " " + request.error);
                     yield break;

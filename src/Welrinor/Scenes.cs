@@ -3,5 +3,5 @@ namespace Welrinor
     /// <summary>
     /// The scenes, by build index (as Constants.Levels).
     /// </summary>
-    public enum Scenes { Boot, Map, Game }
+    public enum Scenes { Map = Constants.Levels.MAP }
 }

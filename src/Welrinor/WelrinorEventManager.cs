@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace Welrinor
@@ -40,7 +39,7 @@ namespace Welrinor
         public void ResetRegisterEvent(string key, float seconds)
         {
             DateTime end = UnbiasedTime.Instance.UtcNow().AddSeconds(seconds);
-            ObscuredPrefs.SetString(KEY + key, end.Ticks.ToString(CultureInfo.InvariantCulture));
+            ObscuredPrefs.SetLong(KEY + key, end.Ticks);
         }
 
         /// <summary>
@@ -49,7 +48,7 @@ namespace Welrinor
         public void ResetEventTo(string key, int seconds, DateTime end)
         {
             DateTime latest = UnbiasedTime.Instance.UtcNow().AddSeconds(seconds);
-            ObscuredPrefs.SetString(KEY + key, (end < latest ? end : latest).Ticks.ToString(CultureInfo.InvariantCulture));
+            ObscuredPrefs.SetLong(KEY + key, (end < latest ? end : latest).Ticks);
         }
 
         public void ResetRegisterEventHours(string key, float hours)

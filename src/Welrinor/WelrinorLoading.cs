@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 namespace Welrinor
 {
@@ -15,7 +14,7 @@ namespace Welrinor
         {
             gameObject.SetActive(true);
             Debug.Log("Loading the game, effect " + effect);
-            SceneManager.LoadSceneAsync(Constants.Levels.GAME);
+            WelrinorSceneManager.LoadSceneAsync(Constants.Levels.GAME);
         }
 
         public void Hide()

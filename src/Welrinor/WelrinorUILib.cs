@@ -38,7 +38,7 @@ namespace Welrinor
 
         public static Sprite ToSprite(this Texture2D texture)
         {
-            return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+            return SpriteFromTexture2d(texture);
         }
 
         private const float HIGH_RESOLUTION = 2560f;

@@ -27,6 +27,7 @@ namespace Notification.Ultils
             int id = nextId++;
             scheduled[id] = new Scheduled { fireTime = UnbiasedTime.Instance.UtcNow().AddSeconds(delaySeconds), title = title, message = message };
             Debug.Log("Notification " + id + " in " + delaySeconds + " s: " + title);
+            WelrinorLocalNotification.ScheduleLocalNotification(new WelrinorAndroidNotificationBuilder { Id = id, TimeInSeconds = delaySeconds, Title = title, Message = message });
             return id;
         }
 

@@ -81,13 +81,14 @@ public static class LeanTween
     static readonly List<LTDescr> tweens = new List<LTDescr>();
     static bool hooked;
 
+    static LeanTween() => Engine.resetHooks.Add(() => { tweens.Clear(); hooked = false; });
+
     static LTDescr Add(GameObject owner, float duration, Action<float> onUpdate, float from = 0f, float to = 1f)
     {
         if (!hooked)
         {
             hooked = true;
             Engine.frameHooks.Add(Update);
-            Engine.resetHooks.Add(() => { tweens.Clear(); hooked = false; });
         }
         var tween = new LTDescr { owner = owner, duration = duration, onUpdate = onUpdate, from = from, to = to };
         tweens.Add(tween);

@@ -1,5 +1,5 @@
 // Stand-in for the Unbiased Time plug-in (a device clock that resists cheating): the device's own
-// clock. Only a test's own call to Skip moves it on, as a device would whose time passes.
+// clock. A test's own call to Skip moves it ahead, as a device would whose time passes.
 using System;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
-// Stand-in for Unity's rendering, animation and effect components: they keep their state and draw
-// nothing.
+// Stand-in for Unity's rendering, animation, effect, sound and 2D physics components: they keep
+// their state and draw or play nothing; the camera does viewport maths and Physics2D finds circle
+// colliders at a point.
 using System.Linq;
 
 namespace UnityEngine

@@ -1,7 +1,7 @@
-// Stand-in for Unity's runtime services: Time, Debug, Random, Application, Screen, Input,
+// Stand-in for Unity's runtime services: Time, Debug, Random, Application, Screen, Input, GUI,
 // PlayerPrefs (a file under Application.persistentDataPath) and Resources (data files copied beside
 // the program; art is a blank placeholder); the device's SystemInfo and Java bridge (calls are
-// recorded on Android, nothing elsewhere), and WWW (fetches a URL or file in the background).
+// recorded on Android, nothing elsewhere), and WWW (fetches a URL or file as a web request).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -166,29 +166,22 @@ namespace UnityEngine
         public AndroidJavaClass(string className) : base(className) { }
     }
 
-    /// <summary>Fetches a URL (http, https or file) in the background; a coroutine that yields it
-    /// waits until it is done.</summary>
+    /// <summary>Fetches a URL (http, https or file) as a web request does; a coroutine that yields
+    /// it waits until it is done.</summary>
     public class WWW : CustomYieldInstruction
     {
-        readonly System.Threading.Tasks.Task<string> task;
+        readonly Networking.UnityWebRequest request;
 
         public WWW(string url)
         {
-            task = Fetch(url);
+            request = Networking.UnityWebRequest.Get(url);
+            request.SendWebRequest();
         }
 
-        static async System.Threading.Tasks.Task<string> Fetch(string url)
-        {
-            var uri = new Uri(url);
-            if (uri.IsFile) return await System.IO.File.ReadAllTextAsync(uri.LocalPath);
-            using (var http = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) })
-                return await http.GetStringAsync(uri);
-        }
-
-        public bool isDone => task.IsCompleted;
+        public bool isDone => request.isDone;
         public override bool keepWaiting => !isDone;
-        public string error => task.IsFaulted ? task.Exception.GetBaseException().Message : null;
-        public string text => task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion ? task.Result : string.Empty;
+        public string error => request.error;
+        public string text => error == null ? request.downloadHandler.text ?? string.Empty : string.Empty;
     }
 
     public static class Screen

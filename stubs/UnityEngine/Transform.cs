@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform and RectTransform: a tree of parents and children with local
-// position, rotation and scale (no rotation maths: rotations are only kept).
+// position, rotation and scale (rotations are kept; right and up follow the z angle).
 using System.Collections;
 using System.Collections.Generic;
 

@@ -62,7 +62,6 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
         Debug.Log("Boot: settings started, animals " + (WelrinorSetting.Instance.userSetting.animalOn ? "on" : "off"));
         Debug.Log("Boot: texts started in " + TextStrings.Instance.LanguageValue + ", " + Localization.Instance.Rows.Count + " rows");
         ItemManager items = ItemManager.Instance;
-        BillingManager store = WelrinorSingleton<BillingManager>.Instance;
         Debug.Log("Boot: economy started, " + ItemManager.Gems + " gems, " + ItemManager.Lives + " of " + ItemManager.CapOfLife
             + " lives, ads " + (WelrinorSingleton<AdvManager>.Instance.CanShowAds() ? "on" : "off"));
         LocalNotifications reminders = LocalNotifications.Instance;

@@ -302,10 +302,12 @@ public class BonusModeTests : EngineTest
     [Fact]
     public void CrownRushRunsHalfAnHourWithAStreakOfUpToFiveLevelsShownByItsUIAndTimer()
     {
-        CrownRushManager.Instance.Initialize();
-        Assert.False(CrownRushManager.Instance.IsCrownRushLive());
+        // The event is switched off in this version; a caller switches it on.
         LevelPlayerPrefs.SetMaxUnlockedLevel(35);
         CrownRushManager.Instance.Initialize();
+        Assert.False(CrownRushManager.Instance.IsCrownRushLive());
+        CrownRushManager.Instance.IsCrownRushAvailable = true;
+        CrownRushManager.Instance.CheckForCrownRush();
         var ui = BuildCrownRushUI(out var levels, out var boosts);
         var timerText = Label();
         Build<CrownRushTimer>(("CrownRushTimerText", timerText), ("CrownRushUI", ui));
@@ -340,6 +342,8 @@ public class BonusModeTests : EngineTest
         LevelPlayerPrefs.SetMaxUnlockedLevel(35);
         CrownRushManager crown = CrownRushManager.Instance;
         crown.Initialize();
+        crown.IsCrownRushAvailable = true;
+        crown.CheckForCrownRush();
         DateTime end = crown.GetCrownRushEndTime();
         crown.CrownRushLevelUP();
 

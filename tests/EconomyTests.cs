@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Welrinor;
 using Xunit;
@@ -190,23 +189,13 @@ public class EconomyTests : EngineTest
     }
 
     [Fact]
-    public void AnUnpaidPurchaseGivesNothingAndAPaidOneCreditsGemsAndEndsTheAds()
+    public void AdOnlyObjectsStayWhileAdsShowAndGoWithoutAnUnlockedLevel()
     {
         var adOnly = Build<NoAdsObjectOnly>();
         Run(0.05f);
         Assert.True(adOnly != null);
-        bool? paid = null;
-        WelrinorSingleton<BillingManager>.Instance.Purchase("GemSmall", ok => paid = ok);
-        Run(0.1f);
-        Assert.False(paid);
-        Assert.Equal(0, ItemManager.Gems);
 
-        Store.SetPaid("GemSmall");
-        WelrinorSingleton<BillingManager>.Instance.Purchase("GemSmall", ok => paid = ok);
-        Run(0.1f);
-        Assert.True(paid);
-        Assert.Equal(50, ItemManager.Gems);
-
+        LevelPlayerPrefs.SetMaxUnlockedLevel(-1);
         var removed = Build<NoAdsObjectOnly>();
         Run(0.05f);
         Assert.True(removed == null);

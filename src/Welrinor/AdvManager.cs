@@ -1,17 +1,14 @@
 using System;
-using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 
 namespace Welrinor
 {
     /// <summary>
-    /// The game's side of the ad network: rewarded videos, and whether ads show at all (a paying
-    /// player sees none).
+    /// The game's side of the ad network: rewarded videos, and whether ads show at all (once the
+    /// network has started).
     /// </summary>
     public class AdvManager : WelrinorSingleton<AdvManager>
     {
-        private const string NO_ADS_KEY = "AdvManager.NoAds";
-
         private Action onRewarded;
 
         protected override void Awake()
@@ -28,12 +25,7 @@ namespace Welrinor
 
         public bool CanShowAds()
         {
-            return GoogleMobileAd.IsInited && !ObscuredPrefs.GetBool(NO_ADS_KEY);
-        }
-
-        public void RemoveAds()
-        {
-            ObscuredPrefs.SetBool(NO_ADS_KEY, true);
+            return GoogleMobileAd.IsInited;
         }
 
         /// <summary>

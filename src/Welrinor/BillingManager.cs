@@ -1,13 +1,9 @@
-using System;
-using UnityEngine;
-using UnityEngine.Purchasing;
-
 namespace Welrinor
 {
     /// <summary>
-    /// In-app purchases through the store: a paid product credits its gems and ends the ads.
+    /// In-app purchases: what each product gives.
     /// </summary>
-    public class BillingManager : WelrinorSingleton<BillingManager>
+    public class BillingManager
     {
         /// <summary>
         /// What a product gives: gems, or a pack's four counts.
@@ -31,22 +27,6 @@ namespace Welrinor
             {
                 return new Currency();
             }
-        }
-
-        public void Purchase(string productId, Action<bool> done = null)
-        {
-            Store.InitiatePurchase(productId, id =>
-            {
-                Currency reward = AppConfig.GetOrigRewardNumber(id);
-                CoinManager.Instance.Add(reward.gold);
-                WelrinorSingleton<AdvManager>.Instance.RemoveAds();
-                Debug.Log("Purchased " + id + ": " + reward.gold + " gems");
-                if (done != null) done(true);
-            }, (id, reason) =>
-            {
-                Debug.Log("Purchase of " + id + " failed: " + reason);
-                if (done != null) done(false);
-            });
         }
     }
 }

@@ -18,7 +18,7 @@ public class CrownRushManager : WelrinorSingleton<CrownRushManager>
     
     public void Initialize()
     {
-        IsCrownRushAvailable = true;
+        IsCrownRushAvailable = false;
         LoadFromLocal();
         CheckForCrownRush();
         

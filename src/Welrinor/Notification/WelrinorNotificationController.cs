@@ -1,4 +1,5 @@
 using Welrinor;
+using Welrinor.Ads;
 using Notification.Ultils;
 using UnityEngine;
 

@@ -4,7 +4,8 @@ using WelrinorFire;
 
 /// <summary>
 /// The level being played, and each level's config read from Resources/MapData/GameLevelsConfig
-/// (one row a level: id, the one, two and three star scores, and its number of dragon bosses).
+/// (one row a level: id, the one, two and three star scores, its number of dragon bosses, and the
+/// balls an average win takes).
 /// </summary>
 public static class GlobalData
 {
@@ -29,7 +30,7 @@ public static class GlobalData
                 for (int i = 1; i < lines.Length; i++)
                 {
                     string[] cells = lines[i].Trim().Split(',');
-                    if (cells.Length < 5)
+                    if (cells.Length < 6)
                     {
                         continue;
                     }
@@ -39,7 +40,8 @@ public static class GlobalData
                         StarOneScore = int.Parse(cells[1]),
                         StarTwoScore = int.Parse(cells[2]),
                         StarThreeScore = int.Parse(cells[3]),
-                        Dragons = int.Parse(cells[4])
+                        Dragons = int.Parse(cells[4]),
+                        AvgWinBalls = int.Parse(cells[5])
                     };
                     levelConfigDataMap[data.Level] = data;
                 }

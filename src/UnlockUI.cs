@@ -42,6 +42,13 @@ public class UnlockUI : WelrinorSingletonSafe<UnlockUI>
 
     void Open(string themeName, WelrinorPivot pivot)
     {
+        // The last popup's model is hidden; the caller shows the new one.
+        foreach (var item in GetComponentsInChildren<CharacterThemeDisplayItem>(true))
+            item.gameObject.SetActive(false);
+        foreach (var item in GetComponentsInChildren<BabyBirdThemeDisplayItem>(true))
+            item.gameObject.SetActive(false);
+        foreach (var item in GetComponentsInChildren<DragonThemeDisplayItem>(true))
+            item.gameObject.SetActive(false);
         nameText.Set(themeName);
         if (!pivot.IsNone())
             ((RectTransform)myTweener.transform).pivot = pivot.ToVector2();

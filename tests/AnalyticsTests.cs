@@ -26,11 +26,6 @@ public class AnalyticsTests : EngineTest
 {
     const string FETCH_KEY = "WelrinorEventManager.WelrinorFireConfigManager.EVENT_FETCH_CONFIG_KEY";
 
-    public AnalyticsTests()
-    {
-        GlobalData.LevelConfigDataMap.Clear();
-    }
-
     /// <summary>Plays frames while Firebase's worker threads catch up, until the condition holds.</summary>
     static void Until(Func<bool> done)
     {
@@ -227,6 +222,7 @@ public class AnalyticsTests : EngineTest
     [Fact]
     public void LevelUpOfferAndBonusBallsFollowTheAttemptsAndLastARestart()
     {
+        GlobalData.LevelConfigDataMap.Clear(); // no skill balls without the level's config
         var monitor = LevelUpMonitor.Instance;
         monitor.Initialize();
         int[] expectedBalls = { 0, 0, 4, 4, 8, 8, 12, 12, 12, 20 };
@@ -269,9 +265,8 @@ public class AnalyticsTests : EngineTest
         profiling.AddCurrentLevelSkill(40, 50);
         profiling.AddCurrentLevelSkill(40, 50);
         Assert.Equal("[2,-2,-2]", ObscuredPrefs.GetString("WelrinorDifficultyProfiling.SkillPatternA"));
-        GlobalData.LevelConfigDataMap[30] = new LevelConfigData { AvgWinBalls = 100 };
         for (int i = 0; i < 20; i++) Assert.InRange(WelrinorSkillProfiler.Instance.GetExtraSkillBalls(30), 6, 12);
-        Assert.Equal(0, WelrinorSkillProfiler.Instance.GetExtraSkillBalls(31));
+        Assert.Equal(0, WelrinorSkillProfiler.Instance.GetExtraSkillBalls(41));
 
         Engine.Pause(true);
         Engine.Reset(dataPath);
@@ -367,6 +362,7 @@ public class AnalyticsTests : EngineTest
         Assert.StartsWith(plugin + "SetNotification(7, 3600000, Lives, Full, Full, 1, null, False, 0,", AndroidJavaObject.Calls.Last());
         Assert.EndsWith("com.welrinor.game, default, java.util.ArrayList)", AndroidJavaObject.Calls.Last());
 
+        int first = LocalNotifications.Instance.ScheduleNeverlandTicket(60), second = LocalNotifications.Instance.ScheduleNeverlandTicket(120);
         AndroidJavaObject.Calls.Clear();
         WelrinorLocalNotification.CreateChannel("default", "Game", "News", new Color32(255, 128, 0, 255));
         WelrinorNotificationController.Instance.CancelLocalNotification(7);
@@ -375,7 +371,8 @@ public class AnalyticsTests : EngineTest
         Assert.Equal(new[]
         {
             plugin + "CreateChannel(default, Game, News, 3, null, 1, 16744448, 1, null, com.welrinor.game)",
-            plugin + "CancelPendingNotification(7)", plugin + "ClearShowingNotifications()", plugin + "ClearShowingNotifications()",
+            plugin + "CancelPendingNotification(7)", plugin + "ClearShowingNotifications()",
+            plugin + "CancelPendingNotification(" + first + ")", plugin + "CancelPendingNotification(" + second + ")", plugin + "ClearShowingNotifications()",
             "android.widget.Toast.makeText(com.unity3d.player.UnityPlayer.currentActivity, Hello, 0)", "android.widget.Toast.makeText().show()"
         }, AndroidJavaObject.Calls);
 

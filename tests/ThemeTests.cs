@@ -407,5 +407,6 @@ public class ThemeTests : EngineTest
         GUI.Tap("Witches");
         Run(0.1f);
         Assert.Contains(Engine.Log, l => l.StartsWith("Log: Unlocking character theme"));
+        Assert.All(unlock.GetComponentsInChildren<DragonThemeDisplayItem>(true), d => Assert.False(d.gameObject.activeSelf));
     }
 }

@@ -50,6 +50,8 @@ namespace Notification.Ultils
 
         public void CancelAllLocalNotifications()
         {
+            foreach (int id in scheduled.Keys)
+                WelrinorLocalNotification.CancelNotification(id);
             scheduled.Clear();
             WelrinorLocalNotification.ClearNotifications();
         }

@@ -75,7 +75,11 @@ public class ComicStripsManager : MonoBehaviour
     private void OnComplete()
     {
         // Keeps the handle so a skip can cancel this 10 second wait. Otherwise the wait would
-        // advance a second panel later.
+        // advance a second panel later; an earlier panel's wait stops first for the same reason.
+        if (waitator != null)
+        {
+            StopCoroutine(waitator);
+        }
         waitator = StartCoroutine(DelayCall
         (() =>
         {
@@ -93,7 +97,7 @@ public class ComicStripsManager : MonoBehaviour
         }
         else
         {
-            // Only the latest wait is tracked, so this stops just the most recent pending advance.
+            // Stops the one pending wait, so it cannot advance a panel later.
             if (waitator != null)
             {
                 StopCoroutine(waitator);

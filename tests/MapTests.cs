@@ -197,9 +197,9 @@ public class MapTests : EngineTest
     [Fact]
     public void ComicPlaysItsPanelsOneByOneSkipsAndEndsOnTheVersusScreen()
     {
-        GameObject[] panels = Enumerable.Range(0, 3).Select(i => new GameObject("panel" + i)).ToArray();
-        Transform[] slots = Enumerable.Range(0, 3).Select(i => new GameObject("slot" + i).transform).ToArray();
-        for (int i = 0; i < 3; i++) slots[i].position = new Vector3(i, 5, 0);
+        GameObject[] panels = Enumerable.Range(0, 4).Select(i => new GameObject("panel" + i)).ToArray();
+        Transform[] slots = Enumerable.Range(0, 4).Select(i => new GameObject("slot" + i).transform).ToArray();
+        for (int i = 0; i < 4; i++) slots[i].position = new Vector3(i, 5, 0);
         GameObject skip = new GameObject("skip"), menu = new GameObject("menu"), versus = new GameObject("versus");
         foreach (GameObject go in new[] { skip, menu, versus }) go.SetActive(false);
         var comic = Build<ComicStripsManager>(("comicSprites", panels), ("finalPos", slots), ("skipButton", skip),
@@ -208,15 +208,21 @@ public class MapTests : EngineTest
 
         Run(0.5f);
         Assert.False(skip.activeSelf);
-        Run(1.6f);
+        Run(1.0f);
         Assert.True(skip.activeSelf);
-        Near(slots[0].position, panels[0].transform.position);
-        Run(11.1f);
-        Near(slots[1].position, panels[1].transform.position);
-
+        // A skip while the first panel still moves, another once the second has settled: the third
+        // panel then stays its full 10 seconds.
         comic.BtnSkipDelay();
-        Run(1.1f);
+        Run(3.5f);
+        Near(slots[0].position, panels[0].transform.position);
+        Near(slots[1].position, panels[1].transform.position);
+        comic.BtnSkipDelay();
+        Run(10.5f);
         Near(slots[2].position, panels[2].transform.position);
+        Near(Vector3.zero, panels[3].transform.position);
+        Run(1.6f);
+        Near(slots[3].position, panels[3].transform.position);
+
         comic.BtnSkipDelay();
         Assert.True(versus.activeSelf);
         Assert.False(skip.activeSelf);

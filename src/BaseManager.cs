@@ -1,6 +1,8 @@
+using System.Collections;
+using System.Threading.Tasks;
+using Firebase;
 using Google2u;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Welrinor;
 using Welrinor.Notification;
 using WelrinorFire;
@@ -54,6 +56,9 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
 
     public SFXIngameEffect ingameEffect = new SFXIngameEffect();
 
+    /// <summary>How long, in real time, the start waits for Firebase.</summary>
+    const float FIREBASE_WAIT_SECONDS = 3f;
+
     protected override void Awake()
     {
         base.Awake();
@@ -71,8 +76,6 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
         Debug.Log("Boot: bonus mode started, " + NItemManager.Ticket + " ticket(s), next in " + NeverlandManager.Instance.GetRemainingTimeString()
             + "; crown rush " + (CrownRushManager.Instance.IsCrownRushLive() ? "live" : "not live"));
         Debug.Log("Boot: unlocks started, level " + UnlockManager.Instance.MaxLevelUnlocked + ", dragon " + BubbleThemeManager.Instance.dragTheme);
-        // Kept with this object, the colour-blind filter is applied again on each scene load.
-        gameObject.AddComponent<ColorBlindController>();
 
         Debug.Log("Boot: local analytics started, " + LocalAnalytics.Instance.GetDollarsInAppPurchase() + " dollars spent");
         // Firebase answers on worker threads; the dispatcher, made here on the main thread, runs
@@ -84,15 +87,21 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
         // The store check asks the App Store and answers with an iOS dialog.
         if (Application.platform == RuntimePlatform.IPhonePlayer)
             AppInfoReader.Instance.Initialize();
+    }
+
+    private IEnumerator Start()
+    {
+        // The tourney is switched on by remote config, so it starts once Firebase has started, or
+        // could not: its dependency check failed, or it gave no answer in time.
+        Task<DependencyStatus> check = FirebaseApp.CheckDependenciesAsync();
+        float giveUpAt = Time.realtimeSinceStartup + FIREBASE_WAIT_SECONDS;
+        yield return new WaitUntil(() => WelrinorFire.WelrinorFire.IsEnabled() || Time.realtimeSinceStartup > giveUpAt
+            || check.IsCompleted && check.Result != DependencyStatus.Available);
 
         Debug.Log("Boot: backend user " + WelrinorSingleton<Welrinor.Dalmelix.Dalmelix>.Instance.UserId);
         Welrinor.Dalmelix.API.DalmelixTourneyManager.Instance.Initialize();
         Debug.Log("Boot: tourney started, " + (Welrinor.Dalmelix.API.DalmelixTourneyManager.Instance.IsTourneyEnable ? "enabled" : "disabled"));
-    }
-
-    private void Start()
-    {
         Debug.Log("Boot: loading the map");
-        SceneManager.LoadScene(Constants.Levels.MAP);
+        WelrinorSceneManager.LoadSceneAsync(Constants.Levels.MAP);
     }
 }

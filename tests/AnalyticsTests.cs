@@ -26,14 +26,6 @@ public class AnalyticsTests : EngineTest
 {
     const string FETCH_KEY = "WelrinorEventManager.WelrinorFireConfigManager.EVENT_FETCH_CONFIG_KEY";
 
-    /// <summary>Plays frames while Firebase's worker threads catch up, until the condition holds.</summary>
-    static void Until(Func<bool> done)
-    {
-        var clock = System.Diagnostics.Stopwatch.StartNew();
-        while (!done() && clock.ElapsedMilliseconds < 10000) { Engine.Step(0.02f); Thread.Sleep(1); }
-        Assert.True(done());
-    }
-
     /// <summary>Gives the worker threads time to answer, if anything was asked.</summary>
     static void Settle()
     {
@@ -42,13 +34,10 @@ public class AnalyticsTests : EngineTest
 
     static bool ConfigLogged(int times) => Engine.Log.Count(l => l.Contains("WelrinorFireConfig  =")) >= times;
 
-    static void MainCamera() => new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" };
-
-    /// <summary>The first scene: BaseManager starts Firebase; waits until its first config fetch is handled.</summary>
+    /// <summary>The host's first scene: BaseManager starts Firebase; waits until its first config fetch is handled.</summary>
     static void Boot()
     {
-        Engine.RegisterScene("Boot", () => { MainCamera(); new GameObject("BaseManager").AddComponent<BaseManager>(); });
-        Engine.RegisterScene("Map", () => MainCamera());
+        Program.RegisterScenes();
         SceneManager.LoadScene(0);
         Until(() => ConfigLogged(1));
     }
@@ -88,10 +77,10 @@ public class AnalyticsTests : EngineTest
     public void FailedDependencyCheckLeavesFirebaseOffAndTheLocalConfig()
     {
         FirebaseApp.DeviceStatus = DependencyStatus.UnavailableOther;
-        Engine.RegisterScene("Boot", () => { MainCamera(); new GameObject("BaseManager").AddComponent<BaseManager>(); });
-        Engine.RegisterScene("Map", () => MainCamera());
+        Program.RegisterScenes();
         SceneManager.LoadScene(0);
         Settle();
+        Assert.Equal("Map", SceneManager.GetActiveScene().name);
 
         Assert.False(Fire.IsAvailable);
         Assert.DoesNotContain("Warning: @@@@@ Firebase CheckDependenciesAsync", Engine.Log);

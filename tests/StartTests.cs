@@ -1,5 +1,6 @@
 using System.Linq;
 using System.IO;
+using Firebase.RemoteConfig;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,22 +9,64 @@ using Xunit;
 
 public class StartTests : EngineTest
 {
-    [Fact]
-    public void BootStartsTheManagersThenLoadsTheMap()
+    /// <summary>The host's first scene: its start waits for Firebase, then loads the map.</summary>
+    static void Boot()
     {
-        Engine.RegisterScene("Boot", () => { new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" }; new GameObject("BaseManager").AddComponent<BaseManager>(); });
-        Engine.RegisterScene("Map", () => new GameObject("Camera", typeof(Camera)) { tag = "MainCamera" });
+        Program.RegisterScenes();
         SceneManager.LoadScene(0);
-        Run(0.1f);
+        Until(() => SceneManager.GetActiveScene().name == "Map");
+    }
 
-        Assert.Equal("Map", SceneManager.GetActiveScene().name);
+    [Fact]
+    public void BootStartsTheManagersThenTheTourneyWithTheRemoteValuesKeptFromTheLastStart()
+    {
+        // The console switches the tourney on; the first start fetches that after the tourney started.
+        FirebaseRemoteConfig.ServerValues["enable_tourney_v2"] = true;
+        FirebaseRemoteConfig.ServerValues["enable_tourney_ui"] = true;
+        Boot();
         Assert.True(Constants.Levels.IsMap());
         Assert.True(BaseManager.HasInstance);
         Assert.True(TextStrings.HasInstance);
         Assert.Contains("Log: Boot: texts started in English, 506 rows", Engine.Log);
         Assert.Contains("Log: Boot: tourney started, disabled", Engine.Log);
+        Until(() => Engine.Log.Any(l => l.Contains("Remote data loaded")));
         // The first run has no saved tourney yet, which the tourney manager logs.
         Assert.DoesNotContain(Errors(), e => !e.Contains("PreviousTourneyData"));
+
+        // A second start within six hours makes no fetch and reads the values the device kept.
+        Engine.Quit();
+        Engine.Reset(dataPath);
+        WelrinorFire.WelrinorFire.IsAvailable = WelrinorFire.WelrinorFire.isInitialized = false;
+        Boot();
+        Assert.Contains("Log: Boot: tourney started, enabled", Engine.Log);
+        Assert.DoesNotContain(Engine.Log, l => l.Contains("Fetching data"));
+    }
+
+    [Fact]
+    public void BootHoldsTheLoadingOverlayThatABonusLevelShowsWhileTheGameLoads()
+    {
+        Boot();
+        Assert.Equal(1, NItemManager.Ticket);
+        NeverlandManager.Instance.StartNeverland(false);
+        Assert.True(WelrinorLoading.Instance.gameObject.activeSelf);
+        Run(0.1f);
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        Assert.False(WelrinorLoading.Instance.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void BootHoldsTheColourBlindFilterWithALutForEachMode()
+    {
+        Boot();
+        WelrinorSetting.Instance.userSetting.colorBlindMode = ColorBlindMode.Protanopia;
+        ColorBlindController.Instance.OnColorblindModeChange();
+        var effect = Camera.main.GetComponent<AmplifyColorEffect>();
+        Assert.True(effect.enabled);
+        Assert.Equal("Protanopia LUT", effect.LutTexture.name);
+
+        WelrinorSetting.Instance.userSetting.colorBlindMode = ColorBlindMode.Normal;
+        ColorBlindController.Instance.OnColorblindModeChange();
+        Assert.False(effect.enabled);
     }
 
     [Fact]

@@ -8,13 +8,13 @@ namespace Welrinor
     public class WelrinorLoading : WelrinorSingletonSafe<WelrinorLoading>
     {
         /// <summary>
-        /// Shows the loading overlay in the given style and loads the game scene.
+        /// Shows the loading overlay in the given style while the game scene loads.
         /// </summary>
         public void ShowLevelLoadingEffect(int effect)
         {
             gameObject.SetActive(true);
             Debug.Log("Loading the game, effect " + effect);
-            WelrinorSceneManager.LoadSceneAsync(Constants.Levels.GAME);
+            WelrinorSceneManager.LoadSceneAsync(Constants.Levels.GAME).completed += loaded => Hide();
         }
 
         public void Hide()

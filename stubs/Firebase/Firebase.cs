@@ -2,11 +2,13 @@
 // Messaging): a service that can't be had here. Its tasks end at the next frame, and what waits on
 // them then runs on a worker thread, as with the SDK. The dependency check answers what the device
 // has (Available); analytics calls are logged and kept; remote config answers the defaults it was
-// given, and a fetch brings the server's values (none unless a test sets them); a dynamic link or
-// push message arrives only when one is opened.
+// given, and a fetch brings the server's values (none unless a test sets them), which the device keeps
+// across starts once activated; a dynamic link or push message arrives only when one is opened.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -145,8 +147,15 @@ namespace Firebase.RemoteConfig
     public static class FirebaseRemoteConfig
     {
         static readonly Dictionary<string, object> defaults = new Dictionary<string, object>();
-        static Dictionary<string, object> active = new Dictionary<string, object>();
+        static Dictionary<string, object> active;
         static Dictionary<string, object> fetched;
+
+        /// <summary>The device keeps the activated values between starts, under the app's data folder.</summary>
+        static string ActiveFile => Path.Combine(Application.persistentDataPath ?? Path.GetTempPath(), "FirebaseRemoteConfig.json");
+
+        static Dictionary<string, object> Active => active ?? (active = File.Exists(ActiveFile)
+            ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(ActiveFile)).ToDictionary(p => p.Key, p => (object)p.Value)
+            : new Dictionary<string, object>());
 
         /// <summary>Stand-in only: the values the console holds, which a fetch brings.</summary>
         public static readonly Dictionary<string, object> ServerValues = new Dictionary<string, object>();
@@ -156,7 +165,7 @@ namespace Firebase.RemoteConfig
 
         static FirebaseRemoteConfig() => Engine.resetHooks.Add(() =>
         {
-            defaults.Clear(); active.Clear(); fetched = null; ServerValues.Clear(); FetchFails = false; Info = new ConfigInfo();
+            defaults.Clear(); active = null; fetched = null; ServerValues.Clear(); FetchFails = false; Info = new ConfigInfo();
         });
 
         public static ConfigInfo Info { get; private set; } = new ConfigInfo();
@@ -184,11 +193,13 @@ namespace Firebase.RemoteConfig
             if (fetched == null) return false;
             active = fetched;
             fetched = null;
+            Directory.CreateDirectory(Path.GetDirectoryName(ActiveFile));
+            File.WriteAllText(ActiveFile, JsonSerializer.Serialize(active.ToDictionary(p => p.Key, p => new ConfigValue(p.Value).StringValue)));
             return true;
         }
 
         public static ConfigValue GetValue(string key) =>
-            new ConfigValue(active.TryGetValue(key, out object value) || defaults.TryGetValue(key, out value) ? value : null);
+            new ConfigValue(Active.TryGetValue(key, out object value) || defaults.TryGetValue(key, out value) ? value : null);
     }
 }
 

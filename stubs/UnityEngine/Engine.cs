@@ -128,7 +128,8 @@ namespace UnityEngine
         {
             MethodInfo m = Find(mb.GetType(), name, arg == null ? 0 : 1) ?? (arg == null ? null : Find(mb.GetType(), name, 0));
             if (m == null || mb.destroyed) return;
-            Guard(() => m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg }));
+            // A message that returns an enumerator (IEnumerator Start) runs as a coroutine, as in Unity.
+            Guard(() => { if (m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg }) is System.Collections.IEnumerator routine) mb.StartCoroutine(routine); });
         }
 
         internal static void Added(MonoBehaviour mb)

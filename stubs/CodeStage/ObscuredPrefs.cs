@@ -17,6 +17,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static bool GetBool(string key, bool defaultValue = false) => PlayerPrefs.GetInt(key, defaultValue ? 1 : 0) == 1;
         public static bool HasKey(string key) => PlayerPrefs.HasKey(key);
         public static void DeleteKey(string key) => PlayerPrefs.DeleteKey(key);
-        public static void Save() => PlayerPrefs.Save();
     }
 }

@@ -9,7 +9,7 @@ public static class IOSNativeUtility
     public static bool IsRunningTestFlightBeta => false;
 }
 
-public enum IOSDialogResult { FIRST_BUTTON, SECOND_BUTTON }
+public enum IOSDialogResult { FIRST_BUTTON }
 
 public class IOSDialog
 {

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum LeanTweenType { notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeOutQuart, easeOutExpo, easeInBack, easeOutBack, animationCurve }
+public enum LeanTweenType { notUsed, linear, easeOutQuart = 5, easeOutExpo, easeInBack, easeOutBack, animationCurve }
 
 /// <summary>Cubic Bézier curves given as LeanTween takes them, four points a curve: start, end
 /// control, start control, end.</summary>
@@ -160,5 +160,4 @@ public static class LeanTween
 
     public static void cancel(GameObject gameObject) => tweens.RemoveAll(t => ReferenceEquals(t.owner, gameObject));
 
-    public static bool isTweening(GameObject gameObject) => tweens.Exists(t => ReferenceEquals(t.owner, gameObject));
 }

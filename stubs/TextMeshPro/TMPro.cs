@@ -20,8 +20,6 @@ namespace TMPro
 
     public class TextMeshProUGUI : TMP_Text { }
 
-    public class TextMeshPro : TMP_Text { }
-
     /// <summary>Keeps its text; typing is setting text.</summary>
     public class TMP_InputField : Selectable
     {

@@ -38,10 +38,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData { }
 
-    public class PointerEventData : BaseEventData
-    {
-        public Vector2 position { get; set; }
-    }
+    public class PointerEventData : BaseEventData { }
 
     public enum EventTriggerType { PointerDown, PointerUp, PointerClick }
 
@@ -65,7 +62,6 @@ namespace UnityEngine.EventSystems
 
         public virtual void OnPointerDown(PointerEventData data) => Raise(EventTriggerType.PointerDown, data);
         public virtual void OnPointerUp(PointerEventData data) => Raise(EventTriggerType.PointerUp, data);
-        public virtual void OnPointerClick(PointerEventData data) => Raise(EventTriggerType.PointerClick, data);
     }
 }
 
@@ -104,13 +100,10 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         Sprite overridden;
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get => overridden != null ? overridden : sprite; set => overridden = value; }
         public float fillAmount { get; set; } = 1f;
-        public Type type { get; set; }
     }
 
     public class Text : MaskableGraphic
@@ -127,14 +120,11 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public enum Transition { ColorTint = 1, SpriteSwap }
 
         public bool interactable { get; set; } = true;
         public Transition transition { get; set; } = Transition.ColorTint;
         public SpriteState spriteState { get; set; }
-        public Graphic targetGraphic { get; set; }
-        public Image image { get => targetGraphic as Image; set => targetGraphic = value; }
-        public bool IsInteractable() => interactable;
     }
 
     public class Button : Selectable
@@ -152,10 +142,7 @@ namespace UnityEngine.UI
     /// <summary>Keeps its scroll positions (0..1) and its content.</summary>
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
         public float horizontalNormalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; }
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -169,7 +156,6 @@ namespace UnityEngine.UI
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
 
     public class GridLayoutGroup : LayoutGroup
     {

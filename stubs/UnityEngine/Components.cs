@@ -29,7 +29,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
     }
 
@@ -42,7 +41,6 @@ namespace UnityEngine
     /// <summary>Keeps its parameters; it is initialized once rebound.</summary>
     public class Animator : Behaviour
     {
-        public float speed { get; set; } = 1f;
         /// <summary>Stand-in only: the state last asked for with Play.</summary>
         public string playing { get; private set; }
         public void Play(string stateName) => playing = stateName;

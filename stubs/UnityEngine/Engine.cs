@@ -40,7 +40,6 @@ namespace UnityEngine
             frameHooks.Clear(); scenes.Clear(); resources.Clear(); Log.Clear();
             Time.Reset();
             Application.persistentDataPath = persistentDataPath;
-            Application.isQuitting = false;
             Application.isPlaying = true;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Input.touches = new Touch[0];
@@ -93,7 +92,6 @@ namespace UnityEngine
         /// <summary>Ends the app: OnApplicationQuit, then the prefs are written.</summary>
         public static void Quit()
         {
-            Application.isQuitting = true;
             foreach (MonoBehaviour mb in behaviours.ToArray()) Call(mb, "OnApplicationQuit");
             PlayerPrefs.Save();
         }
@@ -222,7 +220,7 @@ namespace UnityEngine
             var scene = new SceneManagement.Scene(index, index >= 0 && index < scenes.Count ? scenes[index].name : null);
             SceneManagement.SceneManager.active = scene;
             Time.LevelLoaded();
-            if (scene.IsValid()) scenes[index].build?.Invoke();
+            if (scene.name != null) scenes[index].build?.Invoke();
             return scene;
         }
 
@@ -275,7 +273,7 @@ namespace UnityEngine
                 r.sizeDelta = rect.sizeDelta; r.pivot = rect.pivot;
             }
             copy.transform.localPosition = source.transform.localPosition;
-            copy.transform.localRotation = source.transform.localRotation;
+            copy.transform.rotation = source.transform.rotation;
             copy.transform.localScale = source.transform.localScale;
             map[source.transform] = copy.transform;
             foreach (Component c in source.components.Skip(1))

@@ -53,7 +53,6 @@ namespace UnityEngine.Networking
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public Result result { get; private set; }
-        public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
 
@@ -75,9 +74,9 @@ namespace UnityEngine.Networking
                 }
                 else
                 {
-                    responseCode = send.Result.code;
-                    result = responseCode >= 200 && responseCode < 300 ? Result.Success : Result.ProtocolError;
-                    if (result != Result.Success) error = "HTTP/1.1 " + responseCode;
+                    int code = send.Result.code;
+                    result = code >= 200 && code < 300 ? Result.Success : Result.ProtocolError;
+                    if (result != Result.Success) error = "HTTP/1.1 " + code;
                     if (downloadHandler != null) downloadHandler.data = send.Result.body;
                 }
                 isDone = true;

@@ -48,11 +48,9 @@ namespace UnityEngine
         public static void Log(object message) => Engine.Write("Log: " + message);
         public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Engine.Write("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Engine.Write("Error: " + message);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => Engine.Write("Exception: " + exception);
-        public static void LogException(Exception exception, Object context) => LogException(exception);
     }
 
     public static class Random
@@ -68,17 +66,17 @@ namespace UnityEngine
             get
             {
                 Vector3 v;
-                do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
+                do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.magnitude > 1f);
                 return v;
             }
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-    public enum SystemLanguage { Arabic = 1, English = 10, Unknown = 42 }
+    public enum SystemLanguage { Arabic = 1, English = 10 }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
     public static class Application
     {
@@ -87,7 +85,6 @@ namespace UnityEngine
         public static string persistentDataPath { get; internal set; }
         public static string dataPath => AppContext.BaseDirectory;
         public static bool isPlaying { get; set; } = true;
-        public static bool isQuitting { get; internal set; }
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static string version => "1.0.0";
@@ -190,9 +187,9 @@ namespace UnityEngine
         public static int height { get; set; } = 1920;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, A = 97, B = 98, T = 116 }
+    public enum KeyCode { None = 0, Escape = 27, A = 97, B = 98, T = 116 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended = 3, Canceled }
 
     public struct Touch
     {
@@ -281,7 +278,6 @@ namespace UnityEngine
     {
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
         public override string ToString() => text;
     }
 
@@ -300,7 +296,6 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; set; } = new Texture2D(1, 1);
-        public Rect rect => new Rect(0, 0, texture.width, texture.height);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
@@ -355,6 +350,5 @@ namespace UnityEngine
     /// <summary>A blank placeholder for a sound.</summary>
     public class AudioClip : Object
     {
-        public float length => 1f;
     }
 }

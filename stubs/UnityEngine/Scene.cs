@@ -5,14 +5,13 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         internal Scene(int buildIndex, string name) { this.buildIndex = buildIndex; this.name = name; }
         public int buildIndex { get; }
         public string name { get; }
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
@@ -39,8 +38,6 @@ namespace UnityEngine.SceneManagement
             Engine.frameHooks.Add(load);
             return op;
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Engine.scenes.FindIndex(s => s.name == sceneName));
 
         static SceneManager() => Engine.resetHooks.Add(() => { active = new Scene(-1, null); sceneLoaded = null; });
     }

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get; set; }
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
@@ -28,9 +27,9 @@ namespace UnityEngine
 
         internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(localScale, parentTransform.lossyScale);
 
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
-        public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Quaternion rotation { get; set; } = Quaternion.identity;
+        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         /// <summary>The x and y axes turned by the z angle (the game is flat).</summary>
         public Vector3 right
@@ -86,7 +85,7 @@ namespace UnityEngine
         internal void TakeOver(Transform old)
         {
             localPosition = old.localPosition;
-            localRotation = old.localRotation;
+            rotation = old.rotation;
             localScale = old.localScale;
             parentTransform = old.parentTransform;
             if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(old)] = this;

@@ -159,5 +159,4 @@ public static class LeanTween
     public static void cancel(int uniqueId) => tweens.RemoveAll(t => t.id == uniqueId);
 
     public static void cancel(GameObject gameObject) => tweens.RemoveAll(t => ReferenceEquals(t.owner, gameObject));
-
 }

@@ -151,7 +151,7 @@ namespace Firebase.RemoteConfig
         static Dictionary<string, object> fetched;
 
         /// <summary>The device keeps the activated values between starts, under the app's data folder.</summary>
-        static string ActiveFile => Path.Combine(Application.persistentDataPath ?? Path.GetTempPath(), "FirebaseRemoteConfig.json");
+        static string ActiveFile => Path.Combine(Application.persistentDataPath, "FirebaseRemoteConfig.json");
 
         static Dictionary<string, object> Active => active ?? (active = File.Exists(ActiveFile)
             ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(ActiveFile)).ToDictionary(p => p.Key, p => (object)p.Value)

@@ -108,12 +108,6 @@ public class TourneyTests : EngineTest
 
     static float Alpha(Component popup) => popup.GetComponent<CanvasGroup>().alpha;
 
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 500 && !done(); i++) { Run(0.02f); Thread.Sleep(4); }
-        Assert.True(done());
-    }
-
     static string Date(double days) => "\"" + DateTime.UtcNow.AddDays(days).ToString("o") + "\"";
 
     static string Info(string id) =>
@@ -182,26 +176,26 @@ public class TourneyTests : EngineTest
         try
         {
             manager.GetAvailableTourney();
-            RunUntil(() => manager.LocalTourneyData.GlobalLeaderboard?.Count == 2);
+            Until(() => manager.LocalTourneyData.GlobalLeaderboard?.Count == 2);
             Assert.Equal("/tourney {\"Game\":\"WelrinorTest\",\"OpGetTourneyInfo\":{\"Active\":true}}", server.Bodies[0]);
             Assert.Equal("T9", manager.LocalTourneyData.OnGoingTourney.TourneyId);
             Assert.Null(manager.LocalTourneyData.OnGoingTourneyLeagueId);
 
             // Stars won before the league is known are kept, then posted with the next score.
             manager.SendScore("me", new ScoreFormat().AddScore("12", 2));
-            RunUntil(() => manager.IsLeagueIdAvailable());
+            Until(() => manager.IsLeagueIdAvailable());
             Assert.Contains(server.Bodies, b => b.Contains("\"OpTourneySignup\":{\"TourneyId\":\"T9\""));
             manager.SendScore("me", new ScoreFormat().AddScore("13", 3));
-            RunUntil(() => server.Last.Contains("OpTourneyScore"));
+            Until(() => server.Last.Contains("OpTourneyScore"));
             Assert.Contains("\"LeagueId\":\"L3\",\"PlayerId\":\"me\",\"IsPremium\":false", server.Last);
             Assert.Contains("\"Stars\":{\"13\":3,\"12\":2}", server.Last);
 
             // A failed call changes nothing and raises no answer.
-            RunUntil(() => answers.Count == server.Bodies.Count);
+            Until(() => answers.Count == server.Bodies.Count);
             int count = answers.Count;
             server.Answer = body => (500, "boom");
             manager.GetPremiumLeaderboard();
-            RunUntil(() => Engine.Log.Contains("Error: Dalmelix tourney failed: HTTP/1.1 500"));
+            Until(() => Engine.Log.Contains("Error: Dalmelix tourney failed: HTTP/1.1 500"));
             Assert.Contains(Errors(), e => e.StartsWith("Error: Handled error: Unexpected character"));
             Assert.Null(manager.LocalTourneyData.PremiumLeaderboard);
             Assert.Equal(count, answers.Count);
@@ -253,7 +247,7 @@ public class TourneyTests : EngineTest
         {
             var manager = DalmelixTourneyManager.Instance;
             manager.Initialize();
-            RunUntil(() => rewards == 1);
+            Until(() => rewards == 1);
             Assert.Contains(server.Bodies, b => b.Contains("\"OpGetLeagueLb\":{\"TourneyId\":\"T0\",\"LeagueId\":\"L1\"}"));
             PlayerReward reward = manager.LocalTourneyData.PreviousTourneyPlayerReward;
             Assert.Equal((5, 10), (reward.League.Rank, reward.League.Coin));
@@ -534,13 +528,13 @@ public class TourneyTests : EngineTest
         console.TourneyId.text = "T5";
         console.PlayerId.text = "p9";
         console.GetLeague();
-        RunUntil(() => console.OutputText.text != "");
+        Until(() => console.OutputText.text != "");
         Assert.Contains("\"OpGetTourneySignup\":{\"TourneyId\":\"T5\",\"PlayerId\":\"p9\"}", server.Last);
         Assert.Contains("\"LeagueId\":\"L7\"", console.OutputText.text);
 
         var harness = Screen<TestTourney>(("GetTourneyInfo", true), ("GlobalLeaderboard", true), ("TourneyId", "T5"), ("HSV", new Vector3(120, 1, 1)));
         harness.SendTourneyRequest();
-        RunUntil(() => server.Bodies.Count == 2);
+        Until(() => server.Bodies.Count == 2);
         Assert.Contains("\"OpGetTourneyInfo\":{\"Active\":true},\"OpGetTourneyLb\":{\"TourneyId\":\"T5\"}", server.Last);
         harness.CovertToColor();
         Assert.Equal(new Color(0, 1, 0, 1), harness.TestImage.color);

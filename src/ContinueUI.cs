@@ -40,6 +40,7 @@ public class ContinueUI : MonoBehaviour
         // continueCounter indexes AppConfig.ContinueCost. In BallsFall levels each 200-level step
         // past 200 moves the starting price up one tier. For example, level 650 starts at index 3.
         continueCounter = 0;
+        videoContinueCounter = 0;
         if (controller.GameType == GameType.BallsFall)
         {
             if (GlobalData.GetCurrentLevel() > 200)
@@ -174,6 +175,7 @@ public class ContinueUI : MonoBehaviour
         myTweener.Close(() =>
         {
             audioSource.Stop();
+            ShowUI(false);
             controller.GameOverAfterContinue();    
         });
         
@@ -237,8 +239,8 @@ public class ContinueUI : MonoBehaviour
         WelrinorSingleton<WelrinorGoogleAnalytics>.Instance.SendEventHit("Ads", "Video", controller.GameType != GameType.Infinte ? "Continue" : "NeverlandContinue");
         WelrinorSingleton<AdvManager>.Instance.ShowRewardedVideo(() =>
         {
-            // Counting this prevents a second video continue, since CanShowRewardedVideo requires
-            // fewer than 1.
+            // Counting this prevents a second video continue in the level, since
+            // CanShowRewardedVideo requires fewer than 1.
             videoContinueCounter++;
 
             if (controller.GameType != GameType.Infinte)

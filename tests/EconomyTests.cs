@@ -80,6 +80,12 @@ public class EconomyTests : EngineTest
         Assert.False(timer.gameObject.activeSelf);
         Assert.True(game.isGameOver);
         Assert.Equal(50, ItemManager.Gems);
+
+        // An ad that loads after the offer was declined does not bring the panel back.
+        GoogleMobileAd.FillRewardedVideo();
+        Run(0.5f);
+        Assert.False(ui.gameObject.activeSelf);
+        Assert.Equal(0f, ui.transform.localScale.x);
     }
 
     [Fact]
@@ -117,6 +123,13 @@ public class EconomyTests : EngineTest
         ui.ShowUI(true);
         Run(0.5f);
         Assert.False(video.activeSelf);
+        ui.ShowUI(false);
+
+        // The next level offers its own video continue.
+        ui.LevelStarted();
+        ui.ShowUI(true);
+        Run(0.5f);
+        Assert.True(video.activeSelf);
     }
 
     [Fact]

@@ -83,17 +83,22 @@ public class CrownRushUI : EverActivePopup
     {
         PlayPopupCrownRush.gameObject.SetActive(isCrownRushActive);
         PlayPopupStars.gameObject.SetActive(!isCrownRushActive);
-        // Every level image is reset to black first, so only the levels set below end up white; a
-        // level outside 1 to 5 leaves all five black.
+        // Every level image is reset to black and every booster button to usable first, so only
+        // the levels set below end up white and only the slots crowned below are locked; a level
+        // outside 1 to 5 leaves all five black.
         SetAllBlack();
+        SplashButton.interactable = ArrowButton.interactable = PlusBubbleButton.interactable = true;
         if (isCrownRushActive)
         {
+            SplashSelectionImage.transform.parent.gameObject.SetActive(false);
+            ArrowSelectionImage.transform.parent.gameObject.SetActive(false);
+            PlusBubbleSelectionImage.transform.parent.gameObject.SetActive(false);
             switch (Welrinor.WelrinorSingleton<CrownRushManager>.Instance.GetCurrentLevel())
             {
                 case 1:
                     Level1.color = Color.white;
                     // Each level makes plus-bubble unavailable; level 4 adds splash and level 5
-                    // adds arrow, so crowned slots only ever accumulate.
+                    // adds arrow, so a higher level crowns more slots.
                     PlusBubbleButton.interactable = false;
                     PlusBubbleSelectionImage.sprite = Crown;
                     PlusBubbleSelectionImage.transform.parent.gameObject.SetActive(true);
@@ -146,8 +151,7 @@ public class CrownRushUI : EverActivePopup
         }
         else
         {
-            // The crown rush off branch hides all three selection frames but leaves the buttons'
-            // interactable state as it was.
+            // The crown rush off branch hides all three selection frames.
             SplashSelectionImage.transform.parent.gameObject.SetActive(false);
             ArrowSelectionImage.transform.parent.gameObject.SetActive(false);
             PlusBubbleSelectionImage.transform.parent.gameObject.SetActive(false);

@@ -279,11 +279,13 @@ public class BonusModeTests : EngineTest
         GlobalData.LevelConfigDataMap.Clear();
     }
 
-    static CrownRushUI BuildCrownRushUI(out Image[] levels, out Button[] boosts)
+    static CrownRushUI BuildCrownRushUI(out Image[] levels, out Button[] boosts, out GameObject[] frames)
     {
+        var made = new System.Collections.Generic.List<GameObject>();
         Image Slot(string name)
         {
             var frame = new GameObject(name + " frame");
+            made.Add(frame);
             var image = new GameObject(name).AddComponent<Image>();
             image.transform.SetParent(frame.transform);
             return image;
@@ -292,11 +294,13 @@ public class BonusModeTests : EngineTest
         for (int i = 0; i < 5; i++) levels[i] = new GameObject("level " + (i + 1)).AddComponent<Image>();
         boosts = new[] { new GameObject("splash").AddComponent<Button>(), new GameObject("arrow").AddComponent<Button>(),
                          new GameObject("plus").AddComponent<Button>() };
-        return Build<CrownRushUI>(("CrownRushLevel", Label()), ("CrownRushIndicator", new GameObject("indicator")),
+        var ui = Build<CrownRushUI>(("CrownRushLevel", Label()), ("CrownRushIndicator", new GameObject("indicator")),
             ("PlayPopupStars", new GameObject("stars")), ("PlayPopupCrownRush", new GameObject("crowns")),
             ("SplashSelectionImage", Slot("splash")), ("ArrowSelectionImage", Slot("arrow")), ("PlusBubbleSelectionImage", Slot("plus")),
             ("SplashButton", boosts[0]), ("ArrowButton", boosts[1]), ("PlusBubbleButton", boosts[2]), ("Crown", new Sprite()),
             ("Level1", levels[0]), ("Level2", levels[1]), ("Level3", levels[2]), ("Level4", levels[3]), ("Level5", levels[4]));
+        frames = made.ToArray();
+        return ui;
     }
 
     [Fact]
@@ -308,7 +312,7 @@ public class BonusModeTests : EngineTest
         Assert.False(CrownRushManager.Instance.IsCrownRushLive());
         CrownRushManager.Instance.IsCrownRushAvailable = true;
         CrownRushManager.Instance.CheckForCrownRush();
-        var ui = BuildCrownRushUI(out var levels, out var boosts);
+        var ui = BuildCrownRushUI(out var levels, out var boosts, out var frames);
         var timerText = Label();
         Build<CrownRushTimer>(("CrownRushTimerText", timerText), ("CrownRushUI", ui));
         Run(0.1f);
@@ -329,6 +333,12 @@ public class BonusModeTests : EngineTest
         // A loss resets the streak; the streak is kept across a restart.
         CrownRushManager.Instance.CrownRushReset();
         CrownRushManager.Instance.CrownRushLevelUP();
+        // The lower level crowns and locks only the plus-bubble slot; the event's end frees them all.
+        ui.SetPlayPopup(true);
+        Assert.Equal(new[] { true, true, false }, Array.ConvertAll(boosts, b => b.interactable));
+        Assert.Equal(new[] { false, false, true }, Array.ConvertAll(frames, f => f.activeSelf));
+        ui.SetPlayPopup(false);
+        Assert.All(boosts, b => Assert.True(b.interactable));
         Engine.Quit();
         Engine.Reset(dataPath);
         CrownRushManager.Instance.Initialize();

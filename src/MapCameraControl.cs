@@ -35,6 +35,8 @@ public class MapCameraControl : MonoBehaviour
     // orthographicSize, which is half the view height.
     float dist = Vector2.Distance(playerIndicator.position + offset, transform.position);
     isOutOfView = (dist > targetCamera.orthographicSize);
+    if (isOutOfView)
+      OnOutOfView();
   }
 
   void OnDisable()

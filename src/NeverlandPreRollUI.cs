@@ -332,14 +332,15 @@ public class NeverlandPreRollUI : WelrinorUpdater
             keyObj.travelTime = KEY_TRAVEL_TIME;
             keyObj.Show(endPosition, delegate
             {
+                // Never past the stored total, which a rebuild while keys are in flight already shows.
                 if (isSilverKey)
                 {
-                    silverKeyCount++;
+                    silverKeyCount = Mathf.Min(silverKeyCount + 1, NItemManager.SilverKey);
                     UpdateSilverKeyUI(silverKeyCount);
                 }
                 else
                 {
-                    goldKeyCount++;
+                    goldKeyCount = Mathf.Min(goldKeyCount + 1, NItemManager.GoldKey);
                     UpdateGoldKeyUI(goldKeyCount);
                 }
             });
@@ -375,10 +376,12 @@ public class NeverlandPreRollUI : WelrinorUpdater
 
     void Update()
     {
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.T))
         {
             MoveKeysToDestination(5, true, keyStartPos.position, silverKeyDest.position);
         }
+#endif
     }
 
 

@@ -13,6 +13,7 @@ public class UpdateCoinsUI : MonoBehaviour
 
     BaseCoinManager coinManager = null;
     int currentCoins;
+    int tweenId = -1;
     const float SCORE_ANIM_TIME = 1;
 
     void Awake()
@@ -66,14 +67,16 @@ public class UpdateCoinsUI : MonoBehaviour
     {
         if (uiText != null)
         {
-           // The tween animates from the last shown value to the new one.
-           LeanTween.value(uiText.gameObject,
+           // The tween animates from the last shown value to the new one, in place of any still
+           // running.
+           LeanTween.cancel(tweenId);
+           tweenId = LeanTween.value(uiText.gameObject,
                                 (val)=>
                                 { uiText.Set(Welrinor.WelrinorStringLib.getNumberString((long)val, full: true));},
                                 (float)currentCoins,
                                 (float)value,
                                 SCORE_ANIM_TIME)
-                    .setEase(LeanTweenType.linear);
+                    .setEase(LeanTweenType.linear).id;
 
             // Stores the target at once so a change arriving mid-animation starts from the new
             // total rather than the partly shown one.

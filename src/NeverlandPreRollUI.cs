@@ -376,12 +376,10 @@ public class NeverlandPreRollUI : WelrinorUpdater
 
     void Update()
     {
-#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.T))
         {
             MoveKeysToDestination(5, true, keyStartPos.position, silverKeyDest.position);
         }
-#endif
     }
 
 

@@ -350,6 +350,10 @@ public class AnalyticsTests : EngineTest
         Assert.Contains("java.util.ArrayList.add(com.welrinor.unitynotification.NotificationAction)", AndroidJavaObject.Calls);
         Assert.StartsWith(plugin + "SetNotification(7, 3600000, Lives, Full, Full, 1, null, False, 0,", AndroidJavaObject.Calls.Last());
         Assert.EndsWith("com.welrinor.game, default, java.util.ArrayList)", AndroidJavaObject.Calls.Last());
+        WelrinorLocalNotification.SendRepeatingNotification(8, TimeSpan.FromHours(1), TimeSpan.FromDays(30), "Gift", "Monthly", default, false, false, false, null, null, null, null, default, default);
+        Assert.StartsWith(plugin + "SetRepeatingNotification(8, 3600000, Gift, Monthly, Monthly, 2592000000, 0,", AndroidJavaObject.Calls.Last());
+        int monthly = WelrinorLocalNotification.SendRepeatingNotification(TimeSpan.FromDays(30), TimeSpan.FromDays(30), "Gift", "Monthly", default, false, false, false, null, null, null, null, default, default);
+        Assert.StartsWith(plugin + "SetRepeatingNotification(" + monthly + ", 2592000000, Gift, Monthly, Monthly, 2592000000, 0,", AndroidJavaObject.Calls.Last());
 
         int first = LocalNotifications.Instance.ScheduleNeverlandTicket(60), second = LocalNotifications.Instance.ScheduleNeverlandTicket(120);
         AndroidJavaObject.Calls.Clear();

@@ -92,7 +92,7 @@ namespace Welrinor.Notification
             var id = new System.Random().Next();
             // Both spans are cut to whole seconds before scaling, e.g. a delay of 1.5 s becomes
             // 1000 ms.
-            return SendRepeatingNotification(id, (long)delay.TotalSeconds * 1000, (long)((int)timeout.TotalSeconds * 1000), title, message, bgColor, sound, vibrate, lights, bigIcon, smallIcon, 
+            return SendRepeatingNotification(id, (long)delay.TotalSeconds * 1000, (long)timeout.TotalSeconds * 1000, title, message, bgColor, sound, vibrate, lights, bigIcon, smallIcon, 
                                              largeBg, smallBg, titleColor, messageColor, soundName, channel, actions);
         }
 
@@ -107,7 +107,7 @@ namespace Welrinor.Notification
 		                                            Color32 titleColor, Color32 messageColor,
 		                                            string soundName = null, string channel = "default", params NotificationAction[] actions)
         {
-			return SendRepeatingNotification(id,(long)delay.TotalSeconds * 1000, (long)((int)timeout.TotalSeconds * 1000),
+			return SendRepeatingNotification(id,(long)delay.TotalSeconds * 1000, (long)timeout.TotalSeconds * 1000,
 			                                 title, message, bgColor,
 			                                 sound, vibrate, lights, bigIcon,
 			                                 smallIcon,largeBg, smallBg,

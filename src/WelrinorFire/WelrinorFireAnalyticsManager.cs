@@ -24,6 +24,7 @@ namespace WelrinorFire
         string appVersion = string.Empty;
         string buildTime = string.Empty;
         string buildVersion = string.Empty;
+        Coroutine advIdWait;
 
         public void Initialize()
         {
@@ -37,7 +38,7 @@ namespace WelrinorFire
 
             // User properties wait for the advertiser id, but for no more than 7 real-time
             // seconds, then are sent anyway.
-            StartCoroutine(WaitForAdvId());
+            advIdWait = StartCoroutine(WaitForAdvId());
         }
 
         protected override void RefreshPause()
@@ -55,7 +56,8 @@ namespace WelrinorFire
             FacebookManager.OnLogin -= OnFbLogin;
             TextStrings.LanguageChanged -= SetFirebaseUserProperties;
 
-            StopCoroutine(WaitForAdvId());
+            if (advIdWait != null)
+                StopCoroutine(advIdWait);
         }
 
         IEnumerator WaitForAdvId()

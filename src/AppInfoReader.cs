@@ -112,6 +112,7 @@ public class AppInfoReader : WelrinorSingleton<AppInfoReader>
         {
             info = new UniRateAppInfo(www.text);
         }
+        www.Dispose();
 
         try
         {

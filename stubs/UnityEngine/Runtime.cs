@@ -165,7 +165,7 @@ namespace UnityEngine
 
     /// <summary>Fetches a URL (http, https or file) as a web request does; a coroutine that yields
     /// it waits until it is done.</summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly Networking.UnityWebRequest request;
 
@@ -179,6 +179,7 @@ namespace UnityEngine
         public override bool keepWaiting => !isDone;
         public string error => request.error;
         public string text => error == null ? request.downloadHandler.text ?? string.Empty : string.Empty;
+        public void Dispose() => request.Dispose();
     }
 
     public static class Screen

@@ -172,6 +172,11 @@ public class TourneyRewardPopupView : EverActivePopup
 
     IEnumerator _CollectAll()
     {
+        // With no chest left there is nothing to give, so the popup just hides.
+        if (RewardViewList.Count <= 0)
+        {
+            Hide();
+        }
         // The loop body empties the list, so it runs at most once; the popup hides only after the
         // burst finishes.
         while (RewardViewList.Count > 0)

@@ -110,8 +110,8 @@ public class TourneyTests : EngineTest
 
     static string Date(double days) => "\"" + DateTime.UtcNow.AddDays(days).ToString("o") + "\"";
 
-    static string Info(string id) =>
-        "{\"activeTourneyInfo\":[{\"TourneyId\":\"" + id + "\",\"StartDate\":" + Date(-1) + ",\"EndDate\":" + Date(1) + "}]}";
+    static string Info(string id, double start = -1) =>
+        "{\"activeTourneyInfo\":[{\"TourneyId\":\"" + id + "\",\"StartDate\":" + Date(start) + ",\"EndDate\":" + Date(start + 2) + "}]}";
 
     static string Board(string tourney, params string[] players) =>
         "[" + string.Join(",", players.Select((p, i) => "{\"TourneyId\":\"" + tourney + "\",\"PlayerId\":\"" + p + "\",\"Score\":" + (100 - i) + "}")) + "]";
@@ -196,18 +196,27 @@ public class TourneyTests : EngineTest
             server.Answer = body => (500, "boom");
             manager.GetPremiumLeaderboard();
             Until(() => Engine.Log.Contains("Error: Dalmelix tourney failed: HTTP/1.1 500"));
-            Assert.Contains(Errors(), e => e.StartsWith("Error: Handled error: Unexpected character"));
+            Assert.DoesNotContain(Errors(), e => e.Contains("Unexpected character"));
             Assert.Null(manager.LocalTourneyData.PremiumLeaderboard);
             Assert.Equal(count, answers.Count);
+
+            // A refresh whose call fails ends, so a later one can start.
+            EnableTourney(true);
+            manager.RefreshTourney();
+            Until(() => Engine.Log.Count(l => l.StartsWith("Error: Dalmelix tourney failed")) == 2);
+            Assert.False(manager.IsRefreshing);
         }
         finally
         {
+            EnableTourney(false);
             DalmelixTourneyManager.OnTourneyResponse -= onAnswer;
         }
     }
 
-    [Fact]
-    public void LastSeasonsRanksPickThePrizeWhoseRankRangeHoldsThem()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void LastSeasonsRanksPickThePrizeWhoseRankRangeHoldsThem(bool seasonOn)
     {
         WelrinorSingleton<Dalmelix>.Instance.enabled = true;
         Run(0.05f);
@@ -230,13 +239,14 @@ public class TourneyTests : EngineTest
         using var infoSent = new ManualResetEventSlim();
         server.Answer = body =>
         {
-            if (body.Contains("OpGetTourneyInfo")) { infoSent.Set(); return (200, Info("T1")); }
+            // Between seasons the next tourney has not started when the last season's boards come.
+            if (body.Contains("OpGetTourneyInfo")) { infoSent.Set(); return (200, Info("T1", seasonOn ? -1 : 1)); }
             if (!body.Contains("\"T0\"")) return (200, "{}");
             // The last season's boards are answered after this season's info.
             infoSent.Wait(5000);
             Thread.Sleep(200);
             return (200, "{\"lbLeague\":" + Board("T0", "a", "b", "c", "d", me) + ",\"lbTourney\":" + Board("T0", "a", me)
-                         + ",\"lbPremium\":" + Board("T0", "a", "b") + "}");
+                         + ",\"lbPremium\":" + Board("T0", "a", "b") + ",\"lbCountry\":" + Board("T0", "x", "y", me) + "}");
         };
         DalmelixAPISetting.Instance.endpoint = server.Url;
         int rewards = 0;
@@ -254,6 +264,8 @@ public class TourneyTests : EngineTest
             Assert.Equal((2, 90), (reward.Global.Rank, reward.Global.Coin));
             Assert.Null(reward.Premium);
             Assert.True(manager.IsRewardAvailable());
+            // The last season's country board leaves its global one as it came.
+            Assert.Equal(new[] { "a", me }, manager.LocalTourneyData.LastSeason.GloblaLeaderboard.Select(t => t.PlayerId));
         }
         finally
         {
@@ -464,6 +476,13 @@ public class TourneyTests : EngineTest
         Assert.Equal(10, new[] { "BOMB", "COLORFUL" }.Sum(t => PlayerPrefs.GetInt("Gift." + t)));
         Assert.Equal(0f, Alpha(popup));
         Assert.True(manager.LocalTourneyData.IsPreviousRewardCollected);
+
+        // With no chest to give, Collect All still closes the popup.
+        manager.LocalTourneyData.PreviousTourneyPlayerReward = new PlayerReward();
+        popup.Show();
+        Assert.Equal(1f, Alpha(popup));
+        popup.GiveRewards();
+        Assert.Equal(0f, Alpha(popup));
     }
 
     [Fact]

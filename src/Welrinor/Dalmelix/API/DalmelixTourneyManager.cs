@@ -225,6 +225,12 @@ namespace Welrinor.Dalmelix.API
         void HandleResponse(bool success, string message)
         {
             Debug.Log("tourney response ::=======>" + message);
+            if (!success)
+            {
+                // A failed call brings no response; it still ends a refresh.
+                IsRefreshing = false;
+                return;
+            }
             PopulateResponse(message);
         }
 
@@ -313,20 +319,20 @@ namespace Welrinor.Dalmelix.API
                 }
                 if (tourneyResponse.lbTourney != null && tourneyResponse.lbTourney.Count>0)
                 {
-                    if (tourneyResponse.lbTourney[0].TourneyId==LocalTourneyData.OnGoingTourney.TourneyId)
+                    if (tourneyResponse.lbTourney[0].TourneyId==LocalTourneyData.OnGoingTourney?.TourneyId)
                     {
                         LocalTourneyData.UpdateTourneyLeaderboard(tourneyResponse.lbTourney);
                         GlobalTourneyLeaderboardRefresh(LocalTourneyData.GlobalLeaderboard);
                         LocalTourneyData.LastGlobalLBUpdateTime = UnbiasedTime.Instance.UtcNow();
                     }
-                    else if(tourneyResponse.lbTourney[0].TourneyId==LocalTourneyData.PreviousTourney.TourneyId)
+                    else if(tourneyResponse.lbTourney[0].TourneyId==LocalTourneyData.PreviousTourney?.TourneyId)
                     {
                         LocalTourneyData.LastSeason.UpdateGlobalLeaderboard(tourneyResponse.lbTourney);
                     }
                 }
                 if (tourneyResponse.lbLeague != null && tourneyResponse.lbLeague.Count>0)
                 {
-                    if (tourneyResponse.lbLeague[0].TourneyId == LocalTourneyData.OnGoingTourney.TourneyId)
+                    if (tourneyResponse.lbLeague[0].TourneyId == LocalTourneyData.OnGoingTourney?.TourneyId)
                     {
                         LeaderboardTuple playerInLB= tourneyResponse.lbLeague.Find((tuple)=>tuple.PlayerId==LocalTourneyData.PlayerId);
                         if(playerInLB!=null)
@@ -350,35 +356,35 @@ namespace Welrinor.Dalmelix.API
                         LeagueLeaderboardRefresh(LocalTourneyData.LeagueLeaderboard);
 
                     }
-                    else if (tourneyResponse.lbLeague[0].TourneyId == LocalTourneyData.PreviousTourney.TourneyId)
+                    else if (tourneyResponse.lbLeague[0].TourneyId == LocalTourneyData.PreviousTourney?.TourneyId)
                     {
                         LocalTourneyData.LastSeason.UpdateLeagueLeaderboard(tourneyResponse.lbLeague);
                     }
                 }
                 if (tourneyResponse.lbCountry!=null && tourneyResponse.lbCountry.Count>0)
                 {
-                    if (tourneyResponse.lbCountry[0].TourneyId == LocalTourneyData.OnGoingTourney.TourneyId)
+                    if (tourneyResponse.lbCountry[0].TourneyId == LocalTourneyData.OnGoingTourney?.TourneyId)
                     {
                         LocalTourneyData.UpdateCountryLeaderboard(tourneyResponse.lbCountry);
                         CountryTourneyLeaderboardRefresh(LocalTourneyData.CountryLeaderboard);
                         LocalTourneyData.LastCountryLBUpdateTime = UnbiasedTime.Instance.UtcNow();
                     }
                     else
-                    if (tourneyResponse.lbCountry[0].TourneyId == LocalTourneyData.PreviousTourney.TourneyId)
+                    if (tourneyResponse.lbCountry[0].TourneyId == LocalTourneyData.PreviousTourney?.TourneyId)
                     {
                         LocalTourneyData.LastSeason.UpdateCountryLeaderboard(tourneyResponse.lbCountry);
                     }
                 }
                 if (tourneyResponse.lbPremium!=null && tourneyResponse.lbPremium.Count>0)
                 {
-                    if (tourneyResponse.lbPremium[0].TourneyId == LocalTourneyData.OnGoingTourney.TourneyId)
+                    if (tourneyResponse.lbPremium[0].TourneyId == LocalTourneyData.OnGoingTourney?.TourneyId)
                     {
                         LocalTourneyData.UpdatePremiumLeaderbard(tourneyResponse.lbPremium);
                         PremiumLeaderboardRefresh(LocalTourneyData.PremiumLeaderboard);
                         LocalTourneyData.LastPremiumLBUpdateTime = UnbiasedTime.Instance.UtcNow();
                     }
                     else
-                    if (tourneyResponse.lbPremium[0].TourneyId == LocalTourneyData.PreviousTourney.TourneyId)
+                    if (tourneyResponse.lbPremium[0].TourneyId == LocalTourneyData.PreviousTourney?.TourneyId)
                     {
                         LocalTourneyData.LastSeason.UpdatePremiumLeaderboard(tourneyResponse.lbPremium);
                     }
@@ -396,7 +402,7 @@ namespace Welrinor.Dalmelix.API
                     LocalTourneyData.OnGoingTourneyLeagueId=tourneyResponse.mySignup.LeagueId;
                 }
 
-                if (tourneyResponse.lbTourney != null && tourneyResponse.lbTourney.Count > 0 && PreviousLocalTourneyData != null && PreviousLocalTourneyData.OnGoingTourney != null && tourneyResponse.lbTourney[0].TourneyId == PreviousLocalTourneyData.OnGoingTourney.TourneyId && tourneyResponse.lbTourney[0].TourneyId != LocalTourneyData.OnGoingTourney.TourneyId)
+                if (tourneyResponse.lbTourney != null && tourneyResponse.lbTourney.Count > 0 && PreviousLocalTourneyData != null && PreviousLocalTourneyData.OnGoingTourney != null && tourneyResponse.lbTourney[0].TourneyId == PreviousLocalTourneyData.OnGoingTourney.TourneyId && tourneyResponse.lbTourney[0].TourneyId != LocalTourneyData.OnGoingTourney?.TourneyId)
                 {
                     CheckForReward(tourneyResponse);
                 }

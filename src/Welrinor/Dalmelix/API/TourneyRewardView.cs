@@ -254,8 +254,7 @@ namespace Welrinor.Dalmelix.API
     }
 
     /// <summary>
-    /// There is no country field: UpdateCountryLeaderboard stores its list in GloblaLeaderboard and
-    /// replaces the global one.
+    /// The last season's league, premium, global and country boards.
     /// </summary>
     public class LastSeason
     {
@@ -264,6 +263,8 @@ namespace Welrinor.Dalmelix.API
         public List<LeaderboardTuple> PremiumLeaderboard;
 
         public List<LeaderboardTuple> GloblaLeaderboard;
+
+        public List<LeaderboardTuple> CountryLeaderboard;
 
         public TournamentData TournamentData;
 
@@ -295,7 +296,7 @@ namespace Welrinor.Dalmelix.API
         }
         public void UpdateCountryLeaderboard(List<LeaderboardTuple> countryLeaderboard)
         {
-            GloblaLeaderboard = countryLeaderboard;
+            CountryLeaderboard = countryLeaderboard;
         }
     }
 

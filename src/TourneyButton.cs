@@ -14,7 +14,6 @@ public class TourneyButton : MonoBehaviour
     public void OnEnable()
     {
         CheckNetwork();
-        CheckTourneyStatus();
         WelrinorReachability.InternetAvailable -= OnNetworkEnable;
         WelrinorReachability.InternetNotAvailable -= OnNetworkDisable;
         WelrinorReachability.InternetAvailable += OnNetworkEnable;
@@ -25,7 +24,8 @@ public class TourneyButton : MonoBehaviour
 
         TourneyTimer.TourneyEnded -= OnTourneyEnd;
         TourneyTimer.TourneyEnded += OnTourneyEnd;
-
+        // Checked last: a button it hides drops the handlers above in its OnDisable.
+        CheckTourneyStatus();
     }
     public void OnDisable()
     {

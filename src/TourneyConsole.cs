@@ -40,6 +40,11 @@ public class TourneyConsole : MonoBehaviour
         DalmelixTourneyManager.OnTourneyResponse += HandleResponse;
     }
 
+    public void OnDisable()
+    {
+        DalmelixTourneyManager.OnTourneyResponse -= HandleResponse;
+    }
+
     private void HandleResponse(TourneyResponse tr)
     {
         OutputText.text = tr.ToJson();

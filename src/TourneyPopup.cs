@@ -292,8 +292,8 @@ public class TourneyPopup : EverActivePopup
     /// </summary>
     void SetLeaderboardItem(LeaderboardTuple data, TourneyItemView itemView, int rank)
     {
-        // Any failure on a row, such as a null country code, is logged and the row is left
-        // unactivated, so one bad entry never stops the rest of the list.
+        // Any failure on a row is logged and the row is left unactivated, so one bad entry never
+        // stops the rest of the list.
         try
         {
             // The player id is shown when there is no player data or no name.
@@ -343,7 +343,7 @@ public class TourneyPopup : EverActivePopup
 
             // Flags are looked up by the lower-case country code under Resources/Flags. An unknown
             // code falls back to the generic "Country" sprite.
-            Sprite country = Resources.Load<Sprite>("Flags/" + data.Country.ToLower());
+            Sprite country = Resources.Load<Sprite>("Flags/" + data.Country?.ToLower());
             if (country != null)
             {
                 itemView.Country.sprite = country;
@@ -365,9 +365,11 @@ public class TourneyPopup : EverActivePopup
             if (data.PlayerId != null)
             {
                 SetRankStatus(DalmelixTourneyManager.Instance.GetPlayerRankStatus(data.PlayerId, itemView.TourneyType), itemView.RankStatus);
-                // The clamped item's status icon is overwritten on every row, so after a full pass
-                // it holds the status of the last row processed.
-                ClampedItem.RankStatus.sprite = itemView.RankStatus.sprite;
+                // The clamped item's status icon is the player's own row's.
+                if (data.PlayerId == DalmelixTourneyManager.Instance.LocalTourneyData.PlayerId)
+                {
+                    ClampedItem.RankStatus.sprite = itemView.RankStatus.sprite;
+                }
             }
 
             itemView.gameObject.SetActive(true);
@@ -474,8 +476,7 @@ public class TourneyPopup : EverActivePopup
         ResetDefaults();
         TourneyHeader.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_TOURNEY_COUNTRY));
         TourneyUITransitions.MoveUITo(TourneyUITransitions.Tab.Country);
-        // The Google Analytics action label here is "TourneyButton", not "TourneyCountry".
-        WelrinorGoogleAnalytics.Instance.SendEventHit("TourneyButton", "TourneyButton", string.Empty);
+        WelrinorGoogleAnalytics.Instance.SendEventHit("TourneyButton", "TourneyCountry", string.Empty);
         WelrinorFire.WelrinorFirebaseAnalytics.SendButtonHit("TourneyCountry", "MapButton");
     }
 

@@ -27,8 +27,9 @@ public class TourneyRewardManager : WelrinorSingletonScene<TourneyRewardManager>
 
         // If count>4 && count<7. then the col count will be 3 so that the last row is not left blank. same for count=8
         int colCount = Mathf.Min((count > 4 && count < 7) ? 3 : 4, count);
-        // Integer division gives the row count. For example, 6 items with 3 columns give 2 rows.
-        int rowCount = count / colCount;
+        // The row count is rounded up, so a short last row still gets its row. For example, 5 items
+        // with 3 columns give 2 rows.
+        int rowCount = (count + colCount - 1) / colCount;
         float colStep = 1.0f;
         float rowStep = 1.0f;
         // This centres the rows on zero in grid units. For example, 2 rows start at -0.5 and then

@@ -473,7 +473,7 @@ namespace Welrinor.Dalmelix.API
                     {
                         return true;
                     }
-                    if(LocalTourneyData.SavedSignUp.PlayerId!=null && LocalTourneyData.PlayerId!=playerId)
+                    if(LocalTourneyData.SavedSignUp.PlayerId!=null && LocalTourneyData.SavedSignUp.PlayerId!=playerId)
                     {
                         return true;
                     }
@@ -809,7 +809,7 @@ namespace Welrinor.Dalmelix.API
         {
             try
             {
-                if(LocalTourneyData.PlayerName!=null)
+                if(LocalTourneyData.IsProfileIdUpdated)
                 {
                     return LocalTourneyData.PlayerProfileId;
                 }
@@ -889,7 +889,7 @@ namespace Welrinor.Dalmelix.API
 
         RankStatus CompareRank(int previous,int current)
         {
-            if(previous==0)
+            if(previous<0 || current<0)
             {
                 return RankStatus.NO_CHANGE;
             }

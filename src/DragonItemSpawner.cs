@@ -24,11 +24,12 @@ public class DragonItemSpawner : MonoBehaviour
 
     public void Free()
     {
-        // item is not cleared, so a Spawn after Free returns the destroyed reference instead of
-        // loading a new one.
+        // item is cleared, so a Spawn after Free, even in the same frame, loads a new one instead
+        // of returning the object pending destruction.
         if (item != null)
         {
             Destroy(item.gameObject);
+            item = null;
         }
     }
     

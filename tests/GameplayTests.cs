@@ -285,6 +285,9 @@ public class GameplayTests : EngineTest
         spawner.Free();
         Run(0.05f);
         Assert.True(spawner.item == null);
+        dragon = spawner.Spawn();
+        spawner.Free();
+        Assert.NotSame(dragon, spawner.Spawn());
     }
 
     [Fact]

@@ -162,6 +162,9 @@ public class DragonItem : MonoBehaviour, IGameplayAnim
 
     void IGameplayAnim.GameStarting()
     {
+        // Awake keeps the enemy hidden, so Start has not run yet: the move time is taken from the
+        // entry clip here.
+        totalMoveTime = AnimCtrl.GetAnimationDuration(spineAnimation, enemyAnimation.Entry) - error;
         gameObject.transform.localPosition = startPosition;
         // The 1.5 s delay means the enemy stays hidden until the tween starts. Animation, sound
         // and visibility all begin together in setOnStart.

@@ -222,6 +222,7 @@ public class GameplayTests : EngineTest
         dragon.startPosition = new Vector3(3, 0, 0);
         dragon.endPosition = new Vector3(1, 0, 0);
         Set(dragon, "spineAnimation", skeleton);
+        Set(dragon, "error", 0f); // the stand-in's clips last 1 s: the walk takes the whole entry clip
         return dragon;
     }
 
@@ -254,6 +255,8 @@ public class GameplayTests : EngineTest
         var audio = dragon.GetComponent<AudioSource>();
         Assert.Equal("entry", audio.clip.name);
         Assert.True(audio.isPlaying);
+        Run(1f);
+        Assert.Equal(new Vector3(1, 0, 0), dragon.transform.localPosition);
         Run(2f);
         Assert.Equal(new Vector3(1, 0, 0), dragon.transform.localPosition);
         Assert.Equal("Idle", Playing(dragon));

@@ -220,6 +220,10 @@ public class DragonItem : MonoBehaviour, IGameplayAnim
     IEnumerator BirdLandedCor(bool final)
     {
         yield return new WaitForSeconds(HitAnimDelay);
+        // A hit starts the fallback to idle; a final landing stops it, so it cannot cut the death
+        // short.
+        isHit = !final;
+        hitTime = 0f;
         if (final)
         {
             PlayAnim(enemyAnimation.Die,false, hitTimeScale);

@@ -42,8 +42,7 @@ public class PressedEffectController : MonoBehaviour
 
         eventOnPointerClick.eventID = EventTriggerType.PointerClick;
 
-        // Click also hides the objects; since PointerUp fires before PointerClick, they can stay
-        // hidden after a tap until the next PointerUp.
+        // Click shows the objects again, as PointerUp does; PointerUp fires before PointerClick.
         eventOnPointerClick.callback.AddListener((data) => { OnPointerClickDelegate((PointerEventData)data); });
         eventTrigger.triggers.Add(eventOnPointerClick);
 
@@ -63,7 +62,7 @@ public class PressedEffectController : MonoBehaviour
 
     private void OnPointerClickDelegate(PointerEventData data)
     {
-        disableObjects.ForEach(x => x.SetActive(false));
+        disableObjects.ForEach(x => x.SetActive(true));
     }
 
     private void OnPointerDownDelegate(PointerEventData data)

@@ -159,6 +159,8 @@ public class ComponentTests : EngineTest
         Assert.False(shadow.activeSelf);
         trigger.OnPointerUp(new PointerEventData());
         Assert.True(shadow.activeSelf);
+        trigger.triggers.Single(e => e.eventID == EventTriggerType.PointerClick).callback.Invoke(new PointerEventData());
+        Assert.True(shadow.activeSelf);
     }
 
     [Fact]

@@ -37,9 +37,8 @@ public class TweenScale : MonoBehaviour
 
     private void Start()
     {
-        // Start uses level time while tweens use Time.time; it is overwritten as soon as a tween
-        // starts.
-        startTime = Time.timeSinceLevelLoad;
+        // Start uses Time.time as the tweens do, so a tween started in OnEnable keeps its timing.
+        startTime = Time.time;
     }
 
     private void OnEnable()

@@ -29,6 +29,17 @@ public class TweenTests : EngineTest
     }
 
     [Fact]
+    public void TweenScaleShownOnEnableInALaterSceneRunsItsWholeDuration()
+    {
+        Run(2f);
+        TweenScale tween = null;
+        Engine.RegisterScene("Level", () => tween = Build<TweenScale>(("animCurve", Linear), ("showOnEnable", true), ("from", Vector3.one), ("to", Vector3.one * 2)));
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Run(0.25f);
+        Assert.InRange(tween.transform.localScale.x, 1.4f, 1.6f);
+    }
+
+    [Fact]
     public void TweenPositionCrossesAllPointsInTheGivenDuration()
     {
         var tween = Build<TweenPosition>(("animCurve", Linear));

@@ -44,6 +44,7 @@ public class TutorialOverlay : MonoBehaviour
       duplicateBtn.AddOnClick(() =>
       {
         tutorialPanel.SetActive(false);
+        LeanTween.cancel(gameObject);
       });
       fullscreenBtn.SetActive(fullScreenButton);
     }
@@ -57,11 +58,13 @@ public class TutorialOverlay : MonoBehaviour
       duplicateBtnLarge.AddOnClick(() =>
       {
         tutorialPanelLarge.SetActive(false);
+        LeanTween.cancel(gameObject);
       });
       fullscreenBtnLarge.SetActive(fullScreenButton);
     }
 
-    // After 10 seconds the chosen duplicate button's click is fired. Hide does not cancel this.
+    // After 10 seconds the chosen duplicate button's click is fired, unless it was clicked or the
+    // overlay hidden before.
     if (autoFire)
       LeanTween.delayedCall(gameObject, AUTO_CLICK_FIRE_DURATION, () =>
       {
@@ -73,5 +76,6 @@ public class TutorialOverlay : MonoBehaviour
   {
     if (lastActiveOverlay != null && lastActiveOverlay.activeSelf)
       lastActiveOverlay.SetActive(false);
+    LeanTween.cancel(gameObject);
   }
 }

@@ -494,7 +494,15 @@ public class GameplayTests : EngineTest
         Assert.Equal(1, clicks);
         Assert.False(panel.activeSelf);
         Run(10.1f);
+        Assert.Equal(1, clicks);
+        overlay.Show(Vector3.zero, target, false, false, true);
+        overlay.Hide();
+        Run(10.1f);
+        Assert.Equal(1, clicks);
+        overlay.Show(Vector3.zero, target, false, false, true);
+        Run(10.1f);
         Assert.Equal(2, clicks);
+        Assert.False(panel.activeSelf);
 
         var anim = new GameObject("anim").AddComponent<Animator>();
         var controller = Build<TutorialAnimController>(("animCtrl", anim), ("headerTxt", new GameObject("h").AddComponent<WelrinorText>()),

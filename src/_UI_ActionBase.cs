@@ -116,10 +116,11 @@ public class _TweenPosition : MonoBehaviour
     //Reachpoint handler will be executed after reaching other point. Complete handler execute after tween ends.
     public void Tween(List<Vector3> pointsToTravel, bool reverse, float duration, Action<int> onReachPoint, Action onComplete)
     {
+        // The handlers of an earlier call are removed, so only this call's handlers fire.
+        onReachWaypoint.RemoveAllListeners();
+        onTweenComplete.RemoveAllListeners();
         if (onReachPoint != null)
         {
-            // Listeners are added and never removed, so repeat calls pile up handlers that all
-            // fire.
             onReachWaypoint.AddListener((point) => onReachPoint(point));
         }
 

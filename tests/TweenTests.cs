@@ -80,6 +80,12 @@ public class TweenTests : EngineTest
         Assert.True(done);
         Assert.Equal(new[] { 2 }, reached);
         Assert.Equal(new Vector3(2, 0, 0), tween.transform.localPosition);
+
+        int completions = 0;
+        tween.Tween(points, false, 2f, null, () => completions++);
+        Run(2.1f);
+        Assert.Equal(1, completions);
+        Assert.Equal(new[] { 2 }, reached);
     }
 
     [Fact]

@@ -62,7 +62,7 @@ public class AimPredictor : WelrinorSingletonScene<AimPredictor>
     if (simulate)
     {
       // Per-frame mode moves the probe one step per Update, so the target helper follows the probe
-      // instead of jumping to the end.
+      // instead of jumping to the end; the probe stops where it meets a bubble.
       int hit = CollideWith(startPos);
       if (hit == 1)
       {
@@ -83,7 +83,8 @@ public class AimPredictor : WelrinorSingletonScene<AimPredictor>
         aimTargetHelper.position = startPos;
       }
 
-      startPos = startPos + direction * Time.fixedDeltaTime;
+      if (hit != 1)
+        startPos = startPos + direction * Time.fixedDeltaTime;
 
       if (bubbleHit && GameplayCtrl.HasLoadedBubble())
       {

@@ -88,6 +88,24 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
+    public void PerFrameAimProbeStaysWhereItMeetsTheBoard()
+    {
+        var game = Game();
+        foreach (float x in new[] { -0.25f, 0.25f }) BubbleAt((BubbleBoard)game._bubbleBoard, x, 2f);
+        GameObject normal = new GameObject("normal");
+        Transform target = new GameObject("target").transform;
+        var perFrame = System.Enum.ToObject(typeof(AimPredictor).GetNestedType("PredictionType", System.Reflection.BindingFlags.NonPublic), 1);
+        var aim = Build<AimPredictor>(("aimTargetHelper", target), ("normalAimHelper", normal), ("predictionObj", new GameObject("prediction")), ("predictionType", perFrame));
+        game.IsUsingAimBooster = true;
+        game._shootArrow.transform.eulerAngles = new Vector3(0, 0, 90);
+        aim.UpdatePrediction();
+        Run(7f);
+        Assert.True(normal.activeSelf);
+        Assert.Equal(0f, target.position.x, 2);
+        Assert.Equal(2f - 0.433f, target.position.y, 2);
+    }
+
+    [Fact]
     public void CanonShieldShowsAndHidesAtTheCanonsRotation()
     {
         var canon = Build<Canon>();

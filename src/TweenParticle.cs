@@ -40,14 +40,14 @@ public class TweenParticle : MonoBehaviour
 
       numParticlesAlive = ps.GetParticles(m_Particles);
 
-      // u is elapsed time capped at duration. Lerp clamps t to 1, so from 1 second on, particles
-      // snap to the target each frame. With duration 5, the callback runs at 5 seconds.
+      // u is elapsed time capped at duration. The lerp factor is u over duration, so particles reach
+      // the target when the tween ends. With duration 5, the callback runs at 5 seconds.
       float u = Mathf.Min(Time.time - startTime, duration);
 
       for (int i = 0; i < numParticlesAlive; i++)
       {
         // update position by lerping to target position
-        m_Particles[i].position = Vector3.Lerp(m_Particles[i].position, target.position, u);
+        m_Particles[i].position = Vector3.Lerp(m_Particles[i].position, target.position, u / duration);
       }
 
       // Apply the particle changes to the Particle System

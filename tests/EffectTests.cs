@@ -177,10 +177,16 @@ public class EffectTests : EngineTest
         tween.Tween(2f, target, () => done = true);
         Run(1.5f);
         Assert.False(done);
+        Run(0.6f);
+        Assert.True(done);
         var particles = new ParticleSystem.Particle[2];
         Assert.Equal(2, ps.GetParticles(particles));
         Assert.All(particles, p => Assert.Equal(target.position, p.position));
-        Run(0.6f);
-        Assert.True(done);
+
+        target.position = Vector3.zero;
+        tween.Tween(20f, target, null);
+        Run(1f);
+        ps.GetParticles(particles);
+        Assert.All(particles, p => Assert.InRange(p.position.x, 0.5f, 3.5f));
     }
 }

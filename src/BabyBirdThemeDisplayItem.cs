@@ -14,6 +14,7 @@ public class BabyBirdThemeDisplayItem : MonoBehaviour
         if(!AppConfig.TEST && unlockedOnly && !UnlockManager.Instance.IsUnlocked(me))
         {
             gameObject.SetActive(false);
+            return;
         }
 
         if(lockOnlyObj != null)

@@ -62,7 +62,7 @@ public class DelayedEnable : MonoBehaviour
 
 	private IEnumerator DelayCall(float delay, Action onComplete)
 	{
-		yield return new WaitForSeconds(delay);
+		yield return useUnscaledTime ? (object)new WaitForSecondsRealtime(delay) : new WaitForSeconds(delay);
 
 		onComplete();
 	}

@@ -384,7 +384,7 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
         // Keeps the same y-to-z depth ordering used on landing.
         newLocation.z = newLocation.y;
 
-        FlipForTarget(new Vector2(newLocation.x, newLocation.y));
+        FlipForTarget(transform.position + (newLocation - transform.localPosition));
         PlayAnim(AnimName.BirdAnimation.Walk, true);
     }
 
@@ -433,12 +433,12 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
 
     void FlipForTarget(Vector2 targetPosition)
     {
-        // LEFT compares against world x, while RIGHT compares against local x.
+        // Both styles compare against world x; the walk hands its local target over in world space.
         if (flipStyle == FaceDirection.LEFT)
             Flip(targetPosition.x > transform.position.x ? 180f : 0f);
 
         else if (flipStyle == FaceDirection.RIGHT)
-            Flip(targetPosition.x < transform.localPosition.x ? 180f : 0f);
+            Flip(targetPosition.x < transform.position.x ? 180f : 0f);
     }
 
     void Flip(float finalY)

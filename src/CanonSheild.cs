@@ -33,9 +33,14 @@ public class CanonSheild : MonoBehaviour
         this.canonMuzzleSheild.sortingOrder = 3;
         this.dummyCanon.SetActive(false);
         this.transform.localScale = Vector3.zero;
-        // Hide faded the parts out, so they are made opaque again.
+        // Hide faded the parts out, so they are made opaque again, and a Hide still running is
+        // stopped so it neither fades them nor deactivates the shield.
+        LeanTween.cancel(this.gameObject);
         for (int i = 0; i < this.sheildParts.Length; i++)
+        {
+            LeanTween.cancel(this.sheildParts[i]);
             this.sheildParts[i].GetComponent<SpriteRenderer>().color = Color.white;
+        }
         this.gameObject.SetActive(true);
         LeanTween.scale(this.gameObject, Vector3.one, 0.25f).setEaseOutBack().setOnComplete(() =>
         {

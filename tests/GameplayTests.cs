@@ -138,6 +138,13 @@ public class GameplayTests : EngineTest
         Assert.Equal(0f, part.color.a);
         shield.Show();
         Assert.Equal(Color.white, part.color);
+        Run(0.3f);
+        shield.Hide();
+        Run(0.1f);
+        shield.Show();
+        Run(0.3f);
+        Assert.True(shield.gameObject.activeSelf);
+        Assert.Equal(Color.white, part.color);
     }
 
     static BaseManager Sounds()

@@ -88,6 +88,24 @@ public class GameplayTests : EngineTest
     }
 
     [Fact]
+    public void PerFrameAimProbeStaysWhereItMeetsTheBoard()
+    {
+        var game = Game();
+        foreach (float x in new[] { -0.25f, 0.25f }) BubbleAt((BubbleBoard)game._bubbleBoard, x, 2f);
+        GameObject normal = new GameObject("normal");
+        Transform target = new GameObject("target").transform;
+        var perFrame = System.Enum.ToObject(typeof(AimPredictor).GetNestedType("PredictionType", System.Reflection.BindingFlags.NonPublic), 1);
+        var aim = Build<AimPredictor>(("aimTargetHelper", target), ("normalAimHelper", normal), ("predictionObj", new GameObject("prediction")), ("predictionType", perFrame));
+        game.IsUsingAimBooster = true;
+        game._shootArrow.transform.eulerAngles = new Vector3(0, 0, 90);
+        aim.UpdatePrediction();
+        Run(7f);
+        Assert.True(normal.activeSelf);
+        Assert.Equal(0f, target.position.x, 2);
+        Assert.Equal(2f - 0.433f, target.position.y, 2);
+    }
+
+    [Fact]
     public void CanonShieldShowsAndHidesAtTheCanonsRotation()
     {
         var canon = Build<Canon>();
@@ -119,6 +137,13 @@ public class GameplayTests : EngineTest
         Assert.Equal(Vector3.one * 2, shield.transform.localScale);
         Assert.Equal(0f, part.color.a);
         shield.Show();
+        Assert.Equal(Color.white, part.color);
+        Run(0.3f);
+        shield.Hide();
+        Run(0.1f);
+        shield.Show();
+        Run(0.3f);
+        Assert.True(shield.gameObject.activeSelf);
         Assert.Equal(Color.white, part.color);
     }
 
@@ -222,6 +247,7 @@ public class GameplayTests : EngineTest
         dragon.startPosition = new Vector3(3, 0, 0);
         dragon.endPosition = new Vector3(1, 0, 0);
         Set(dragon, "spineAnimation", skeleton);
+        Set(dragon, "error", 0f); // the stand-in's clips last 1 s: the walk takes the whole entry clip
         return dragon;
     }
 
@@ -254,6 +280,8 @@ public class GameplayTests : EngineTest
         var audio = dragon.GetComponent<AudioSource>();
         Assert.Equal("entry", audio.clip.name);
         Assert.True(audio.isPlaying);
+        Run(1f);
+        Assert.Equal(new Vector3(1, 0, 0), dragon.transform.localPosition);
         Run(2f);
         Assert.Equal(new Vector3(1, 0, 0), dragon.transform.localPosition);
         Assert.Equal("Idle", Playing(dragon));
@@ -285,6 +313,9 @@ public class GameplayTests : EngineTest
         spawner.Free();
         Run(0.05f);
         Assert.True(spawner.item == null);
+        dragon = spawner.Spawn();
+        spawner.Free();
+        Assert.NotSame(dragon, spawner.Spawn());
     }
 
     [Fact]
@@ -488,7 +519,15 @@ public class GameplayTests : EngineTest
         Assert.Equal(1, clicks);
         Assert.False(panel.activeSelf);
         Run(10.1f);
+        Assert.Equal(1, clicks);
+        overlay.Show(Vector3.zero, target, false, false, true);
+        overlay.Hide();
+        Run(10.1f);
+        Assert.Equal(1, clicks);
+        overlay.Show(Vector3.zero, target, false, false, true);
+        Run(10.1f);
         Assert.Equal(2, clicks);
+        Assert.False(panel.activeSelf);
 
         var anim = new GameObject("anim").AddComponent<Animator>();
         var controller = Build<TutorialAnimController>(("animCtrl", anim), ("headerTxt", new GameObject("h").AddComponent<WelrinorText>()),

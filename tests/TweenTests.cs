@@ -29,6 +29,17 @@ public class TweenTests : EngineTest
     }
 
     [Fact]
+    public void TweenScaleShownOnEnableInALaterSceneRunsItsWholeDuration()
+    {
+        Run(2f);
+        TweenScale tween = null;
+        Engine.RegisterScene("Level", () => tween = Build<TweenScale>(("animCurve", Linear), ("showOnEnable", true), ("from", Vector3.one), ("to", Vector3.one * 2)));
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        Run(0.25f);
+        Assert.InRange(tween.transform.localScale.x, 1.4f, 1.6f);
+    }
+
+    [Fact]
     public void TweenPositionCrossesAllPointsInTheGivenDuration()
     {
         var tween = Build<TweenPosition>(("animCurve", Linear));
@@ -69,6 +80,12 @@ public class TweenTests : EngineTest
         Assert.True(done);
         Assert.Equal(new[] { 2 }, reached);
         Assert.Equal(new Vector3(2, 0, 0), tween.transform.localPosition);
+
+        int completions = 0;
+        tween.Tween(points, false, 2f, null, () => completions++);
+        Run(2.1f);
+        Assert.Equal(1, completions);
+        Assert.Equal(new[] { 2 }, reached);
     }
 
     [Fact]

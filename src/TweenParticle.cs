@@ -17,18 +17,9 @@ public class TweenParticle : MonoBehaviour
   private bool isTweening;
   private Action onComplete;
 
-  public TweenParticle()
-  {
-  }
-
   private void Start()
   {
     ps = GetComponent<ParticleSystem>();
-
-    if (!GetComponent<Transform>())
-    {
-      GetComponent<Transform>();
-    }
   }
 
   private void Update()

@@ -26,7 +26,7 @@ public class AimPredictor : WelrinorSingletonScene<AimPredictor>
   /// The single-frame trace takes at most 50 steps of 0.1, so it covers about 5 units after the
   /// start offset.
   /// </summary>
-  const int MAX_ITRATION = 50;
+  const int MAX_ITERATION = 50;
   const float DELTA = 0.1f;
   const float ERROR = 0.05f;
   const int INVISIBLE_BUBBLE_ID = 20;
@@ -55,7 +55,7 @@ public class AimPredictor : WelrinorSingletonScene<AimPredictor>
   }
 
   bool simulate;
-  int itration;
+  int iteration;
   Vector3 startPos, direction;
   void Update()
   {
@@ -116,11 +116,11 @@ public class AimPredictor : WelrinorSingletonScene<AimPredictor>
     // bubble.
     startPos = GameplayCtrl._loadedBubble.transform.position + direction * DELTA * 30f;
 
-    itration = 0;
+    iteration = 0;
 
     bubbleHit = false;
 
-    while (itration < MAX_ITRATION)
+    while (iteration < MAX_ITERATION)
     {
       int hit = CollideWith(startPos);
       if (hit == 1)
@@ -144,7 +144,7 @@ public class AimPredictor : WelrinorSingletonScene<AimPredictor>
       }
 
       startPos = startPos + direction * DELTA;
-      itration++;
+      iteration++;
     }
 
     if (bubbleHit && GameplayCtrl.HasLoadedBubble())

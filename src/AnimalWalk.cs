@@ -17,11 +17,11 @@ public class AnimalWalk : MonoBehaviour
     /// reversed ones.
     /// </summary>
     public void LeftCorner(){
-        animalMover.gameObject.SetActive(isStraight ? true:false);
+        animalMover.gameObject.SetActive(isStraight);
     }
 
     public void RightCorner(){
-        animalMover.gameObject.SetActive(!isStraight ? true:false);
+        animalMover.gameObject.SetActive(!isStraight);
     }
     
     public void GameOver(){

@@ -261,9 +261,9 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
         PlayAnim(babybirdType == BabyBirdType.Attacking_Bird ? AnimName.AttackingBirdAnimation.Flying : AnimName.BirdAnimation.Flying, true);
         // Attacking birds always use the last flying clip. Other birds index by birdIndex - 1, so
         // birdIndex is expected to be 1-based and no larger than the clip count.
-        int randomFlyplay = babybirdType == BabyBirdType.Attacking_Bird ? WelrinorSingletonSafe<BaseManager>.Instance.sfxRescueBirds.flying.Length - 1 : birdIndex - 1;
+        int flyingClipIndex = babybirdType == BabyBirdType.Attacking_Bird ? WelrinorSingletonSafe<BaseManager>.Instance.sfxRescueBirds.flying.Length - 1 : birdIndex - 1;
         if (WelrinorSingletonSafe<BaseManager>.Instance.sfxRescueBirds.flying.Length != 0)
-            audioSource.Play(WelrinorSingletonSafe<BaseManager>.Instance.sfxRescueBirds.flying[randomFlyplay], audioSource.volume, true);
+            audioSource.Play(WelrinorSingletonSafe<BaseManager>.Instance.sfxRescueBirds.flying[flyingClipIndex], audioSource.volume, true);
 
         Vector2 targetPosition = GetTarget();
         Vector2 manipulationPos = Vector2.zero;
@@ -492,7 +492,7 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
         if (babybirdType == BabyBirdType.Attacking_Bird)
         {
             // Requires dragonPath to hold at least 3 points.
-            return dragonPath[2].position + new Vector3(.5f, .5f, 0); ;
+            return dragonPath[2].position + new Vector3(.5f, .5f, 0);
         }
         else
         {

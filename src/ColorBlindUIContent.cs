@@ -163,7 +163,7 @@ public class ColorBlindUIContent : MonoBehaviour
   public void ChangeEffect(int dir)
   {
     int cIndex = (int)WelrinorSetting.Instance.userSetting.colorBlindMode;
-    int nextIndex = ((int)WelrinorSetting.Instance.userSetting.colorBlindMode + dir);
+    int nextIndex = cIndex + dir;
     // Wraps for dir of +1 or -1. With 9 toggles, 0 - 1 gives 8, and 8 + 1 gives 9 % 9 = 0.
     nextIndex = (nextIndex < 0 ? toggles.Length - 1 : nextIndex) % toggles.Length;
 

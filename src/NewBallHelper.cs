@@ -256,9 +256,9 @@ public class NewBallHelper : MonoBehaviour
     /// <summary>
     /// The prefab root must carry both an Animator and a PlaneTweener.
     /// </summary>
-    void PlayTutorialAnimation(string preafabName, int animTutorialIndex, bool play, float tutorialDuration = 2.5f)
+    void PlayTutorialAnimation(string prefabName, int animTutorialIndex, bool play, float tutorialDuration = MIN_TUTORIAL_TIME)
     {
-        GameObject prefab = SpawnTutorial(preafabName, tutorialDuration);
+        GameObject prefab = SpawnTutorial(prefabName, tutorialDuration);
         PlayTutorialAnimation(prefab.GetComponent<Animator>(), animTutorialIndex, play);
     }
 
@@ -325,33 +325,33 @@ public class NewBallHelper : MonoBehaviour
         }
         else
         {
-            BoostType bootPow = WelrinorSingleton<UnlockManager>.Instance.ToUnlockBoost(GlobalData.GetCurrentLevel(), true);
-            if (bootPow == BoostType.Magic)
+            BoostType unlockedBoost = WelrinorSingleton<UnlockManager>.Instance.ToUnlockBoost(GlobalData.GetCurrentLevel(), true);
+            if (unlockedBoost == BoostType.Magic)
             {
                 gamePlayController.gamePaused = true;
                 PlayTutorialAnimation(PrefabNames.MAGIC, 3, true, 0);
             }
-            else if (bootPow == BoostType.Bomb)
+            else if (unlockedBoost == BoostType.Bomb)
             {
                 gamePlayController.gamePaused = true;
                 PlayTutorialAnimation(PrefabNames.BOMB, 2, true, 0);
             }
-            else if (bootPow == BoostType.PeekUp)
+            else if (unlockedBoost == BoostType.PeekUp)
             {
                 gamePlayController.gamePaused = true;
                 PlayTutorialAnimation(PrefabNames.PEEK, 4, true, 0);
             }
-            else if (bootPow == BoostType.Fireball)
+            else if (unlockedBoost == BoostType.Fireball)
             {
                 gamePlayController.gamePaused = true;
                 PlayTutorialAnimation(PrefabNames.FIREBALL, 7, true, 0);
             }
-            else if (bootPow == BoostType.Snake)
+            else if (unlockedBoost == BoostType.Snake)
             {
                 gamePlayController.gamePaused = true;
                 PlayTutorialAnimation(PrefabNames.SNAKE, 8, true, 0);
             }
-            else if (bootPow == BoostType.Splash)
+            else if (unlockedBoost == BoostType.Splash)
             {
                 // Splash does not pause. It fires the callback at once so the level goes on while
                 // the tutorial plays.

@@ -10,10 +10,10 @@ public class PredictorObj : MonoBehaviour
 
   void Update()
   {
-    CheckForBoundry();
+    CheckForBoundary();
   }
 
-  void CheckForBoundry()
+  void CheckForBoundary()
   {
     // Uses the walls themselves, not the 0.25 inset used by the aim trace.
     if (transform.position.x < GameplayController.LeftWall || transform.position.x > GameplayController.RightWall)

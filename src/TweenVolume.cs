@@ -16,7 +16,7 @@ public class TweenVolume : MonoBehaviour
     private float startVol;
     private float endVol;
     private float startTime;
-    private bool isTweeening;
+    private bool isTweening;
 
     private void Awake()
     {
@@ -28,7 +28,7 @@ public class TweenVolume : MonoBehaviour
 
     private void Update()
     {
-        if (isTweeening)
+        if (isTweening)
         {
             // Clamping makes the ratio end at exactly 1 so the finish branch runs.
             var deltaTime = Mathf.Min(Time.unscaledTime - startTime, duration);
@@ -37,7 +37,7 @@ public class TweenVolume : MonoBehaviour
             if (deltaTime == duration)
             {
                 // Stop tweening and set the volume
-                isTweeening = false;
+                isTweening = false;
                 audioSource.volume = endVol;
             }
         }
@@ -55,7 +55,7 @@ public class TweenVolume : MonoBehaviour
         endVol = to;
         duration = d;
 
-        isTweeening = true;
+        isTweening = true;
     }
 
 }

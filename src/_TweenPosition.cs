@@ -41,7 +41,7 @@ public class _TweenPosition : MonoBehaviour
     int durationIndex;
     float startTime;
     float singlePointDuration;
-    Vector3 startPostion;
+    Vector3 startPosition;
     Vector3 endPosition;
     Vector3 tempPosition;
     int currentWaypoint;
@@ -68,13 +68,13 @@ public class _TweenPosition : MonoBehaviour
             var deltaY = tweenCurves[Mathf.Min(currentWaypoint, currentWaypoint - tweenDirection)].y.Evaluate(deltaTime / singlePointDuration);
             var deltaZ = tweenCurves[Mathf.Min(currentWaypoint, currentWaypoint - tweenDirection)].z.Evaluate(deltaTime / singlePointDuration);
 
-            FinalPosition = GetEvaluatedValue(startPostion, endPosition, deltaX, deltaY, deltaZ);
+            FinalPosition = GetEvaluatedValue(startPosition, endPosition, deltaX, deltaY, deltaZ);
 
             if (deltaTime == singlePointDuration)
             {
-                FinalPosition = GetEvaluatedValue(startPostion, endPosition, deltaX, deltaY, deltaZ);
+                FinalPosition = GetEvaluatedValue(startPosition, endPosition, deltaX, deltaY, deltaZ);
 
-                startPostion = waypoints[currentWaypoint];
+                startPosition = waypoints[currentWaypoint];
                 currentWaypoint += tweenDirection;
 
                 if (currentWaypoint < 0 || currentWaypoint >= waypoints.Count)
@@ -137,12 +137,12 @@ public class _TweenPosition : MonoBehaviour
         totalDuration = duration;
         singlePointDuration = totalDuration * durations[durationIndex];
 
-        startPostion = waypoints[currentWaypoint];
+        startPosition = waypoints[currentWaypoint];
         // The start waypoint is consumed here, so at least two waypoints are required.
         currentWaypoint += tweenDirection;
 
         endPosition = waypoints[currentWaypoint];
-        FinalPosition = startPostion;
+        FinalPosition = startPosition;
 
         startTime = Time.time;
         isTweening = true;

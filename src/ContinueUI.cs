@@ -101,9 +101,8 @@ public class ContinueUI : MonoBehaviour
         else
         {
             title.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_CONTINUE_TITLE));
-            // The 9 in this text matches CONTINUE_TIME and the ball count added on purchase.
-            // Change all three together.
-            string time = string.Format("<size=60><color=#FACF00FF>{0}</color></size>", 9);
+            // The text shows the ball count that a purchase adds.
+            string time = string.Format("<size=60><color=#FACF00FF>{0}</color></size>", AppConfig.CONTINUE_BALLS);
             if (TextStrings.IsRTL) time = WelrinorExtensions.ValidateRTL(time);
             description.Set(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_CONTINUE_DESCRIPTION, time));
             // Capped at MAX_CONTINUE_COST. continueCounter must stay inside ContinueCost, and both
@@ -199,8 +198,8 @@ public class ContinueUI : MonoBehaviour
         {
             if (controller.GameType != GameType.Infinte)
             {
-                controller.AddMoreBall(9, true);
-                WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_BALLS, 9), 4);
+                controller.AddMoreBall(AppConfig.CONTINUE_BALLS, true);
+                WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_BALLS, AppConfig.CONTINUE_BALLS), 4);
 
                 // Each paid continue in the same level moves to the next price tier. The top tier
                 // repeats.

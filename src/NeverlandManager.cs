@@ -91,7 +91,7 @@ public class NeverlandManager : WelrinorSingleton<NeverlandManager>
             }
             
 
-            GlobalData.SetCurrentLevel(1000001);
+            GlobalData.SetCurrentLevel(GlobalData.NEVERLAND_LEVEL_START);
 
             WelrinorLoading.Instance.ShowLevelLoadingEffect(6);
         }
@@ -139,11 +139,11 @@ public class NeverlandManager : WelrinorSingleton<NeverlandManager>
 
     public void ResetEventTime()
     {
-        // The refill period is 21600 seconds, which is 6 hours.
-        WelrinorEventManager.Instance.ResetRegisterEvent(EVENT_KEY, 21600f);
+        // The refill period is 6 hours.
+        WelrinorEventManager.Instance.ResetRegisterEvent(EVENT_KEY, AppConfig.NEVERLAND_LIFE_TIMER_SEC);
     }
 
-    public bool IsAnyTreasueAvailable { get; set; }
+    public bool IsAnyTreasureAvailable { get; set; }
 
     /// <summary>
     /// Returns true and starts chest opening when either key count has reached its open threshold.
@@ -152,7 +152,7 @@ public class NeverlandManager : WelrinorSingleton<NeverlandManager>
     {
         if (NItemManager.SilverKey >= AppConfig.NEVERLAND_KEY_TO_OPEN_SILVER || NItemManager.GoldKey >= AppConfig.NEVERLAND_KEY_TO_OPEN_GOLD)
         {
-            IsAnyTreasueAvailable = true;
+            IsAnyTreasureAvailable = true;
             NRewardManager.Instance.StartOpeningChest();
 
             return true;
@@ -162,6 +162,6 @@ public class NeverlandManager : WelrinorSingleton<NeverlandManager>
 
     public bool IsAnyTreasureChestLeft()
     {
-        return !IsAnyTreasueAvailable;
+        return !IsAnyTreasureAvailable;
     }
 }

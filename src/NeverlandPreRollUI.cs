@@ -121,7 +121,7 @@ public class NeverlandPreRollUI : WelrinorUpdater
     {
         ReadBuyIndex();
 
-        var highscoreInt = LevelPlayerPrefs.GetScore(1000001);
+        var highscoreInt = LevelPlayerPrefs.GetScore(GlobalData.NEVERLAND_LEVEL_START);
         IsNeverlandReady = NeverlandManager.Instance.IsAvailable();
 
         highscoreTxt.Set(highscoreInt.ToString());
@@ -129,7 +129,7 @@ public class NeverlandPreRollUI : WelrinorUpdater
         notifyMeObj.SetActive(!IsNeverlandReady);
         playBtnObj.SetActive(IsNeverlandReady);
         paidBtnObj.SetActive(!IsNeverlandReady);
-        priceTxt.Set(GetNeverlandPricePrice().ToString());
+        priceTxt.Set(GetNeverlandPrice().ToString());
 
         // Keys collected in the last run are already counted in the stored totals. They are
         // subtracted here so the key flight animation adds them back one at a time.
@@ -189,9 +189,8 @@ public class NeverlandPreRollUI : WelrinorUpdater
     {
         // The ad button only shows for players whose in-app spend is at most 250 and when a
         // rewarded video is loaded.
-        var canShowRewardedVideo = LocalAnalytics.Instance.GetDollarsInAppPurchase() <= 250 &&
-                                   AdvManager.Instance.HasRewardedVideo(true);
-        return canShowRewardedVideo;
+        return LocalAnalytics.Instance.GetDollarsInAppPurchase() <= 250 &&
+               AdvManager.Instance.HasRewardedVideo(true);
     }
 
     protected override void WelrinorUpdate()
@@ -208,7 +207,7 @@ public class NeverlandPreRollUI : WelrinorUpdater
             }
             else
             {
-                timerTxt.Set(string.Format(NeverlandManager.Instance.GetRemainingTimeString()));
+                timerTxt.Set(NeverlandManager.Instance.GetRemainingTimeString());
             }
         }
     }
@@ -259,7 +258,7 @@ public class NeverlandPreRollUI : WelrinorUpdater
     {
         // The buy index moves forward only after a successful purchase, which raises the next
         // price.
-        NeverlandManager.Instance.PurchaseTicketByGems(GetNeverlandPricePrice(), delegate
+        NeverlandManager.Instance.PurchaseTicketByGems(GetNeverlandPrice(), delegate
         {
             ++buyIndex;
             BuyIndexChanged();
@@ -313,9 +312,9 @@ public class NeverlandPreRollUI : WelrinorUpdater
         Initialize();
     }
 
-    void MoveKeysToDestination(int count, bool isSilverKey, Vector3 starPosition, Vector3 endPosition)
+    void MoveKeysToDestination(int count, bool isSilverKey, Vector3 startPosition, Vector3 endPosition)
     {
-        StartCoroutine(_MoveKeysToDestination(count, isSilverKey, starPosition, endPosition));
+        StartCoroutine(_MoveKeysToDestination(count, isSilverKey, startPosition, endPosition));
     }
 
     /// <summary>
@@ -353,7 +352,7 @@ public class NeverlandPreRollUI : WelrinorUpdater
     /// The index is clamped to the last price tier. Example: with a factor of 1.5 and a cost of 20,
     /// the price is 30.
     /// </summary>
-    int GetNeverlandPricePrice()
+    int GetNeverlandPrice()
     {
         if (buyIndex >= AppConfig.NeverlandLifeCost.Length)
         {

@@ -68,16 +68,16 @@ public class LevelStars : MonoBehaviour
         }
         for (;n < (StartingPoint+NewStars); n++)
         { 
-            Image tourneryStar = this.stars[n].transform.GetChild(0).GetComponent<Image>();
+            Image tourneyStar = this.stars[n].transform.GetChild(0).GetComponent<Image>();
        
-            tourneryStar.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.TourneyStar;
-            tourneryStar.gameObject.SetActive(true);
+            tourneyStar.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.TourneyStar;
+            tourneyStar.gameObject.SetActive(true);
             
             // The trophy copy is made inactive so the caller can reveal each one, using the
             // returned list.
             GameObject tp=GameObject.Instantiate(trophyprefab,this.stars[n].transform.position, this.stars[n].transform.rotation, stars[n].transform.parent);
-            tp.gameObject.transform.SetParent(this.stars[n].transform);
-            tp.gameObject.SetActive(false);
+            tp.transform.SetParent(this.stars[n].transform);
+            tp.SetActive(false);
             trophies.Add(tp);
             
         }

@@ -92,7 +92,7 @@ public class MapCameraControl : MonoBehaviour
 
   int MovePlayerIndicatorTween(Transform destination)
   {
-    var tweenID = LeanTween.value(movingPlayerIndicator.gameObject,
+    return LeanTween.value(movingPlayerIndicator.gameObject,
                       (lerpVal) =>
                       {
                         // Each frame lerps from the icon's current position, so it slows near the
@@ -106,7 +106,6 @@ public class MapCameraControl : MonoBehaviour
                       TWEEN_TIME)
                     .setIgnoreTimeScale(true)
                     .id;
-    return tweenID;
   }
 
   void Clear()

@@ -5,8 +5,6 @@ public class MyCamVisibility : MonoBehaviour
 {
     public bool isVisbile =false;
 
-    static System.Action abn;
-
     public System.Action VisibilityChanged = delegate() { };
 
     bool first = true;

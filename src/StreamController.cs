@@ -10,7 +10,7 @@ public class StreamController : MonoBehaviour
 
     private void Awake()
     {
-        var ps = (this as Component).GetComponent<ParticleSystem>();
+        var ps = GetComponent<ParticleSystem>();
         // Picks a lifetime between the two bounds from WelrinorUILib's value, with zero giving
         // maxStartLifeTime.
         ps.startLifetime = Mathf.Lerp(maxStartLifeTime, minStartLifeTime, WelrinorUILib.GetMyLerpResolution());

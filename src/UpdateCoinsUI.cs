@@ -73,8 +73,8 @@ public class UpdateCoinsUI : MonoBehaviour
            tweenId = LeanTween.value(uiText.gameObject,
                                 (val)=>
                                 { uiText.Set(Welrinor.WelrinorStringLib.getNumberString((long)val, full: true));},
-                                (float)currentCoins,
-                                (float)value,
+                                currentCoins,
+                                value,
                                 SCORE_ANIM_TIME)
                     .setEase(LeanTweenType.linear).id;
 

@@ -28,7 +28,7 @@ public class ComicStripsManager : MonoBehaviour
     
     [SerializeField] private int currentFrame;
     
-    private Coroutine waitator;
+    private Coroutine panelWait;
     // Start is called before the first frame update
     private void Start()
     {
@@ -76,11 +76,11 @@ public class ComicStripsManager : MonoBehaviour
     {
         // Keeps the handle so a skip can cancel this 10 second wait. Otherwise the wait would
         // advance a second panel later; an earlier panel's wait stops first for the same reason.
-        if (waitator != null)
+        if (panelWait != null)
         {
-            StopCoroutine(waitator);
+            StopCoroutine(panelWait);
         }
-        waitator = StartCoroutine(DelayCall
+        panelWait = StartCoroutine(DelayCall
         (() =>
         {
             ShowNextFrame();
@@ -98,9 +98,9 @@ public class ComicStripsManager : MonoBehaviour
         else
         {
             // Stops the one pending wait, so it cannot advance a panel later.
-            if (waitator != null)
+            if (panelWait != null)
             {
-                StopCoroutine(waitator);
+                StopCoroutine(panelWait);
             }
             
             currentFrame++;

@@ -126,7 +126,7 @@ public class NItemManager : WelrinorSingleton<NItemManager>
         SaveTicket();
         if (resetNotification)
         {
-            SetTicketRefilNotification();
+            SetTicketRefillNotification();
         }
     }
 
@@ -136,7 +136,7 @@ public class NItemManager : WelrinorSingleton<NItemManager>
         {
             Ticket -= count;
             SaveTicket();
-            SetTicketRefilNotification();
+            SetTicketRefillNotification();
         }
         else
         {
@@ -164,7 +164,7 @@ public class NItemManager : WelrinorSingleton<NItemManager>
     /// The reminder is scheduled only when no ticket is left and at least 60 seconds remain on the
     /// refill timer. Any earlier reminder is cancelled first, so only one is pending at a time.
     /// </summary>
-    private void SetTicketRefilNotification()
+    private void SetTicketRefillNotification()
     {
         var remainingTime = NeverlandManager.Instance.GetRemainingTime().TotalSeconds;
         CancelTicketNotification();

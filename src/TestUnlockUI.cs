@@ -23,7 +23,7 @@ public class TestUnlockUI : MonoBehaviour
         {
             // Random is in the pool, so this button can also pass CharacterTheme.Random to
             // UnlockCharacterTheme.
-            var unlockAll = WelrinorRandom.pickRandom(new CharacterTheme[]
+            var toUnlock = WelrinorRandom.pickRandom(new CharacterTheme[]
             {
                 CharacterTheme.Random,
                 CharacterTheme.PlrCharacter_4,
@@ -34,15 +34,15 @@ public class TestUnlockUI : MonoBehaviour
                 CharacterTheme.PlrCharacter_6,
             });
 
-            Debug.Log("Unlocking character theme" + unlockAll);
+            Debug.Log("Unlocking character theme" + toUnlock);
             // Every unlock request here uses WelrinorPivot.Middle and passes false as the last
             // argument.
-            WelrinorSingletonSafe<UnlockUI>.Instance.UnlockCharacterTheme(unlockAll, WelrinorPivot.Middle, false);
+            WelrinorSingletonSafe<UnlockUI>.Instance.UnlockCharacterTheme(toUnlock, WelrinorPivot.Middle, false);
         }
 
         if(GUI.Button(new Rect(Screen.width - 100, offsetY + offset, 80, 50), "BabyBird"))
         {
-            var unlockAll = WelrinorRandom.pickRandom(new RescueBirdTheme[]
+            var toUnlock = WelrinorRandom.pickRandom(new RescueBirdTheme[]
             {
                 RescueBirdTheme.FlyAway_Bird_Green,
                 RescueBirdTheme.FlyAway_Bird_Pink,
@@ -56,13 +56,13 @@ public class TestUnlockUI : MonoBehaviour
                 RescueBirdTheme.Attacking_Bird_Second,
             });
 
-            Debug.Log("Unlocking flying bird: " + unlockAll);
-            WelrinorSingletonSafe<UnlockUI>.Instance.UnlockBabyBirdTheme(unlockAll, WelrinorPivot.Middle, false);
+            Debug.Log("Unlocking flying bird: " + toUnlock);
+            WelrinorSingletonSafe<UnlockUI>.Instance.UnlockBabyBirdTheme(toUnlock, WelrinorPivot.Middle, false);
         }
 
         if(GUI.Button(new Rect(Screen.width - 100, offsetY + 2 * offset, 80, 50), "Dragon"))
         {
-            var unlockAll = WelrinorRandom.pickRandom(new EnemyTheme[]
+            var toUnlock = WelrinorRandom.pickRandom(new EnemyTheme[]
             {
                 EnemyTheme.Minion_First,
                 EnemyTheme.Minion_Second,
@@ -70,20 +70,20 @@ public class TestUnlockUI : MonoBehaviour
                 EnemyTheme.MiniBoss,
                 EnemyTheme.Boss,
             });
-            Debug.Log("Unlocking Dragon: " + unlockAll);
-            WelrinorSingletonSafe<UnlockUI>.Instance.UnlockDragonTheme(unlockAll, WelrinorPivot.Middle, false);
+            Debug.Log("Unlocking Dragon: " + toUnlock);
+            WelrinorSingletonSafe<UnlockUI>.Instance.UnlockDragonTheme(toUnlock, WelrinorPivot.Middle, false);
         }
 
         if(GUI.Button(new Rect(Screen.width - 100, offsetY - 2 * offset, 80, 50), "Animals"))
         {
-            var unlockAll = WelrinorRandom.pickRandom(new Animals[]
+            var toUnlock = WelrinorRandom.pickRandom(new Animals[]
             {
                 Animals.Bg_Creature_2,
                 Animals.Bg_Creature_1,
                 Animals.Bg_Creature_4,
                 Animals.Bg_Creature_3,
             });
-            WelrinorSingletonSafe<UnlockUI>.Instance.UnlockAnimal(unlockAll, WelrinorPivot.Middle, false);
+            WelrinorSingletonSafe<UnlockUI>.Instance.UnlockAnimal(toUnlock, WelrinorPivot.Middle, false);
         }
     }
 }

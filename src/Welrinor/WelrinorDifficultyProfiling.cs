@@ -8,7 +8,7 @@ namespace Welrinor
     public class WelrinorDifficultyProfiling : WelrinorSingleton<WelrinorDifficultyProfiling>
     {
         public Queue<int> SkillSet;
-        private const string ObscuredPresKey = "WelrinorDifficultyProfiling.SkillPatternA";
+        private const string ObscuredPrefsKey = "WelrinorDifficultyProfiling.SkillPatternA";
         public int ConsideredLevels = 100;
         private List<DifficultyStyle> DifficultyConfig;
 
@@ -35,7 +35,7 @@ namespace Welrinor
         /// </summary>
         internal void Initialize()
         {
-            SkillSet = WelrinorJsonConvert.DeserializeObscuredPrefs(ObscuredPresKey, new Queue<int>());
+            SkillSet = WelrinorJsonConvert.DeserializeObscuredPrefs(ObscuredPrefsKey, new Queue<int>());
             DifficultyConfig = new List<DifficultyStyle> {
                     new DifficultyStyle (PlaySkill.VERY_WEAK, 8, 16, 0.01f),
                     new DifficultyStyle (PlaySkill.WEAK, 5, 9, 0.013f),
@@ -55,15 +55,15 @@ namespace Welrinor
 
         void SavePlayerSkillSet()
         {
-            ObscuredPrefs.SetString(ObscuredPresKey, WelrinorJsonConvert.Serialize(SkillSet));
+            ObscuredPrefs.SetString(ObscuredPrefsKey, WelrinorJsonConvert.Serialize(SkillSet));
         }
 
         private Interval GetProfilingBallsInterval(int avgBalls)
         {
-            PlaySkill cummulativeSkill = CalculateCummulativeSkill();
-            // Clamping in CalculateCummulativeSkill means every result has an entry here; a
+            PlaySkill cumulativeSkill = CalculateCumulativeSkill();
+            // Clamping in CalculateCumulativeSkill means every result has an entry here; a
             // missing one would give a zeroed struct and a 0..0 interval.
-            DifficultyStyle p = DifficultyConfig.Find(x => x.PlaySkill == cummulativeSkill);
+            DifficultyStyle p = DifficultyConfig.Find(x => x.PlaySkill == cumulativeSkill);
             // Example: avgBalls 50 with NORMAL gives 50*0*0.015 = 0 and 50*4*0.015 = 3.
             return new Interval(avgBalls * p.MinBalls * p.Multiplier, avgBalls * p.MaxBalls * p.Multiplier);
         }
@@ -104,7 +104,7 @@ namespace Welrinor
             return retSkill;
         }
 
-        private PlaySkill CalculateCummulativeSkill()
+        private PlaySkill CalculateCumulativeSkill()
         {
             // Empty or missing history counts as NORMAL.
             if (SkillSet == null || SkillSet.Count == 0)

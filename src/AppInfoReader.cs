@@ -36,10 +36,6 @@ public class AppInfoReader : WelrinorSingleton<AppInfoReader>
     const string PP_KEY = "AppInfoReader.ReadInfo";
     const float REFRESH_HOURS = 24.0f;
 
-    public AppInfoReader()
-    {
-    }
-
 	private IosVersion iosVersion;
 
     public void Initialize()

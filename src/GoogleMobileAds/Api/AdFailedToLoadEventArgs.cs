@@ -7,10 +7,6 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public AdFailedToLoadEventArgs()
-        {
-        }
-
         public string Message { get; set; }
     }
 }

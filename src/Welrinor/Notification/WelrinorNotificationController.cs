@@ -14,16 +14,16 @@ namespace Welrinor.Notification
         /// <summary>
         /// On Android only the message is shown as a toast, and the title is not used.
         /// </summary>
-        public void ShowNotificationPoup(string title, string messgae)
+        public void ShowNotificationPoup(string title, string message)
         {
             switch (Application.platform)
             {
                 case RuntimePlatform.Android:
-                    WelrinorSingleton<WelrinorLocalNotificationManager>.Instance.ShowToastNotification(messgae);
+                    WelrinorSingleton<WelrinorLocalNotificationManager>.Instance.ShowToastNotification(message);
                     break;
 
                 case RuntimePlatform.IPhonePlayer:
-                    SA.Common.Pattern.Singleton<ISN_LocalNotificationsController>.Instance.ShowGmaeKitNotification(title, messgae);
+                    SA.Common.Pattern.Singleton<ISN_LocalNotificationsController>.Instance.ShowGmaeKitNotification(title, message);
                     break;
             }
         }

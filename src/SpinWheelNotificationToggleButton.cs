@@ -47,7 +47,7 @@ public class SpinWheelNotificationToggleButton : WelrinorButtonInteractable
 
     private void SetSprite()
     {
-        img.sprite = isOn == true ? on : off;
+        img.sprite = isOn ? on : off;
     }
 
 }

@@ -161,7 +161,7 @@ namespace WelrinorFire
                 oneTimeSend = true;
                 WelrinorFirebaseAnalytics.SetUserProperty("screen_resolution", Screen.width + "x" + Screen.height);
                 // Height over width to two decimals, e.g. 1920 / 1080 gives 1.78.
-                WelrinorFirebaseAnalytics.SetUserProperty("aspect_ratio", ((double)Screen.height / (double)Screen.width).ToString("N2"));
+                WelrinorFirebaseAnalytics.SetUserProperty("aspect_ratio", ((double)Screen.height / Screen.width).ToString("N2"));
             }
         }
     }

@@ -85,7 +85,7 @@ namespace WelrinorFire
             { Parameters.ENABLE_NEVERLAND, true },    // KEY _ DEFAULT VALUE 
             { Parameters.ENABLE_TOURNEY, false },    // KEY _ DEFAULT VALUE 
             { Parameters.ENABLE_TOURNEY_UI, false },    // KEY _ DEFAULT VALUE 
-            { Parameters.NEVERLAND_BOOSTER_PRICE, (long)35 },    // KEY _ DEFAULT VALUE 
+            { Parameters.NEVERLAND_BOOSTER_PRICE, (long)AppConfig.NEVERLAND_BOOSTER_DEFAULT_PRICE },    // KEY _ DEFAULT VALUE 
 
             { Parameters.NEVERLAND_SHOW_AD, false },    // KEY _ DEFAULT VALUE 
             { Parameters.MAX_LIFE_INCREASE_NEW, false },    // KEY _ DEFAULT VALUE 

@@ -128,11 +128,9 @@ public class AppConfig {
 	public const int NEVERLAND_BOOSTER_DEFAULT_PRICE = 35;
 
 	/// <summary>
-	/// Returns NEVERLAND_GOLD_KEY_PROBABILITY (25) when tickets are infinite and
-	/// NEVERLAND_SILVER_SPAWN_DURATION_MIN (20) otherwise, reusing those constants' values as key
-	/// counts.
+	/// Keys needed to open the silver chest: 25 when tickets are infinite and 20 otherwise.
 	/// </summary>
-	public static int NEVERLAND_KEY_TO_OPEN_SILVER { get { return WelrinorFireConfig.INFINITE_NEVERLAND_TICKET ? NEVERLAND_GOLD_KEY_PROBABILITY : NEVERLAND_SILVER_SPAWN_DURATION_MIN; } }
+	public static int NEVERLAND_KEY_TO_OPEN_SILVER { get { return WelrinorFireConfig.INFINITE_NEVERLAND_TICKET ? 25 : 20; } }
 	public static int NEVERLAND_KEY_TO_OPEN_GOLD { get { return WelrinorFireConfig.INFINITE_NEVERLAND_TICKET ? 5 : 4;	} }
 
     public class RiggedLevel {

@@ -440,8 +440,8 @@ namespace Welrinor.Dalmelix.API
         {
             try
             {
-                string serialzedData = File.ReadAllText(Application.persistentDataPath + "/PreviousTourneyData");
-                return WelrinorJsonConvert.Deserialize<LocalTourneyData>(serialzedData);
+                string serializedData = File.ReadAllText(Application.persistentDataPath + "/PreviousTourneyData");
+                return WelrinorJsonConvert.Deserialize<LocalTourneyData>(serializedData);
             }
             catch (Exception e)
             {
@@ -854,13 +854,13 @@ namespace Welrinor.Dalmelix.API
                 switch(type)
                 {
                     case TourneyType.LEAGUE:
-                        return CalcualteRankStatus(LocalTourneyData.LeagueLeaderboard,PreviousLocalTourneyData.LeagueLeaderboard,playerId);
+                        return CalculateRankStatus(LocalTourneyData.LeagueLeaderboard,PreviousLocalTourneyData.LeagueLeaderboard,playerId);
                     case TourneyType.COUNTRY:
-                        return CalcualteRankStatus(LocalTourneyData.CountryLeaderboard,PreviousLocalTourneyData.CountryLeaderboard,playerId);
+                        return CalculateRankStatus(LocalTourneyData.CountryLeaderboard,PreviousLocalTourneyData.CountryLeaderboard,playerId);
                     case TourneyType.GLOBAL:
-                        return CalcualteRankStatus(LocalTourneyData.GlobalLeaderboard,PreviousLocalTourneyData.GlobalLeaderboard,playerId);
+                        return CalculateRankStatus(LocalTourneyData.GlobalLeaderboard,PreviousLocalTourneyData.GlobalLeaderboard,playerId);
                     case TourneyType.PREMIUM:
-                        return CalcualteRankStatus(LocalTourneyData.PremiumLeaderboard,PreviousLocalTourneyData.PremiumLeaderboard,playerId);
+                        return CalculateRankStatus(LocalTourneyData.PremiumLeaderboard,PreviousLocalTourneyData.PremiumLeaderboard,playerId);
                     default:
                         return RankStatus.UNKNOWN;
                 }
@@ -871,7 +871,7 @@ namespace Welrinor.Dalmelix.API
             }
         }
 
-        RankStatus CalcualteRankStatus(List<LeaderboardTuple> current, List<LeaderboardTuple> previous,string playerId)
+        RankStatus CalculateRankStatus(List<LeaderboardTuple> current, List<LeaderboardTuple> previous,string playerId)
         {
             try
             {
@@ -887,17 +887,17 @@ namespace Welrinor.Dalmelix.API
             }
         }
 
-        RankStatus CompareRank(int previous,int current)
+        RankStatus CompareRank(int current,int previous)
         {
-            if(previous<0 || current<0)
+            if(current<0 || previous<0)
             {
                 return RankStatus.NO_CHANGE;
             }
-            if(previous>current)
+            if(current>previous)
             {
                 return RankStatus.DOWN;
             }
-            else if(previous<current)
+            else if(current<previous)
             {
                 return RankStatus.UP;
             }
@@ -920,10 +920,10 @@ namespace Welrinor.Dalmelix.API
             return cur.Add(DateTime.Now-DateTime.UtcNow);
         }
 
-        int ScheduleTourneyNotificationTime(DateTime EndDate)
+        int ScheduleTourneyNotificationTime(DateTime endDate)
         {
-            DateTime nowDate = GetCurrentTimeFromUTC(EndDate).Date.AddHours(-14);
-            return (int)(nowDate - UnbiasedTime.Instance.Now()).TotalSeconds;
+            DateTime notificationDate = GetCurrentTimeFromUTC(endDate).Date.AddHours(-14);
+            return (int)(notificationDate - UnbiasedTime.Instance.Now()).TotalSeconds;
         }
 
         void CancelTourneyNotification()

@@ -63,8 +63,6 @@ namespace Welrinor.Dalmelix.API
                 IsTourneyUIEnable = WelrinorFireConfig.ENABLE_TOURNEY_UI && IsTourneyEnable;
                 if(IsTourneyEnable)
                 {
-                    TourneyRequest request= new TourneyRequest("WelrinorTest");
-                    request.AddTourneyInfo(new TourneyInfo(true));
                     SendRequest(new TourneyRequest("WelrinorTest").AddTourneyInfo(new TourneyInfo(true)));
                 }
 
@@ -213,7 +211,7 @@ namespace Welrinor.Dalmelix.API
                 else if (IsTourneyEnable)
                 {
                     Debug.Log("tourney request ::=======>" + tourneyRequest.ToJson());
-                    StartCoroutine((WelrinorSingleton<DalmelixAPI>.Instance.CallLambda("tourney", tourneyRequest.ToJson(), HandleResponse)));
+                    StartCoroutine(WelrinorSingleton<DalmelixAPI>.Instance.CallLambda("tourney", tourneyRequest.ToJson(), HandleResponse));
                 }
             }
             catch (Exception e)
@@ -835,8 +833,7 @@ namespace Welrinor.Dalmelix.API
                 {
                     return LocalTourneyData.PlayerName;
                 }
-                string name= RandomNameUtil.GetRandomName();
-                LocalTourneyData.PlayerName=name;
+                LocalTourneyData.PlayerName=RandomNameUtil.GetRandomName();
                 return LocalTourneyData.PlayerName;
                 
             }
@@ -916,8 +913,7 @@ namespace Welrinor.Dalmelix.API
 
         DateTime GetCurrentTimeFromUTC(DateTime utc)
         {
-            DateTime cur = utc;
-            return cur.Add(DateTime.Now-DateTime.UtcNow);
+            return utc.Add(DateTime.Now-DateTime.UtcNow);
         }
 
         int ScheduleTourneyNotificationTime(DateTime endDate)

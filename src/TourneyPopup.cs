@@ -235,7 +235,7 @@ public class TourneyPopup : EverActivePopup
     /// reference under the same parent, and views past the data count are hidden. A null list hides
     /// every view.
     /// </summary>
-    public void UpdateLeaderboard(List<LeaderboardTuple> leaderboardTuples, List<TourneyItemView> leaderboardView, TourneyItemView cloneReferene, TourneyType tourneyType)
+    public void UpdateLeaderboard(List<LeaderboardTuple> leaderboardTuples, List<TourneyItemView> leaderboardView, TourneyItemView cloneReference, TourneyType tourneyType)
     {
         int i = 0;
 
@@ -247,10 +247,10 @@ public class TourneyPopup : EverActivePopup
             }
             else
             {
-                TourneyItemView tmp = Instantiate(cloneReferene);
+                TourneyItemView tmp = Instantiate(cloneReference);
                 // Passing false keeps the clone's local layout values instead of keeping its world
                 // position under the new parent.
-                tmp.transform.SetParent(cloneReferene.transform.parent, false);
+                tmp.transform.SetParent(cloneReference.transform.parent, false);
                 leaderboardView.Add(tmp);
                 SetLeaderboardItem(leaderboardTuples[i], tmp, i);
             }

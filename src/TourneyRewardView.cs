@@ -25,13 +25,13 @@ public class TourneyRewardView : MonoBehaviour
         // Listeners run before the chest animation starts, so the popup drops this view from its
         // list first.
         Clicked(this);
-        GiveChestRewrads(null);
+        GiveChestRewards(null);
     }
 
-    public void OnClick(Action onRewardRecieved)
+    public void OnClick(Action onRewardReceived)
     {
         Clicked(this);
-        GiveChestRewrads(onRewardRecieved);
+        GiveChestRewards(onRewardReceived);
     }
 
     public void SetupReward(SkeletonDataAsset skeletonDataAsset)
@@ -47,7 +47,7 @@ public class TourneyRewardView : MonoBehaviour
         ChooseAnimationToPlay("Idle", true);
     }
 
-    internal void GiveChestRewrads(Action callback)
+    internal void GiveChestRewards(Action callback)
     {
         StartCoroutine(PlayChestOpenAnimation(callback));
     }

@@ -47,7 +47,7 @@ namespace Welrinor.Dalmelix.API
         public bool GetTourneyScore;
 
 
-        private void OnReceivningResponse(TourneyResponse res)
+        private void OnReceivingResponse(TourneyResponse res)
         {
         }
 
@@ -156,16 +156,16 @@ namespace Welrinor.Dalmelix.API
             PlayerNamingOptions playerNamingOptions;
             playerNamingOptions = (WelrinorJsonConvert.Deserialize<PlayerNamingOptions>(Resources.Load<TextAsset>("PlayerNamingOptions").ToString()));
 
-            var words = playerNamingOptions.Adjectives;
+            var adjectives = playerNamingOptions.Adjectives;
             var nouns = playerNamingOptions.Nouns;
             List<string> total = new List<string>();
-            foreach (var item in words)
+            foreach (var adjective in adjectives)
             {
-                foreach (var item2 in nouns)
+                foreach (var noun in nouns)
                 {
                     for (int i = 0; i < 100; i++)
                     {
-                        total.Add(item + "" + item2 + i);
+                        total.Add(adjective + "" + noun + i);
                     }
                 }
             }

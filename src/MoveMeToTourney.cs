@@ -183,11 +183,11 @@ public class MoveMeToTourney : MonoBehaviour
             AudioSource.Play();
         // Four points make one cubic curve that ends at destinationPos. Manipulate offsets one
         // control point to bend the arc.
-        LTBezierPath Hpath = new LTBezierPath(new Vector3[] { what.transform.position, destinationPos, destinationPos + Manipulate, destinationPos });
+        LTBezierPath bezierPath = new LTBezierPath(new Vector3[] { what.transform.position, destinationPos, destinationPos + Manipulate, destinationPos });
         // Grows to 5x this object's scale in a third of the flight: 1.2 s / 3 = 0.4 s. Scaling
         // starts at once, while the move waits for Delay.
         LeanTween.scale(what.gameObject.GetComponent<RectTransform>() , transform.GetComponent<RectTransform>().localScale * 5, TravelTime / 3.0f);
-        LeanTween.move(what.gameObject, Hpath, TravelTime).setOnComplete(() =>
+        LeanTween.move(what.gameObject, bezierPath, TravelTime).setOnComplete(() =>
         {
 
             GameObject vfx = Instantiate(Vfx, Destination.gameObject.transform.position, Destination.gameObject.transform.rotation, Destination.gameObject.transform.parent);

@@ -92,9 +92,9 @@ public class ProfileChangeView : EverActivePopup
         // warning.
         try
         {
-            DalmelixUserData loaduserData = WelrinorJsonConvert.DeserializeObscuredPrefs<DalmelixUserData>("DalmelixUserDataManager.LastSavedData");
-            loaduserData.PlayerAvtaar = view.Id;
-            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("DalmelixUserDataManager.LastSavedData", WelrinorJsonConvert.SerializeObject(loaduserData));
+            DalmelixUserData userData = WelrinorJsonConvert.DeserializeObscuredPrefs<DalmelixUserData>("DalmelixUserDataManager.LastSavedData");
+            userData.PlayerAvtaar = view.Id;
+            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("DalmelixUserDataManager.LastSavedData", WelrinorJsonConvert.SerializeObject(userData));
         }
         catch (Exception e)
         {

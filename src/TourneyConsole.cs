@@ -63,10 +63,10 @@ public class TourneyConsole : MonoBehaviour
     {
         ClearText();
         tr = new TourneyRequest("WelrinorTest");
-        TourneyInstanceForScore twoScore = new TourneyInstanceForScore(TourneyId.text, LeagueId.text, PlayerId.text, false, Country.text,
+        TourneyInstanceForScore tourneyScore = new TourneyInstanceForScore(TourneyId.text, LeagueId.text, PlayerId.text, false, Country.text,
             new PlayerData(2, PlayerName.text), new ScoreFormat().AddScore(Level.text, 3));
 
-        tr.AddTourneyScore(twoScore);
+        tr.AddTourneyScore(tourneyScore);
 
         WelrinorSingleton<DalmelixTourneyManager>.Instance.SendRequest(tr);
     }

@@ -124,8 +124,8 @@ public class TourneyRewardPopupView : EverActivePopup
         }
         // The Coin value is paid out as gems, always as a separate last entry, even when Coin is
         // 0.
-        var sugarRewards = new GiftManager.GiftReward(GiftManager.GiftType.GEMS, prize.Coin, ReasonLabel.Premiumtourney);
-        rewardList.Add(sugarRewards);
+        var gemsReward = new GiftManager.GiftReward(GiftManager.GiftType.GEMS, prize.Coin, ReasonLabel.Premiumtourney);
+        rewardList.Add(gemsReward);
 
 
         // Chest tier follows the best rank the range covers: a range holding 1 is gold even if it

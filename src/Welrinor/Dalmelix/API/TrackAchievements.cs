@@ -30,8 +30,8 @@ namespace Welrinor.Dalmelix.API
         private void CheckForVIPAchievement()
         {
             // Only rank 1 earns the VIP achievement; there are no tiers for ranks 2 or 3.
-            long pp_rank  = DalmelixTourneyManager.Instance.LocalTourneyData.BestPremiumRank;
-            Debug.Log("check for key achievements rank is" + pp_rank);
+            long rank  = DalmelixTourneyManager.Instance.LocalTourneyData.BestPremiumRank;
+            Debug.Log("check for key achievements rank is" + rank);
 
                     if(LoginManager.Instance.IsConnected)
                     {
@@ -40,7 +40,7 @@ namespace Welrinor.Dalmelix.API
                         if(SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.GetAchievementProgress("RicherThanTheRichest") != 100)
                         {
                             Debug.Log("not unlocked");
-                            if(pp_rank == 1)
+                            if(rank == 1)
                         {
                             Debug.Log(" unlocked");
                             SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.UnlockAchievement("RicherThanTheRichest");

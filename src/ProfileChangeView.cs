@@ -46,7 +46,7 @@ public class ProfileChangeView : EverActivePopup
             AvtaarViewList = new List<AvtaarView>();
             foreach (Avtaar avtaar in PlayerProfileAvtaars)
             {
-                AvtaarView instance = Instantiate(AvtaarViewReference) as AvtaarView;
+                AvtaarView instance = Instantiate(AvtaarViewReference);
                 instance.transform.SetParent(Holder, false);
                 instance.SetAvtaarImage(avtaar.Sprite, avtaar.Color, avtaar.Id);
                 CheckSelection(instance);

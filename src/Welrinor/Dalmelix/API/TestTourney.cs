@@ -154,7 +154,7 @@ namespace Welrinor.Dalmelix.API
         public void GetAllPossibleUserNames()
         {
             PlayerNamingOptions playerNamingOptions;
-            playerNamingOptions = (WelrinorJsonConvert.Deserialize<PlayerNamingOptions>(Resources.Load<TextAsset>("PlayerNamingOptions").ToString()));
+            playerNamingOptions = WelrinorJsonConvert.Deserialize<PlayerNamingOptions>(Resources.Load<TextAsset>("PlayerNamingOptions").ToString());
 
             var adjectives = playerNamingOptions.Adjectives;
             var nouns = playerNamingOptions.Nouns;

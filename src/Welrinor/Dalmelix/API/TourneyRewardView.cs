@@ -155,8 +155,6 @@ namespace Welrinor.Dalmelix.API
     /// </summary>
     public class ActiveTourneyInfo
     {
-        public ActiveTourneyInfo() { }
-        
         public string TourneyId { set; get; }
         
         public System.DateTime EndDate { set; get; }
@@ -173,8 +171,6 @@ namespace Welrinor.Dalmelix.API
     //Used for savefile
     public class SavedSignup
     {
-        public SavedSignup() { }
-
         public string TourneyId { set; get; }
 
         public string PlayerId { set; get; }
@@ -191,8 +187,6 @@ namespace Welrinor.Dalmelix.API
     /// </summary>
     public class LeaderboardTuple
     {
-        public LeaderboardTuple() { }
-
         public string LeagueId { set; get; }
 
         public string TourneyId { set; get; }
@@ -212,8 +206,6 @@ namespace Welrinor.Dalmelix.API
 
     public class TournamentData
     {
-        public TournamentData() { }
-
         public Reward Reward { set; get; }
     }
 

@@ -46,7 +46,7 @@ public class ProfileChangeView : EverActivePopup
             AvtaarViewList = new List<AvtaarView>();
             foreach (Avtaar avtaar in PlayerProfileAvtaars)
             {
-                AvtaarView instance = Instantiate(AvtaarViewReference) as AvtaarView;
+                AvtaarView instance = Instantiate(AvtaarViewReference);
                 instance.transform.SetParent(Holder, false);
                 instance.SetAvtaarImage(avtaar.Sprite, avtaar.Color, avtaar.Id);
                 CheckSelection(instance);
@@ -92,9 +92,9 @@ public class ProfileChangeView : EverActivePopup
         // warning.
         try
         {
-            DalmelixUserData loaduserData = WelrinorJsonConvert.DeserializeObscuredPrefs<DalmelixUserData>("DalmelixUserDataManager.LastSavedData");
-            loaduserData.PlayerAvtaar = view.Id;
-            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("DalmelixUserDataManager.LastSavedData", WelrinorJsonConvert.SerializeObject(loaduserData));
+            DalmelixUserData userData = WelrinorJsonConvert.DeserializeObscuredPrefs<DalmelixUserData>("DalmelixUserDataManager.LastSavedData");
+            userData.PlayerAvtaar = view.Id;
+            CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetString("DalmelixUserDataManager.LastSavedData", WelrinorJsonConvert.SerializeObject(userData));
         }
         catch (Exception e)
         {
